@@ -1,0 +1,455 @@
+using System;
+using UnityEngine;
+using System.Text;
+using System.Collections;
+using System.Collections.Generic;
+using Baccarat.Support;
+using Baccarat.Common;
+using Baccarat.MessageSet;
+using Baccarat.MessageManager;
+
+namespace Baccarat.Manager
+{
+    public class HttpManager : AbstractManager, IUpdatable
+    {	
+		public const float Timeout = 20f;
+
+		public string baseUrl { get; private set; }
+		public string secureBaseUrl { get; private set; }
+		private string startingUrl;
+		private Queue<CallBackMessagePair> messagePair;
+		private string cookie;
+
+		public HttpManager(MasterManager masterManager, string startingUrl) : base(masterManager)
+		{
+			this.startingUrl = startingUrl;
+			baseUrl = "http://baccarat.example/";
+			secureBaseUrl = baseUrl.Replace("http://", "https://");
+			secureBaseUrl = secureBaseUrl.Replace(":9000", ":8443");
+			this.messagePair = new Queue<CallBackMessagePair>();
+			cookie = string.Empty;
+		}
+
+		IEnumerator SendData(string targetUrl, string postData, HttpRequestCallback requestCallback)
+		{
+			Encoding enc = new UTF8Encoding();
+			Dictionary<string, string> heads = new Dictionary<string, string>();
+			heads.Add("Content-Type", "Application/json");
+			heads.Add("Cookie", cookie);
+			
+			DCUtility.Log(masterManager.Log(this.GetType().Name + "\tSEND\t\t" + targetUrl));
+
+			DateTime startTime = DateTime.Now;
+			WWW www;
+			if (string.IsNullOrEmpty(postData))
+			{
+				www = new WWW(targetUrl, null, heads);
+			}
+			else
+			{
+				heads.Add("Content-Length", postData.Length.ToString());
+				www = new WWW(targetUrl, enc.GetBytes(postData), heads);
+			}
+			yield return www;
+
+			if (www.isDone && www.error == null)
+			{
+				long elaspedTime = (long)(DateTime.Now - startTime).TotalMilliseconds;
+				DCUtility.Log(masterManager.Log(this.GetType().Name + "\tRECV\t" + elaspedTime + " ms\t" + www.text));
+
+                string serverStatus = string.Empty;
+                if (www.text.StartsWith("{"))
+                {
+                    Dictionary<string, object> items = (Dictionary<string, object>)MiniJSON.Json.Deserialize(www.text);
+                    serverStatus = items["serverStatus"] + string.Empty;
+                }
+                
+                if (elaspedTime >= Timeout * 1000)
+                {
+                    GameObjectProvider.Instance.QuitObject("waitMessage");
+                    
+                    Debug.LogWarning(masterManager.Log("Timeouted message. this message ignored."));
+					if (GameObjectProvider.Instance.GetObject("loginFailed").activeSelf == false)
+                    {
+						GameObjectProvider.Instance.StartupObject("loginFailed", null);
+                    }
+                }
+                else if (serverStatus == "AAS0011")
+                {
+                    GameObjectProvider.Instance.QuitObject("waitMessage");
+                    
+                    Debug.LogWarning(masterManager.Log("This section has been broken."));
+					if (GameObjectProvider.Instance.GetObject("loginFailed").activeSelf == false)
+                    {
+						GameObjectProvider.Instance.StartupObject("loginFailed", null);
+                    }
+                }
+                else if (serverStatus == "SSS0000")
+                {
+                    GameObjectProvider.Instance.QuitObject("waitMessage");
+
+                    Debug.LogWarning(masterManager.Log(Localization.Get("1000306")));
+                    ServerControl.Instance.ShowErrorMsg(serverStatus, serverStatus, Localization.Get("1000306"));
+                }
+                else
+                {
+                    foreach (KeyValuePair<string, string> header in www.responseHeaders)
+                    {
+                        if (header.Key == "SET-COOKIE")
+                        {
+                            cookie = header.Value;
+                        }
+                    }
+
+				    messagePair.Enqueue(new CallBackMessagePair(requestCallback, www.text));
+                }
+			}
+			else if (www.error == "necessary data rewind wasn't possible")
+			{
+				Debug.LogWarning("Error on http - Dual access");
+				GameObjectProvider.Instance.InstancePrefabNGUI("dualAccess");
+			}
+			else
+			{
+				Debug.LogWarning(masterManager.Log("Error on http - " + www.error));
+
+                GameObjectProvider.Instance.QuitObject("waitMessage");
+
+				if (GameObjectProvider.Instance.GetObject("loginFailed").activeSelf == false)
+                {
+					GameObjectProvider.Instance.StartupObject("loginFailed", null);
+                }
+			}
+		}
+
+		IEnumerator SendFormData(string targetUrl, string postData, HttpRequestCallback requestCallback)
+		{
+			Encoding enc = new UTF8Encoding();
+			Dictionary<string, string> heads = new Dictionary<string, string>();
+			heads.Add("Content-Type", "application/x-www-form-urlencoded");
+			heads.Add("Cookie", cookie);
+
+			Debug.Log(masterManager.Log(this.GetType().Name + "\tSENDFORM\t\t" + targetUrl));
+			
+			DateTime startTime = DateTime.Now;
+			WWW www;
+			if (string.IsNullOrEmpty(postData))
+			{
+				www = new WWW(targetUrl, null, heads);
+			}
+			else
+			{
+				heads.Add("Content-Length", postData.Length.ToString());
+				www = new WWW(targetUrl, enc.GetBytes(postData), heads);
+			}
+			yield return www;
+
+			if (www.isDone && www.error == null)
+			{
+				long elaspedTime = (long)(DateTime.Now - startTime).TotalMilliseconds;
+				Debug.Log(masterManager.Log(this.GetType().Name + "\tRECV\t" + elaspedTime + " ms\t" + www.text));
+                
+                if (elaspedTime >= Timeout * 1000)
+                {
+					Debug.LogWarning(masterManager.Log("Timeouted message. this message ignored."));
+                }
+                else
+                {
+                    foreach (KeyValuePair<string, string> header in www.responseHeaders)
+                    {
+                        if (header.Key == "SET-COOKIE")
+                        {
+                            cookie = header.Value;
+                        }
+                    }
+
+				    messagePair.Enqueue(new CallBackMessagePair(requestCallback, www.text));
+                }
+			}
+			else
+			{
+				if (www.error == "necessary data rewind wasn't possible")
+				{
+					GameObjectProvider.Instance.InstancePrefabNGUI("dualAccess");
+				}
+				else
+				{
+					Debug.LogWarning(masterManager.Log("Error on http - " + www.error));
+					
+	                if (GameObjectProvider.Instance.GetObject("loginFailed").activeSelf == false)
+	                {
+						GameObjectProvider.Instance.StartupObject("loginFailed", null);
+	                }
+				}
+			}
+		}
+
+	    public void RequestHtml(string additionUrl, string postData, HttpRequestCallback requestCallback, bool isSecure = false)
+		{
+			string targetUrl;
+
+			if (!isSecure)
+			{
+				targetUrl = baseUrl + additionUrl;
+			}
+			else
+			{
+				targetUrl = secureBaseUrl + additionUrl;
+			}
+
+			masterManager.StartCoroutine(SendData(targetUrl, postData, requestCallback));
+		}
+
+		public void RequestForm(string additionUrl, string postData, HttpRequestCallback requestCallback, bool isSecure = false)
+		{
+			string targetUrl;
+			
+			if (!isSecure)
+			{
+				targetUrl = baseUrl + additionUrl;
+			}
+			else
+			{
+				targetUrl = secureBaseUrl + additionUrl;
+			}
+			
+			masterManager.StartCoroutine(SendFormData(targetUrl, postData, requestCallback));
+		}
+
+		public void StopAllHtml()
+		{
+			masterManager.StopAllCoroutines();
+		}
+
+		public void RequestSocialLogin(string userFacebookId, string accessToken)
+		{
+		   	Req_SocialSignin request = new Req_SocialSignin
+			{ 
+				deviceId = masterManager.miscellaneousManager.RegistrationKey,
+				clientPlatform = "ANDROID",
+				deviceName = SystemInfo.deviceModel,
+				socialId = userFacebookId,
+				socialToken = accessToken,
+				clientVersion = "AD1.2.6".Substring(2),
+				socialPlatform = "FACEBOOK",
+                appCode = "GLOBAL"
+			};
+			
+			RequestHtml(Req_SocialSignin.TargetUrl, request.WriteToJson(), (json) => {
+				Res_SocialSignin response = new Res_SocialSignin();
+				response.ReadFromJson(json);
+
+                Debug.Log("__________URL : " + response.eventMobileImageUrl);
+				Debug.Log("__________URL : " + response.eventMobileImageUrl);
+				
+				if (response.serverStatus == Res_SocialSignin.ResCodeSuccess)
+				{
+					baseUrl = response.httpUrl + "/";
+					baseUrl = baseUrl.Replace("https://", "http://");
+					baseUrl = baseUrl.Replace(":8443", ":9000");
+					secureBaseUrl = baseUrl.Replace("http://", "https://");
+					secureBaseUrl = secureBaseUrl.Replace(":9000", ":8443");
+					
+					masterManager.OnSocialSignInSuccess(response.requestCode, response.securedUserId, response.websocketUrl, response.eventMobileImageUrl);
+				}
+				else
+				{
+					if (response.serverStatus == Res_SocialSignin.ResCodeFailed)
+					{
+						Debug.Log(masterManager.Log("Signin Failed"));
+					}
+					else if (response.serverStatus == Res_SocialSignin.ResCodeSocialFailed)
+					{
+						Debug.Log(masterManager.Log("SocialSignin Failed"));
+					}
+					else if (response.serverStatus == Res_SocialSignin.ResCodeVersionFailed)
+					{
+						Debug.Log(masterManager.Log("ClientVersion Failed"));
+					}
+					else if (response.serverStatus == Res_SocialSignin.ResCodeNeedUpdate)
+					{
+						Debug.Log(masterManager.Log("Need Update. Login Stopped"));
+						ServerControl.Instance.ShowUpdateMsg(response.message, response.httpUrl);
+						
+						return;
+					}
+					else if (response.serverStatus == Res_SocialSignin.ResCodeServerMove)
+					{
+						Debug.Log(masterManager.Log("Server Move. Login Stopped"));
+					}
+					else if (response.serverStatus == Res_SocialSignin.ResCodeMaintenance)
+					{
+						Debug.Log(masterManager.Log("Maintenance is processing"));
+						GameObjectProvider.Instance.InstancePrefabNGUI("serverMainternance", response.maintanenceRemainTime);
+						
+						return;
+					}
+					else
+					{
+						Debug.Log(masterManager.Log("SocialSignin Failed - " + response.serverStatus));
+					}
+					
+					masterManager.OnSocialSignInFailed();
+				}
+			}, true);
+		}
+
+		public void RequestLogin()
+		{		
+			Req_signin request = new Req_signin
+			{ 
+				userName = masterManager.SID,
+				password = masterManager.RequestCode
+			};
+			
+			RequestForm(Req_signin.TargetUrl, request.WriteToForm(), (response) => {
+				Res_signin test = new Res_signin();
+				test.ReadFromJson(response);
+
+				if (test.serverStatus == Res_signin.ResCodeSuccess)
+				{
+					Debug.Log(masterManager.Log("Login Success"));
+					masterManager.OnLoginSuccess(cookie);
+				}
+				else
+				{
+					if (test.serverStatus == Res_signin.ResCodeFailed)
+					{
+						Debug.Log(masterManager.Log("Login Failed"));
+					}
+					else if (test.serverStatus == Res_signin.ResCodeDestroyedSession)
+					{
+						Debug.Log(masterManager.Log("Destroyed Session"));
+					}
+					else if (test.serverStatus == Res_signin.ResCodeHTTPDestroyedSession)
+					{
+						Debug.Log(masterManager.Log("HTTP Destroyed Session"));
+					}
+					else
+					{
+						Debug.Log(masterManager.Log("Login out - " + test.serverStatus));
+					}
+
+					masterManager.OnLoginFailed();
+				}
+			}, true);
+		}
+
+		public void RequestMyProfile()
+		{
+			Req_UserProfile request = new Req_UserProfile
+			{ 
+				clientStatus = Req_UserProfile.ReqCode,
+				requestCode = masterManager.RequestCode,
+				userId = masterManager.SID,
+				requestDate = Helper.NowDate()
+			};
+			
+			RequestHtml(Req_UserProfile.TargetUrl, request.WriteToJson(), (response) => {
+				Res_UserProfile test = new Res_UserProfile();
+				test.ReadFromJson(response);
+				
+				if (test.serverStatus == Res_UserProfile.ResCodeSuccess)
+				{
+					Debug.Log(masterManager.Log("Profile Success"));
+
+					UserInfo player = new UserInfo();
+					player.userPicUrl = test.userImage;
+					player.rank_all = test.allRanking;
+					player.rank_week = test.weeklyRanking;
+					player.rank_today = test.todayRanking;
+					player.userLevel = test.userLevel;
+					player.userChips = test.userChip;
+					player.userGold = test.userGold;
+					player.userExperience = test.userExperience;
+					player.totalExperience = test.totalExperience;
+					player.totalGameCount = test.gameCount;
+					player.winCount = test.winCount;
+					player.userID = test.userId.ToString();
+					player.userName = test.userName;
+					player.isFriend = test.isFriend;
+					player.isFBFriend = (test.isFacebookFriend == 1) ? true:false;
+					player.userGrade = test.userGrade;
+					player.userBuddyCount = test.userBuddyCount;
+					player.tieCount = test.tieCount;
+					player.pairCount = test.pairCount;
+					player.winningStreak = test.winningStreak;
+					player.facebookUrl = test.facebookUrl;
+					player.isSendChip = test.isSendChip == 1 ? true : false;
+					player.isOnline = test.isOnline;
+					player.itemList = test.itemDetails;
+					
+					if (ServerControl.Instance != null)
+					{
+						ServerControl.Instance.playerInfo = player;
+					}
+					
+					masterManager.OnUserProfileSuccess(test.userId);
+				}
+				else
+				{
+					Debug.Log(masterManager.Log("Profile Failed - " + test.serverStatus));
+					masterManager.OnUserProfileFailed();
+				}
+			}, true);
+		}
+
+		public void RequestLogout()
+		{
+			RequestForm("signout", null, (response) => {
+
+				Debug.Log("log out!");
+				masterManager.OnLogoutSuccess();
+			}, true);
+		}
+
+		public void RequestInitSocket()
+		{
+			RequestHtml("initgame", null, (response) => {
+				Debug.Log("init game!");
+			});
+		}
+
+		public void Update(float dt)
+		{
+			if (this.messagePair.Count > 0)
+			{
+				CallBackMessagePair messagePair = this.messagePair.Dequeue();
+				if (messagePair != null)
+				{
+					// if blocking happened to session, just logout it.
+					if (messagePair.JsonMessage.Contains("<!DOCTYPE html>"))
+					{
+						masterManager.OnSessionDisconnected();
+					}
+					else
+					{
+						messagePair.Run();
+					}
+				}			
+			}
+		}
+		
+		public delegate void HttpRequestCallback(string response);
+		private class CallBackMessagePair
+		{
+			private HttpRequestCallback callback;
+			public string JsonMessage { get; private set; }
+
+			public CallBackMessagePair(HttpRequestCallback callback, string message)
+			{
+				this.callback = callback;
+				this.JsonMessage = message;
+			}
+
+			public void Run()
+			{
+				if (callback != null)
+				{
+					callback.Invoke(JsonMessage);
+				}
+			}
+		}
+
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using System.Collections.Generic;
+using MiniJSON;
+using Baccarat.Common;
+using Baccarat.ManagerSet;
+using Baccarat.Manager;
+
+namespace Baccarat.MessageSet
+{
+    public class Req_BonusTime
+    {
+        public static readonly string TargetUrl = "bonustime/chip";
+        public static readonly string ReqCode = "SFC0000";
+
+        public string clientStatus;
+        public string requestCode;
+        public string userId;
+        public string requestDate;
+ 
+ 
+        public string WriteToJson()
+        {
+            var dictionary = new Dictionary<string,object>();
+            dictionary["clientStatus"] = this.clientStatus as object;
+            dictionary["requestCode"] = this.requestCode as object;
+            dictionary["securedUserId"] = this.userId as object;
+            dictionary["requestDate"] = this.requestDate as object;
+
+            return Json.Serialize(dictionary);
+        }
+    }
+}

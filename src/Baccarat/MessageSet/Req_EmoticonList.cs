@@ -1,0 +1,32 @@
+using UnityEngine;
+using System.Collections.Generic;
+using MiniJSON;
+using Baccarat.Common;
+using Baccarat.ManagerSet;
+using Baccarat.Manager;
+
+namespace Baccarat.MessageSet
+{
+    public class Req_EmoticonList
+    {
+        public static readonly string TargetUrl = "emoticon/list";
+        public static readonly string ReqCode = "GEC0000";
+
+        public string clientStatus;
+        public string requestCode;
+        public string securedUserId;
+        public string requestDate;
+ 
+ 
+        public string WriteToJson()
+        {
+            var dictionary = new Dictionary<string,object>();
+            dictionary["clientStatus"] = this.clientStatus as object;
+            dictionary["requestCode"] = this.requestCode as object;
+            dictionary["securedUserId"] = this.securedUserId as object;
+            dictionary["requestDate"] = this.requestDate as object;
+
+            return Json.Serialize(dictionary);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace Baccarat.MessageSet
+{
+    public class Req_signin
+    {
+        public string password;
+        public string userName;
+        
+        public static readonly string TargetUrl = "signinprocess";
+
+        public string WriteToForm()
+        {
+            var data = "password=" + password + "&" + "userName=" + userName;
+            
+            return data;
+        }
+    }
+}

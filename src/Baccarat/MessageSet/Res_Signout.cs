@@ -1,0 +1,6 @@
+namespace Baccarat.MessageSet
+{
+    public class Res_Signout
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ButtomSubMenuControl : MonoBehaviour 
+{
+    
+    public void buttonAct_invite() {
+        GameControl.Instance.EventState("INVITE");
+    }
+
+    
+}

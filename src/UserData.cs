@@ -1,0 +1,9 @@
+using System;
+[Serializable]
+public class UserData
+{
+    public bool enableSound;
+    public string language;
+
+    public UserProfile userProfile;
+}
