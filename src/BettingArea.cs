@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DCUnity;
 
 public class BettingArea : MonoBehaviour
 {

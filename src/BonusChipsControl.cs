@@ -47,7 +47,7 @@ public class BonusChipsControl : MonoBehaviour
         ServerControl.Instance.GetGameInfo(GameInfo);
 	}
 
-    void GameInfo(MessageSet.Res_UserGameInfo res_info)
+    void GameInfo(Baccarat.MessageSet.Res_UserGameInfo res_info)
     {
         GameObjectProvider.Instance.QuitObject("waitMessage");
 

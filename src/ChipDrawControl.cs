@@ -1,5 +1,4 @@
 using UnityEngine;
-using DCUnity;
 
 public class ChipDrawControl : MonoBehaviour {
     public BettingArea[] bettingArea;

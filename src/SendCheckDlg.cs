@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Network;
-using DCUnity;
 using Baccarat.MessageSet;
 
 public class SendCheckDlg : MonoBehaviour {

@@ -16,7 +16,7 @@ public class TopToLuckyBox : DCTapToAction
         ServerControl.Instance.GetLuckyBoxItem(DataReceive);
     }
 
-    void DataReceive(MessageSet.Res_LuckyBoxInfo data)
+    void DataReceive(Baccarat.MessageSet.Res_LuckyBoxInfo data)
     {
         GameObjectProvider.Instance.QuitObject("waitMessage");
         

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Baccarat.Common.Interface;
 
 namespace Baccarat.Common
 {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Baccarat.Support;
 using Baccarat.Common;
 using Baccarat.MessageSet;
-using Baccarat.MessageManager;
 
 namespace Baccarat.Manager
 {
@@ -23,7 +22,7 @@ namespace Baccarat.Manager
 		public HttpManager(MasterManager masterManager, string startingUrl) : base(masterManager)
 		{
 			this.startingUrl = startingUrl;
-			baseUrl = "http://baccarat.example/";
+			baseUrl = Environment.GetEnvironmentVariable("BACCARAT_SERVER_URL") ?? "http://baccarat.example/";
 			secureBaseUrl = baseUrl.Replace("http://", "https://");
 			secureBaseUrl = secureBaseUrl.Replace(":9000", ":8443");
 			this.messagePair = new Queue<CallBackMessagePair>();

@@ -6,7 +6,6 @@ using WebSocketSharp;
 using MiniJSON;
 using Baccarat.Common;
 using Baccarat.MessageSet;
-using Baccarat.ManagerSet;
 
 namespace Baccarat.Manager
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using MiniJSON;
 using Baccarat.Common;
-using Baccarat.ManagerSet;
 using Baccarat.Manager;
 
 namespace Baccarat.MessageSet

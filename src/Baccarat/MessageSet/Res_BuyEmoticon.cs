@@ -3,12 +3,11 @@ using System;
 using System.Collections.Generic;
 using MiniJSON;
 using Baccarat.Common;
-using Baccarat.ManagerSet;
 using Baccarat.Manager;
 
 namespace Baccarat.MessageSet
 {
-    public class Res_BuyEmoticon
+    public partial class Res_BuyEmoticon
     {
         public static readonly string ResCodeSuccess = "GES2000";
         public static readonly string ResCodeNoSet = "GES2001";

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using MiniJSON;
 using Baccarat.Common;
-using Baccarat.ManagerSet;
 using Baccarat.Manager;
 
 namespace Baccarat.MessageSet

@@ -1,0 +1,68 @@
+// The start: the host's part of a Unity player and no more. It creates the first scene's root objects, runs frames
+// and reads input lines: click <object>, type <object> <text>, screen, quit.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using UnityEngine;
+
+public static class Scene
+{
+	// The first scene's root objects: the window registry, the server link and the screen state machine,
+	// which opens the login screen.
+	public static void Load()
+	{
+		GameObject provider = new GameObject("GameObjectProvider");
+		provider.AddComponent<GameObjectProvider>();
+		provider.AddComponent<LevelImgColor>();
+
+		GameObject server = new GameObject("ServerControl");
+		server.AddComponent<ServerControl>();
+		server.AddComponent<WebViewControl>();
+
+		new GameObject("GameControl").AddComponent<GameControl>();
+	}
+}
+
+public static class Program
+{
+	public static void Main()
+	{
+		BlockingCollection<string> lines = new BlockingCollection<string>();
+		new Thread(() => {
+			string line;
+			while ((line = Console.ReadLine()) != null)
+				lines.Add(line);
+			lines.Add("quit");
+		}) { IsBackground = true }.Start();
+
+		Scene.Load();
+		while (true)
+		{
+			Host.Frame();
+			string line;
+			if (!lines.TryTake(out line, 33))
+				continue;
+			string[] words = line.Trim().Split(new char[] { ' ' }, 3);
+			switch (words[0])
+			{
+				case "quit":
+					return;
+				case "screen":
+					foreach (string text in Host.ScreenText())
+						Console.WriteLine("| " + text);
+					break;
+				case "click":
+					if (words.Length < 2 || !Host.Click(words[1]))
+						Console.WriteLine("no such active object");
+					break;
+				case "type":
+					if (words.Length < 3 || !Host.Type(words[1], words[2]))
+						Console.WriteLine("no such active input");
+					break;
+				default:
+					Console.WriteLine("commands: click <object>, type <object> <text>, screen, quit");
+					break;
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Baccarat.Common
+{
+	public interface IUpdatable
+	{
+		void Update(float dt);
+	}
+}

@@ -1,0 +1,6 @@
+public enum BaccaratScoreType
+{
+	PlayerWin,
+	BankerWin,
+	Tie,
+}

@@ -1,0 +1,9 @@
+public enum BettingType
+{
+	Player,
+	Banker,
+	Tie,
+	PlayerPair,
+	BankerPair,
+	All,
+}

@@ -1,0 +1,7 @@
+public enum CardType
+{
+	Heart,
+	Diamond,
+	Club,
+	Spade,
+}

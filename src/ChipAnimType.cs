@@ -1,0 +1,8 @@
+public enum ChipAnimType
+{
+	None,
+	Keep,
+	AppearCurve,
+	StackUp,
+	PopSpring,
+}

@@ -1,0 +1,44 @@
+// Test helper: the game server stand-in in this process, and the client's first scene (example/'s Scene) on top of it.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Client
+{
+	static bool loaded;
+
+	// The server stand-in and the client's scene, once per test run.
+	public static void Start()
+	{
+		if (loaded)
+			return;
+		Environment.SetEnvironmentVariable("BACCARAT_SERVER_URL", "http://127.0.0.1:9000/");
+		Environment.SetEnvironmentVariable("GameServer__BetSeconds", "2");
+		GameServer.GameServerHost.StartAsync().GetAwaiter().GetResult();
+		Scene.Load();
+		loaded = true;
+	}
+
+	// Signed in as the Facebook stand-in's user and in the lobby.
+	public static void SignIn()
+	{
+		Start();
+		if (GameControl.Instance.GameState == GameState.TitleDraw)
+			return;
+		Assert.True(Until(() => Host.Click("facebookLoginButton")), "the Facebook login button is not enabled");
+		Assert.True(Until(() => GameControl.Instance.GameState == GameState.TitleDraw), "the lobby was not reached");
+	}
+
+	public static bool Until(Func<bool> done, float seconds = 20f)
+	{
+		return Host.RunUntil(done, seconds);
+	}
+
+	public static bool Shows(string text)
+	{
+		return Host.ScreenText().Any(t => t.Contains(text));
+	}
+}
