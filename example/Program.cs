@@ -16,8 +16,14 @@ public static class Scene
 		provider.AddComponent<LevelImgColor>();
 
 		GameObject server = new GameObject("ServerControl");
-		server.AddComponent<ServerControl>();
+		server.SetActive(false);
+		ServerControl control = server.AddComponent<ServerControl>();
+		control.gameBonusControl = GameObjectProvider.Instance.GetObject("bonusChips").GetComponent<BonusChipsControl>();
+		control.gradeColor = new Color[] { new Color(1f, 1f, 1f), new Color(0.8f, 0.5f, 0.2f), new Color(0.75f, 0.75f, 0.75f), new Color(1f, 0.84f, 0f), new Color(0.7f, 0.9f, 1f) };
+		control.positionColor = new Color[] { new Color(1f, 1f, 1f), new Color(1f, 0.3f, 0.3f), new Color(0.3f, 1f, 0.3f), new Color(0.3f, 0.3f, 1f), new Color(1f, 1f, 0.3f) };
+		control.chattingMaxLine = 30;
 		server.AddComponent<WebViewControl>();
+		server.SetActive(true);
 
 		new GameObject("GameControl").AddComponent<GameControl>();
 	}

@@ -1,7 +1,7 @@
 // Stand-in of the game server: the host. Listens on 127.0.0.1 only: HTTP (9000), HTTPS (8443, self-signed certificate
 // made at start) and the game WebSocket (ws://127.0.0.1:9000/websocket). Start with `dotnet run --project stubs/GameServer`
 // or in-process with GameServerHost.StartAsync(). Settings (configuration or environment, e.g. GameServer__BetSeconds=3):
-// GameServer:HttpPort, GameServer:HttpsPort, GameServer:BetSeconds, GameServer:ShuffleSeconds.
+// GameServer:Host (a loopback address, 127.0.0.1 by default), GameServer:HttpPort, GameServer:HttpsPort, GameServer:BetSeconds, GameServer:ShuffleSeconds.
 using System;
 using System.Net;
 using System.Security.Cryptography;
@@ -37,14 +37,15 @@ namespace GameServer
 				int httpsPort = config.GetValue("GameServer:HttpsPort", 8443);
 				State.BetSeconds = config.GetValue("GameServer:BetSeconds", State.BetSeconds);
 				State.ShuffleSeconds = config.GetValue("GameServer:ShuffleSeconds", State.ShuffleSeconds);
-				State.HttpUrl = "http://127.0.0.1:" + httpPort;
-				State.HttpsUrl = "https://127.0.0.1:" + httpsPort;
-				State.WsUrl = "ws://127.0.0.1:" + httpPort + "/websocket";
+				IPAddress host = IPAddress.Parse(config.GetValue("GameServer:Host", "127.0.0.1"));
+				State.HttpUrl = "http://" + host + ":" + httpPort;
+				State.HttpsUrl = "https://" + host + ":" + httpsPort;
+				State.WsUrl = "ws://" + host + ":" + httpPort + "/websocket";
 				X509Certificate2 cert = MakeCertificate();
 				builder.WebHost.ConfigureKestrel(k =>
 				{
-					k.Listen(IPAddress.Loopback, httpPort);
-					k.Listen(IPAddress.Loopback, httpsPort, o => o.UseHttps(cert));
+					k.Listen(host, httpPort);
+					k.Listen(host, httpsPort, o => o.UseHttps(cert));
 				});
 				WebApplication made = builder.Build();
 				made.UseWebSockets();

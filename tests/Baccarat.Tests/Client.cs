@@ -15,7 +15,10 @@ public static class Client
 	{
 		if (loaded)
 			return;
-		Environment.SetEnvironmentVariable("BACCARAT_SERVER_URL", "http://127.0.0.1:9000/");
+		// BACCARAT_TEST_HOST: another loopback address (127.0.0.2 ...) lets two test runs share this machine.
+		string host = Environment.GetEnvironmentVariable("BACCARAT_TEST_HOST") ?? "127.0.0.1";
+		Environment.SetEnvironmentVariable("GameServer__Host", host);
+		Environment.SetEnvironmentVariable("BACCARAT_SERVER_URL", "http://" + host + ":9000/");
 		Environment.SetEnvironmentVariable("GameServer__BetSeconds", "2");
 		GameServer.GameServerHost.StartAsync().GetAwaiter().GetResult();
 		Scene.Load();

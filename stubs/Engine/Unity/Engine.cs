@@ -109,16 +109,18 @@ namespace UnityEngine
 		internal static Component AddComponent(GameObject g, Type type)
 		{
 			Component c = NewComponent(g, type);
-			AutoFill(c);
 			Wake(c);
 			return c;
 		}
 
-		// A loaded scene gives each null public GameObject / Component field a child object carrying it.
+		// A loaded scene gives each null public GameObject / Component field a child object carrying it: a view's at
+		// load, another's just before its first Awake (so fields set while its object is inactive stay). Those made at
+		// Awake wake after it, as a scene's objects wake once all are loaded.
 		static int fillDepth;
-		internal static void AutoFill(Component c)
+		internal static List<GameObject> AutoFill(Component c)
 		{
-			if (fillDepth >= 3) return;
+			List<GameObject> made = new List<GameObject>();
+			if (fillDepth >= 3) return made;
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 			{
 				Type ft = f.FieldType;
@@ -129,16 +131,25 @@ namespace UnityEngine
 				else if (!comp && ft != typeof(GameObject) && ft.IsClass && !ft.IsAbstract && ft != typeof(string) && !typeof(Delegate).IsAssignableFrom(ft) && !typeof(Object).IsAssignableFrom(ft)
 					&& (ft.IsSerializable && ft.Assembly == typeof(Engine).Assembly || ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) && ft.GetConstructor(Type.EmptyTypes) != null)
 					f.SetValue(c, Activator.CreateInstance(ft));
-				if (ft != typeof(GameObject) && !comp) continue;
+				// A type that keeps a static instance of itself is the scene's one object (a manager), not a part: left null.
+				if (ft != typeof(GameObject) && (!comp || Array.Exists(ft.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic), sf => sf.FieldType == ft))) continue;
 				fillDepth++;
 				try
 				{
 					GameObject child = new GameObject(f.Name, c.go.asset);
+					if (!c.go.asset) { child.sleeping = true; made.Add(child); }
 					child.transform.SetParent(c.transform, false);
-					f.SetValue(c, ft == typeof(GameObject) ? (object)child : child.GetComponent(ft) ?? AddComponent(child, ft));
+					if (ft == typeof(GameObject)) f.SetValue(c, child);
+					else
+					{
+						Component part = AddComponent(child, ft);
+						f.SetValue(c, part);
+						AutoFill(part);
+					}
 				}
 				finally { fillDepth--; }
 			}
+			return made;
 		}
 
 		internal static void ActiveChanged(GameObject g, bool was)
@@ -166,7 +177,13 @@ namespace UnityEngine
 			if (!c.awoken)
 			{
 				c.awoken = true;
+				List<GameObject> made = AutoFill(c);
 				Call(c, "Awake");
+				foreach (GameObject child in made)
+				{
+					child.sleeping = false;
+					if (child.activeInHierarchy) Activate(child);
+				}
 			}
 			Behaviour b = c as Behaviour;
 			if (b != null && b.enabled && !b.enabledCalled && !c.destroyed && c.go.activeInHierarchy)

@@ -9,6 +9,7 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool asset;
+		internal bool sleeping;
 		bool active = true;
 		readonly Transform trans;
 
@@ -28,7 +29,7 @@ namespace UnityEngine
 		public Transform transform { get { return trans; } }
 		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
-		public bool activeInHierarchy { get { return !asset && !destroyed && active && (trans.parent == null || trans.parent.go.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return !asset && !sleeping && !destroyed && active && (trans.parent == null || trans.parent.go.activeInHierarchy); } }
 
 		public void SetActive(bool value)
 		{
