@@ -2,6 +2,7 @@
 // and reads input lines: click <object>, type <object> <text>, screen, quit.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
 
@@ -13,7 +14,11 @@ public static class Scene
 	{
 		GameObject provider = new GameObject("GameObjectProvider");
 		provider.AddComponent<GameObjectProvider>();
-		provider.AddComponent<LevelImgColor>();
+		// win-rate colours of the level badge: 90% and over first, under 45% last
+		LevelImgColor levelColor = provider.AddComponent<LevelImgColor>();
+		levelColor.colorList = new Color[12];
+		for (int i = 0; i < 12; i++)
+			levelColor.colorList[i] = new Color(1f, 1f - i / 12f, i / 12f);
 
 		GameObject server = new GameObject("ServerControl");
 		server.SetActive(false);
@@ -22,6 +27,11 @@ public static class Scene
 		control.gradeColor = new Color[] { new Color(1f, 1f, 1f), new Color(0.8f, 0.5f, 0.2f), new Color(0.75f, 0.75f, 0.75f), new Color(1f, 0.84f, 0f), new Color(0.7f, 0.9f, 1f) };
 		control.positionColor = new Color[] { new Color(1f, 1f, 1f), new Color(1f, 0.3f, 0.3f), new Color(0.3f, 1f, 0.3f), new Color(0.3f, 0.3f, 1f), new Color(1f, 1f, 0.3f) };
 		control.chattingMaxLine = 30;
+		// the leaderboard's periods, by the names LeaderboardListControl reads
+		control.rankListData = new RankListData[] { new RankListData { name = "allTime", rankInfo = new List<UserInfo>() }, new RankListData { name = "week", rankInfo = new List<UserInfo>() }, new RankListData { name = "today", rankInfo = new List<UserInfo>() } };
+		control.currentScoreboard = new ScoreboardData[] { new ScoreboardData(), new ScoreboardData() };
+		control.userScoreboardData = new UserScoreboardData { standardData = new List<ScoreboardData>() };
+		control.cardData = new List<CardData> { new CardData(), new CardData(), new CardData(), new CardData(), new CardData(), new CardData() };
 		server.AddComponent<WebViewControl>();
 		server.SetActive(true);
 

@@ -299,7 +299,7 @@ namespace GameServer
 				{
 					{ "roomId", r.Id }, { "roomTitle", r.Title }, { "minUserLevel", r.Level }, { "tableCount", r.Tables.Count },
 					{ "minBettingChip", r.Min }, { "maxBettingChip", r.Max }, { "playerCount", r.Tables.Sum(t => t.Everyone.Count()) },
-					{ "userGrade", r.Grade }, { "eventId", r.EventId }, { "eventImageUrl", "" }, { "eventMobileImageUrl", "" }, { "isLock", u.Level < r.Level },
+					{ "userGrade", r.Grade }, { "eventId", r.EventId }, { "eventImageUrl", "" }, { "eventMobileImageUrl", r.EventId == "" ? "" : "giftbox_" + r.EventId }, { "isLock", u.Level < r.Level },
 				}, out pages);
 			return R(q, "WAS0000", "OK", "pageNumber", Math.Max(1, q.Int("pageNumber")), "totalPage", pages, "roomList", rooms);
 		}
@@ -964,21 +964,13 @@ namespace GameServer
 			return R(q, "WBS0000", "OK", "itemFlag", q.Int("itemFlag"), "purchaseKey", u.PurchaseKey, "items", list);
 		}
 
-		// a purchase needs the key of the last item list and a receipt (signature: store signature, MOL pin or iOS receipt)
+		// a purchase needs a receipt (store signature, MOL pin or iOS receipt) that the store verifies; the stand-in reaches
+		// no store, so no receipt is verified and nothing is credited
 		static Dictionary<string, object> PackBuy(Req q)
 		{
 			User u = q.User;
-			object[] p = State.Packs.FirstOrDefault(x => (string)x[0] == q.Str("itemCode"));
-			string status = p == null || q.Str("purchaseKey") != u.PurchaseKey || q.Str("signature") == "" ? "WCS0002" : "WCS0000";
-			if (status == "WCS0000")
-			{
-				State.Give(u, (int)p[2], (long)p[3]);
-				u.Vip += 1;
-				u.PurchaseKey = State.NewKey();
-				GainExp(u, (int)p[2] == 1 ? (long)p[3] / 1000 : (long)p[3] * 10);
-			}
-			return R(q, status, status == "WCS0002" ? "The purchase could not be verified" : "Thank you for your purchase", "userChip", u.Chips, "userGold", u.Gold,
-				"itemCode", q.Str("itemCode"), "userExperience", u.Exp, "userTotalExperience", u.NeedExp, "userVipPoint", u.Vip, "purchaseKey", u.PurchaseKey);
+			return R(q, "WCS0002", "The purchase could not be verified", "userChip", u.Chips, "userGold", u.Gold, "itemCode", q.Str("itemCode"),
+				"userExperience", u.Exp, "userTotalExperience", u.NeedExp, "userVipPoint", u.Vip, "purchaseKey", u.PurchaseKey);
 		}
 
 		// ---- emoticons ----

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+// A view (prefab) lists a button's delegates by target and method name, as NGUI's inspector does.
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
@@ -10,6 +12,10 @@ public class EventDelegate
 	public MonoBehaviour target;
 	public string methodName;
 	Callback mCallback;
+
+	public EventDelegate()
+	{
+	}
 
 	public EventDelegate(Callback call)
 	{
