@@ -1,5 +1,5 @@
 // The start: the host's part of a Unity player and no more. It creates the first scene's root objects, runs frames
-// and reads input lines: click <object>, type <object> <text>, screen, quit.
+// and reads input lines: click <object or GUI button caption>, type <object> <text>, screen, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -52,6 +52,8 @@ public static class Program
 		}) { IsBackground = true }.Start();
 
 		Scene.Load();
+		// The server test panel (a test scene's object): its GUI.Button captions answer `click <caption>` too.
+		new GameObject("TestServerMainPanel").AddComponent<TestServerMainPanel>();
 		while (true)
 		{
 			Host.Frame();
@@ -68,8 +70,9 @@ public static class Program
 						Console.WriteLine("| " + text);
 					break;
 				case "click":
-					if (words.Length < 2 || !Host.Click(words[1]))
-						Console.WriteLine("no such active object");
+					string name = line.Trim().Substring(5).Trim();
+					if (!Host.Click(name))
+						Host.ClickGui(name);
 					break;
 				case "type":
 					if (words.Length < 3 || !Host.Type(words[1], words[2]))

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// 문장 목록을 한 라벨에 이어 붙인다.
+/// 문장 목록을 한 라벨에 이어 붙인다. 공지 한 줄은 {"type":..., "value":문장} 이다.
 /// </summary>
 public class MTextArrayToString : MonoBehaviour
 {
@@ -12,6 +12,12 @@ public class MTextArrayToString : MonoBehaviour
 
 	public void UpdateText()
 	{
-		label.text = (textLine == null) ? string.Empty : string.Join(separator, textLine.ToArray());
+		label.text = (textLine == null) ? string.Empty : string.Join(separator, textLine.ConvertAll(Text).ToArray());
+	}
+
+	public static string Text(string line)
+	{
+		Dictionary<string, object> item = MiniJSON.Json.Deserialize(line) as Dictionary<string, object>;
+		return item == null ? line : System.Convert.ToString(item["value"]);
 	}
 }

@@ -8,6 +8,12 @@ public class TapToDelayButton : DCTapToAction
 {
 	public float delayTime = 0.5f;
 
+	// shown again: pressable (hiding it stops a delay that was running)
+	public override void DoEnable()
+	{
+		btn.isEnabled = true;
+	}
+
 	public override void buttonAct()
 	{
 		StopAllCoroutines();

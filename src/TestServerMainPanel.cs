@@ -368,13 +368,13 @@ public class TestServerMainPanel : MonoBehaviour {
 			if(GUI.Button(new Rect(120, 160, 100, 30), "Get scoreadd"))
 			{
 				Req_ScoreAdd data = new Req_ScoreAdd();
-				data.clientStatus = Req_PurchaseItemList.ReqCode;
+				data.clientStatus = Req_ScoreAdd.ReqCode;
 				data.requestCode = masterManager.RequestCode;
 				data.securedUserId = masterManager.SID;
 				data.requestDate = Helper.NowDate();
 				
 				
-				masterManager.httpManager.RequestHtml(Req_PurchaseItemList.TargetUrl, data.WriteToJson(), delegate(string json) {
+				masterManager.httpManager.RequestHtml(Req_ScoreAdd.TargetUrl, data.WriteToJson(), delegate(string json) {
 					Res_ScoreAdd res = new Res_ScoreAdd();
 					res.ReadFromJson(json);
 					

@@ -24,6 +24,6 @@ public class TextScrollAnim : MonoBehaviour
 
 		elapsed = 0f;
 		index = (index + 1) % textLine.Count;
-		label.text = textLine[index];
+		label.text = MTextArrayToString.Text(textLine[index]);
 	}
 }

@@ -672,7 +672,7 @@ namespace GameServer
 			long share = jackpot && bettors.Count > 0 ? State.JackpotPool / 10 / bettors.Count : 0;
 			if (jackpot)
 			{
-				t.JackpotCards = string.Join(",", t.P[0], t.P[1], t.B[0], t.B[1]);
+				t.JackpotCards = string.Join(" ", t.P[0], t.P[1], t.B[0], t.B[1]);
 			}
 			var staked = new Dictionary<User, long>();
 			foreach (User u in bettors)

@@ -65,7 +65,7 @@ namespace GameServer
 			public string Code { get { return Str("clientStatus"); } }
 		}
 
-		const long BonusChips = 2000, SendChips = 1000, InviteChips = 1000, NoteCost = 1, NotePrice = 50, LuckyFee = 5, EmoticonFee = 100;
+		const long BonusChips = 2000, SendChips = 1000, InviteChips = 1000, NoteCost = 1, NotePrice = 10, LuckyFee = 5, EmoticonFee = 100;
 		static readonly TimeSpan BonusEvery = TimeSpan.FromMinutes(10);
 
 		public static void Map(WebApplication app)
@@ -223,7 +223,7 @@ namespace GameServer
 			await Send(ctx, R(q, "AAS0013", "Signed out"));
 		}
 
-		// "alive" while the session lives; a cookie of an ended session answers "AAS0011"
+		// "alive" while the session lives; a cookie of an ended session answers "expired" (plain text, as "alive": no status)
 		static Task Heartbeat(HttpContext ctx)
 		{
 			string cookie = ctx.Request.Cookies["JSESSIONID"];
@@ -232,7 +232,7 @@ namespace GameServer
 			{
 				ended = !string.IsNullOrEmpty(cookie) && State.ByCookie(cookie) == null;
 			}
-			return ended ? Send(ctx, R(new Req { Body = Parse("{}") }, "AAS0011", "Your session has ended.")) : ctx.Response.WriteAsync("alive");
+			return ctx.Response.WriteAsync(ended ? "expired" : "alive");
 		}
 
 		// ---- profile, settings ----
@@ -642,6 +642,15 @@ namespace GameServer
 		{
 			User me = q.User;
 			string friend = q.Str("friendSocialId");
+			// after a Facebook app request the client sends base64(its securedUserId + the friend's id)
+			try
+			{
+				string plain = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(friend));
+				friend = me.Sid != "" && plain.StartsWith(me.Sid) ? plain.Substring(me.Sid.Length) : friend;
+			}
+			catch (FormatException)
+			{
+			}
 			string status = friend == "" ? "EKS0002" : me.Invited.Contains(friend) ? "EKS0001" : "EKS0000";
 			if (status == "EKS0000")
 			{

@@ -35,13 +35,15 @@ namespace UnityEngine
 			return found;
 		}
 
-		// As NGUI's camera: the button's onClick delegates, then OnClick to the object's components.
+		// As NGUI's camera: OnPress(true) and OnPress(false) (a tap), the button's onClick delegates, then OnClick.
 		public static bool Click(string objectName)
 		{
 			GameObject g = Named(objectName);
 			if (g == null) return false;
 			UIButton button = g.GetComponent<UIButton>();
 			if (button != null && !button.isEnabled) return false;
+			g.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			g.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 			if (button != null) Safe(() => EventDelegate.Execute(button.onClick));
 			g.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 			return true;

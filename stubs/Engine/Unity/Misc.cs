@@ -96,17 +96,34 @@ namespace UnityEngine
 		public float Evaluate(float time) { return time; }
 	}
 
+	// No clips are played. The entry state's animation events (functions a view lists) are sent when it is enabled.
 	public class Animator : Behaviour
 	{
+		public string[] events = new string[0];
+
 		public void SetTrigger(string name) { }
+
+		void OnEnable()
+		{
+			foreach (string e in events) gameObject.SendMessage(e, null, SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 	public class AudioSource : Behaviour { }
 
-	// Legacy animation: clips are not played here. QueueMode is the client's own enum.
+	// Legacy animation: clips are not played here; Play sends the clip's animation events (a view lists them as
+	// "clip/function"). QueueMode is the client's own enum.
 	public class Animation : Behaviour
 	{
-		public bool Play(string animation) { return true; }
+		public string[] events = new string[0];
+
+		public bool Play(string animation)
+		{
+			foreach (string e in events)
+				if (e.StartsWith(animation + "/")) gameObject.SendMessage(e.Substring(animation.Length + 1), null, SendMessageOptions.DontRequireReceiver);
+			return true;
+		}
+
 		public void PlayQueued(string animation, QueueMode queue) { }
 	}
 

@@ -1,0 +1,130 @@
+using System;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+using Player = SocialTests.Player;
+
+// Jobs 15, 16 and 20: the leaderboard, the jackpot list and the jackpot event at a table, profiles. No screen of the
+// first commit opens the leaderboard or the jackpot list: the tests open them by name as GameObjectProvider's callers do.
+public class ProfileTests
+{
+	static LeaderboardEntity Ranked(string name)
+	{
+		return Player.Shown<LeaderboardEntity>("leaderboard").FirstOrDefault(e => e.userName.text == name);
+	}
+
+	[Fact]
+	public void Leaderboard_PeriodsAndPages_StopAtTheLastPage()
+	{
+		Client.SignIn();
+		for (int i = 1; i <= 11; i++)
+			Player.SignIn("h10-rank" + i);
+		int pages;
+		lock (State.Gate)
+			pages = (State.Users.Count + 4) / 5;
+		LeaderboardListControl board = GameObjectProvider.Instance.GetObject("leaderboard").GetComponent<LeaderboardListControl>();
+		GameObjectProvider.Instance.StartupObject("leaderboard");
+		Assert.True(Client.Until(() => board.pageNum_Label.text == "1 / " + pages && Client.Shows("1st")), "the first page is not shown");
+		for (int page = 2; page <= pages; page++)
+		{
+			Assert.True(Client.Until(() => board.nextButton.activeSelf), "no next page after " + (page - 1));
+			Player.Press(board.nextButton);
+			Assert.Equal(page + " / " + pages, board.pageNum_Label.text);
+		}
+		Assert.True(Client.Until(() => !board.nextPageLoadingWheel.activeSelf));
+		Assert.False(board.nextButton.activeSelf);
+		Assert.True(board.prevButton.activeSelf);
+
+		Player.Click("buttonAct_week");
+		Assert.True(Client.Until(() => board.startRankType == 1 && board.pageNum_Label.text == "1 / " + pages), "the week's board is not shown");
+		Assert.True(Client.Shows("1st"));
+		GameObjectProvider.Instance.QuitObject("leaderboard");
+	}
+
+	[Fact]
+	public void Profiles_MineAndAnothersFromTheLeaderboard_AndMyGameInfo()
+	{
+		Client.SignIn();
+		User me = Player.Me;
+		Player.SignIn("h10-jo");
+		LeaderboardListControl board = GameObjectProvider.Instance.GetObject("leaderboard").GetComponent<LeaderboardListControl>();
+		GameObjectProvider.Instance.StartupObject("leaderboard");
+		Assert.True(Client.Until(() => board.pageNum_Label.text.StartsWith("1 /") && Client.Shows("1st")), "the first page is not shown");
+		// my entry, on the page that my chips put me
+		while (Ranked(me.Name) == null && board.nextButton.activeSelf)
+		{
+			Player.Press(board.nextButton);
+			Client.Until(() => !board.nextPageLoadingWheel.activeSelf);
+		}
+		Assert.True(Client.Until(() => Ranked(me.Name) != null), "I am not on the leaderboard");
+		Player.Press(Ranked(me.Name).gameObject);
+		MyProfileControl mine = GameObjectProvider.Instance.GetObject("myProfile").GetComponent<MyProfileControl>();
+		Assert.True(Client.Until(() => mine.chipLabel.text == "C" + me.Chips.ToString("N0")), "my chips are not shown");
+		Assert.True(Client.Shows("Lv. " + me.Level + "      " + me.Name));
+		GameObjectProvider.Instance.QuitObject("myProfile");
+
+		LeaderboardEntity other = Player.Shown<LeaderboardEntity>("leaderboard").First(e => e.userName.text != me.Name);
+		string name = other.userName.text;
+		Player.Press(other.gameObject);
+		Assert.True(Client.Until(() => Client.Shows("Lv. 1      " + name)), "their profile is not shown");
+		GameObjectProvider.Instance.QuitObject("userProfile");
+		GameObjectProvider.Instance.QuitObject("leaderboard");
+
+		// the lobby's message count comes from the user game info
+		Player.SignIn("h10-kim").Ask("message/send", "\"targetUser\":" + me.Id + ",\"messageDesc\":\"h10 count me\"");
+		GameControl.Instance.EventState("FRIEND_LIST");
+		GameControl.Instance.EventState("LOBBY");
+		SubMenuControl menu = GameObjectProvider.Instance.GetObject("subMenu").GetComponent<SubMenuControl>();
+		Assert.True(Client.Until(() => menu.messageCountLabel.text == me.Messages.Count(m => !m.Read).ToString()), "the message count is not shown");
+	}
+
+	[Fact]
+	public void Profile_OfAnUnknownUser_ShowsTheServersError()
+	{
+		Client.SignIn();
+		Player.Close("messagePop");
+		GameObjectProvider.Instance.StartupObject("userProfile", "999999");
+		Assert.True(Client.Until(() => Client.Shows("No such user")), "the error is not shown");
+		Player.Close("messagePop");
+		GameObjectProvider.Instance.QuitObject("userProfile");
+	}
+
+	[Fact]
+	public void Jackpot_TwoPairsInARound_ShowTheEventAtTheTableAndInTheList()
+	{
+		Client.SignIn();
+		Player gus = Player.SignIn("h10-gus");
+		Table table = State.FindTable("T_1005");
+		gus.Send("\"clientStatus\":\"GJC0000\",\"tableId\":\"T_1005\"");
+		gus.Send("\"clientStatus\":\"GSC0000\",\"chairNumber\":1");
+		ServerControl.Instance.SocketGameJoin(table.Id, false, data => GameControl.Instance.EventState("QUICKSTART"));
+		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.GameMain));
+		gus.Send("\"clientStatus\":\"GTC0000\"");
+		Assert.True(Client.Until(() => { lock (State.Gate) return table.State == "BET_START"; }));
+		// the next hand from the shoe: player 5s 5d, banker Kh Kc
+		lock (State.Gate)
+			table.Shoe.AddRange(new[] { "Kc", "5d", "Kh", "5s" });
+		gus.Send("\"clientStatus\":\"GBC0000\",\"betType\":\"Player\",\"betChip\":100");
+		Assert.True(Client.Until(() => GameObject.Find("jackpotEventInGame") != null, 40f), "the jackpot event is not shown");
+		long won = (long)State.JackpotWins[0]["giftChip"];
+		Assert.True(Client.Shows("S-5D-5H-KC-K"));
+		Assert.True(Client.Shows(won.ToString("N0")));
+		GameControl.Instance.NaviBackState();
+		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.TitleDraw));
+		gus.Leave();
+
+		JackpotEventControl list = GameObjectProvider.Instance.GetObject("jackpotEvent").GetComponent<JackpotEventControl>();
+		GameObjectProvider.Instance.StartupObject("jackpotEvent");
+		Assert.True(Client.Until(() => list.jackpotList != null && list.jackpotList.Count > 0), "the jackpot list is empty");
+		Assert.Equal(gus.Id.ToString(), list.jackpotList[0].userID);
+		Assert.True(Client.Shows(gus.User.Name));
+		Assert.True(Client.Shows("S-5D-5H-KC-K"));
+		// my buddies' jackpots: gus is not a buddy
+		Player.Click("ButtonActTapBuddyPlayer");
+		Assert.True(Client.Until(() => list.listType == 1 && list.jackpotList != null));
+		Assert.DoesNotContain(list.jackpotList, r => r.userID == gus.Id.ToString());
+		Assert.Equal(list.jackpotList.Count == 0, list.noDataObj.activeSelf);
+		GameObjectProvider.Instance.QuitObject("jackpotEvent");
+	}
+}

@@ -1,0 +1,405 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Net.WebSockets;
+using System.Text;
+using System.Text.Json;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+// Jobs 7, 8 and 9: buddies, inviting Facebook friends, the mailbox. No screen of the first commit opens the friend
+// list or the mailbox (GameControl's "FRIEND_LIST" has no caller): the tests open them as GameControl and
+// GameObjectProvider's callers do.
+public class SocialTests
+{
+	// Another player: signs in through the server's own HTTP API and acts there as another client would.
+	public class Player
+	{
+		static readonly HttpClient http = new HttpClient();
+		public long Id;
+		public string Sid;
+		ClientWebSocket socket;
+
+		public static Player SignIn(string socialId)
+		{
+			JsonElement r = Post("socialsignin", "{\"socialId\":\"" + socialId + "\"}");
+			return new Player { Id = r.GetProperty("userId").GetInt64(), Sid = r.GetProperty("securedUserId").GetString() };
+		}
+
+		public User User { get { return State.Find(Id); } }
+
+		public static User Me { get { return State.Find(ServerControl.Instance.masterManager.UID); } }
+
+		static JsonElement Post(string path, string json)
+		{
+			string text = http.PostAsync(State.HttpUrl + "/" + path, new StringContent(json)).Result.Content.ReadAsStringAsync().Result;
+			return JsonDocument.Parse(text).RootElement;
+		}
+
+		// an HTTP request of this player: the given fields and its securedUserId
+		public string Ask(string path, string fields)
+		{
+			return Post(path, "{\"securedUserId\":\"" + Sid + "\"," + fields + "}").GetProperty("serverStatus").GetString();
+		}
+
+		// a game socket message of this player (the socket opens at the first, Leave closes it)
+		public void Send(string fields)
+		{
+			if (socket == null)
+			{
+				socket = new ClientWebSocket();
+				socket.Options.SetRequestHeader("secureId", Sid);
+				socket.ConnectAsync(new Uri(State.WsUrl), CancellationToken.None).Wait();
+			}
+			byte[] bytes = Encoding.UTF8.GetBytes("{\"securedUserId\":\"" + Sid + "\",\"requestCode\":\"x\"," + fields + "}");
+			socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
+		}
+
+		public void Leave()
+		{
+			socket.Abort();
+		}
+
+		// the active components of that kind in a window
+		public static List<T> Shown<T>(string window) where T : Component
+		{
+			List<T> list = new List<T>();
+			Collect(GameObjectProvider.Instance.GetObject(window).transform, list);
+			return list;
+		}
+
+		static void Collect<T>(Transform t, List<T> list) where T : Component
+		{
+			if (!t.gameObject.activeInHierarchy)
+				return;
+			T c = t.GetComponent<T>();
+			if (c != null)
+				list.Add(c);
+			foreach (Transform child in t)
+				Collect(child, list);
+		}
+
+		// a click on that button, as NGUI's camera sends it
+		public static void Press(GameObject button)
+		{
+			Assert.True(button.activeInHierarchy && button.GetComponent<UIButton>().isEnabled, button.name + " cannot be clicked");
+			EventDelegate.Execute(button.GetComponent<UIButton>().onClick);
+		}
+
+		public static void Click(string name)
+		{
+			Assert.True(Host.Click(name), name + " cannot be clicked");
+		}
+
+		// closes every open window of that name, as its close button does
+		public static void Close(string name)
+		{
+			for (GameObject g; (g = GameObject.Find(name)) != null; )
+				g.SetActive(false);
+		}
+	}
+
+	static BuddyEntity Buddy(Player p)
+	{
+		return Player.Shown<BuddyEntity>("friendList").FirstOrDefault(b => b.userInfo.userID == p.Id.ToString());
+	}
+
+	static MessageEntity Message(string text)
+	{
+		return Player.Shown<MessageEntity>("messageList").FirstOrDefault(m => m.messageContents.text.Contains(text));
+	}
+
+	static void OpenFriendList()
+	{
+		GameControl.Instance.EventState("LOBBY");
+		GameControl.Instance.EventState("FRIEND_LIST");
+	}
+
+	static void OpenMailbox()
+	{
+		Player.Close("messageList");
+		GameObjectProvider.Instance.StartupObject("messageList");
+	}
+
+	static void Unfriend(User a, User b)
+	{
+		lock (State.Gate)
+		{
+			a.Buddies.Remove(b.Id);
+			b.Buddies.Remove(a.Id);
+		}
+	}
+
+	[Fact]
+	public void Buddy_AcceptedFromTheMailbox_IsListedGetsChipsOnceADayAndIsDeleted()
+	{
+		Client.SignIn();
+		Player ann = Player.SignIn("h10-ann");
+		Assert.Equal("WPS0000", ann.Ask("buddy/modify", "\"targetUser\":" + Player.Me.Id + ",\"actionCode\":1"));
+		OpenMailbox();
+		Assert.True(Client.Until(() => Message(ann.User.Name + " wants to be your buddy") != null), "the request is not in the mailbox");
+		Player.Press(Message(ann.User.Name + " wants to be your buddy").acceptButton.gameObject);
+		Assert.True(Client.Until(() => Host.ScreenText().Contains(ann.User.Name + " wants to be your buddy.")), "the request's sender is not shown");
+		Player.Click("ButtonActYes");
+		Assert.True(Client.Until(() => Player.Me.Buddies.Contains(ann.Id)));
+		Player.Close("confirmBuddyDlg");
+		Player.Close("messageList");
+
+		OpenFriendList();
+		Assert.True(Client.Until(() => Buddy(ann) != null), "the buddy is not listed");
+		Assert.True(Client.Shows(ann.User.Name));
+		long chips = Player.Me.Chips;
+		Player.Press(Buddy(ann).sendButtonObj.gameObject);
+		Assert.True(Client.Until(() => !Buddy(ann).sendButtonObj.isEnabled), "the send button stays");
+		Assert.Equal(chips - 1000, Player.Me.Chips);
+		Assert.Contains(ann.User.Messages, m => m.From == Player.Me.Id && m.GiftType == 1);
+		// the buddy's profile: chips were sent today
+		Player.Press(Buddy(ann).gameObject);
+		UserProfileControl profile = GameObjectProvider.Instance.GetObject("userProfile").GetComponent<UserProfileControl>();
+		Assert.True(Client.Until(() => Client.Shows("Lv. 1      " + ann.User.Name) && profile.sendMsgBtn.activeSelf), "the buddy's profile is not shown");
+		Assert.False(profile.sendChipBtn.isEnabled);
+		GameObjectProvider.Instance.QuitObject("userProfile");
+
+		Player.Press(Buddy(ann).transform.Find("ButtonActDelete").gameObject);
+		Player.Click("ButtonActYes");
+		FriendListControl list = GameObjectProvider.Instance.GetObject("friendList").GetComponent<FriendListControl>();
+		Assert.True(Client.Until(() => list.friendListData != null && Buddy(ann) == null), "the deleted buddy is still listed");
+		Assert.DoesNotContain(ann.Id, Player.Me.Buddies);
+		Player.Close("deletetBuddy");
+		GameControl.Instance.EventState("LOBBY");
+	}
+
+	[Fact]
+	public void Buddy_RequestAndMessageFromAProfile_ReachTheirMailbox()
+	{
+		Client.SignIn();
+		Player bob = Player.SignIn("h10-bob");
+		// the profile of another user, opened as the leaderboard's and the buddy list's entries do
+		GameObjectProvider.Instance.StartupObject("userProfile", bob.Id.ToString());
+		Assert.True(Client.Until(() => Client.Shows("Lv. 1      " + bob.User.Name)), "the profile is not shown");
+		Player.Click("requestBuddyBtn");
+		Player.Click("ButtonActYes");
+		Assert.True(Client.Until(() => !GameObjectProvider.Instance.GetObject("userProfile").GetComponent<UserProfileControl>().requestBuddyBtn.activeSelf));
+		Assert.Contains(bob.User.Messages, m => m.RequestType == 1 && m.From == Player.Me.Id);
+
+		Player.Click("sendMsgBtn");
+		Assert.True(Host.Type("messageInput", "h10 says hello"));
+		Player.Click("ButtonActYes");
+		Assert.True(Client.Until(() => bob.User.Messages.Any(m => m.Text == "h10 says hello")), "the message did not arrive");
+		Player.Close("requestBuddy");
+		GameObjectProvider.Instance.QuitObject("userProfile");
+
+		// bob accepts: I see him in my list
+		long request = bob.User.Messages.First(m => m.RequestType == 1).Id;
+		Assert.Equal("CMS0000", bob.Ask("message/confirm", "\"clientStatus\":\"CMC0000\",\"id\":" + request));
+		OpenFriendList();
+		Assert.True(Client.Until(() => Buddy(bob) != null), "the buddy is not listed");
+		Unfriend(Player.Me, bob.User);
+		GameControl.Instance.EventState("LOBBY");
+	}
+
+	[Fact]
+	public void Buddy_AtATable_MoveJoinsTheirTable()
+	{
+		Client.SignIn();
+		Player cid = Player.SignIn("h10-cid");
+		lock (State.Gate)
+		{
+			Player.Me.Buddies.Add(cid.Id);
+			cid.User.Buddies.Add(Player.Me.Id);
+		}
+		cid.Send("\"clientStatus\":\"GJC0000\",\"tableId\":\"T_1002\"");
+		Assert.True(Client.Until(() => cid.User.Table != null));
+		OpenFriendList();
+		Assert.True(Client.Until(() => Buddy(cid) != null && Buddy(cid).moveBtnObj.activeSelf), "the buddy is not shown online");
+		Player.Press(Buddy(cid).moveBtnObj);
+		Assert.True(Client.Until(() => Client.Shows("Table T_1002(100/10K)")), "the buddy's table is not shown");
+		Player.Click("ButtonActYes");
+		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.GameMain), "the table was not reached");
+		Assert.Equal("T_1002", Player.Me.Table.Id);
+
+		Player.Close("moveBuddy");
+		GameControl.Instance.NaviBackState();
+		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.FriendList), "the friend list was not reached back");
+		GameControl.Instance.EventState("LOBBY");
+		cid.Leave();
+		Unfriend(Player.Me, cid.User);
+	}
+
+	[Fact]
+	public void FriendList_EmptyThenPaged_StopsAtTheLastPage()
+	{
+		Client.SignIn();
+		User me = Player.Me;
+		foreach (long id in me.Buddies.ToList())
+			Unfriend(me, State.Find(id));
+		FriendListControl list = GameObjectProvider.Instance.GetObject("friendList").GetComponent<FriendListControl>();
+		OpenFriendList();
+		Assert.True(Client.Until(() => list.friendListData != null));
+		Assert.True(list.noDataObj.activeSelf);
+		Assert.Equal("0 / 0", list.pageNum_Label.text);
+
+		List<User> buddies = Enumerable.Range(1, 11).Select(i => Player.SignIn("h10-page" + i).User).ToList();
+		lock (State.Gate)
+		{
+			foreach (User b in buddies)
+			{
+				me.Buddies.Add(b.Id);
+				b.Buddies.Add(me.Id);
+			}
+		}
+		OpenFriendList();
+		Assert.True(Client.Until(() => list.pageNum_Label.text == "1 / 3" && list.nextButton.activeSelf));
+		Player.Press(list.nextButton);
+		Assert.True(Client.Until(() => list.friendListData.Count == 11), "the third page was not loaded");
+		Assert.Equal("2 / 3", list.pageNum_Label.text);
+		Player.Press(list.nextButton);
+		Assert.Equal("3 / 3", list.pageNum_Label.text);
+		Assert.False(list.nextButton.activeSelf);
+		Assert.True(list.prevButton.activeSelf);
+		foreach (User b in buddies)
+			Unfriend(me, b);
+		GameControl.Instance.EventState("LOBBY");
+	}
+
+	[Fact]
+	public void Invite_AFacebookFriend_PaysThePrizeOnce()
+	{
+		Client.SignIn();
+		Player.SignIn("h10-dee");
+		Player.Click("buttonAct_invite");
+		Assert.True(Client.Until(() => GameObject.Find("invite1") != null), "the invite list is not shown");
+		int invited = Player.Me.Invited.Count;
+		long chips = Player.Me.Chips;
+		Player.Click("invite1");
+		Assert.True(Client.Until(() => GameObject.Find("invitePrize") != null), "the invite prize is not shown");
+		Assert.Equal(chips + 1000, Player.Me.Chips);
+		Assert.Equal(invited + 1, Player.Me.Invited.Count);
+		Assert.True(Client.Shows("C" + Player.Me.Chips.ToString("N0")), "my chips are not updated");
+		Player.Close("invitePrize");
+
+		Player.Click("invite1");
+		Assert.True(Client.Until(() => Client.Shows("Already invited")), "the second invitation is not refused");
+		Assert.Equal(chips + 1000, Player.Me.Chips);
+		Player.Close("messagePop");
+		GameControl.Instance.EventState("LOBBY");
+	}
+
+	[Fact]
+	public void Mailbox_GiftsAndMessages_AreAcceptedRefusedReadAndDeleted()
+	{
+		Client.SignIn();
+		User me = Player.Me;
+		Player eve = Player.SignIn("h10-eve"), fay = Player.SignIn("h10-fay");
+		lock (State.Gate)
+		{
+			me.Buddies.Add(eve.Id);
+			eve.User.Buddies.Add(me.Id);
+		}
+		Assert.Equal("EYS0000", eve.Ask("sendchip/senduserchip", "\"targetUser\":" + me.Id));
+		Assert.Equal("EYS0000", fay.Ask("sendchip/senduserchip", "\"targetUser\":" + me.Id));
+		Assert.Equal("EZS1000", eve.Ask("item/store", "\"itemCode\":\"I_1000039\""));
+		Assert.Equal("ERS1000", eve.Ask("check/make", "\"itemCode\":\"I_1000036\""));
+		Assert.Equal("ERS2000", eve.Ask("check/send", "\"itemCode\":\"I_1000036\",\"targetUser\":" + me.Id));
+		Assert.Equal("SIS0000", eve.Ask("message/send", "\"targetUser\":" + me.Id + ",\"messageDesc\":\"h10 hello\""));
+		OpenMailbox();
+		Assert.True(Client.Until(() => Message("h10 hello") != null), "the messages are not listed");
+
+		// chips from a buddy: accepted in the gift's dialog
+		long chips = me.Chips;
+		Player.Press(Message(eve.User.Name + " sent you chips").acceptButton.gameObject);
+		Assert.True(Client.Until(() => Host.ScreenText().Contains(eve.User.Name + " sent you 1000Chips.")), "the gift is not shown");
+		Player.Click("ButtonActYes");
+		Assert.True(Client.Until(() => me.Chips == chips + 1000));
+		Player.Close("confirmItemDlg");
+
+		// an item (a check): accepted at once
+		Player.Press(Message(eve.User.Name + " sent you a check").acceptButton.gameObject);
+		Assert.True(Client.Until(() => State.Count(me.Checks, "I_1000036") > 0), "the check was not received");
+
+		// chips from another: refused
+		Player.Press(Message(fay.User.Name + " sent you chips").refuseButton.gameObject);
+		Player.Click("ButtonActRefusal");
+		Assert.True(Client.Until(() => Message(fay.User.Name + " sent you chips") == null && Message("h10 hello") != null), "the refused gift is still listed");
+		Assert.Equal(chips + 1000, me.Chips);
+		Player.Close("refuseItemDlg");
+
+		// a message: read, then deleted
+		Assert.False(Message("h10 hello").deleteButton.isEnabled);
+		Player.Press(Message("h10 hello").transform.Find("buttonAct_contents").gameObject);
+		Assert.True(Client.Until(() => Host.ScreenText().Contains("h10 hello")), "the message is not shown");
+		Player.Click("ButtonActYes");
+		Assert.True(Client.Until(() => Message("h10 hello") != null && Message("h10 hello").deleteButton.isEnabled), "the message is not read");
+		Player.Close("confirmMessage");
+		Player.Press(Message("h10 hello").deleteButton.gameObject);
+		Player.Click("ButtonActYes");
+		Assert.True(Client.Until(() => Message("h10 hello") == null && Message(eve.User.Name + " sent you a check") != null), "the deleted message is still listed");
+		Assert.DoesNotContain(me.Messages, m => m.Text == "h10 hello");
+		Player.Close("deleteMessage");
+		Player.Close("messagePop");
+
+		// the notices' tab: the welcome gift
+		Player.Click("ButtonActNoticeTab");
+		Assert.True(Client.Until(() => Message("Welcome! Here are some chips to start.") != null), "the notices are not listed");
+		Player.Close("messageList");
+		Unfriend(me, eve.User);
+	}
+
+	[Fact]
+	public void ErrorStatuses_OfChipsAndMessages_AreShownInAMessagePop()
+	{
+		Client.SignIn();
+		Player hal = Player.SignIn("h10-hal");
+		bool? done = null;
+		ServerControl.Instance.SendUserChipMessage(hal.Id.ToString(), false, ok => done = ok);
+		Assert.True(Client.Until(() => done == true));
+		ServerControl.Instance.SendUserChipMessage(hal.Id.ToString(), false, ok => done = ok);
+		Assert.True(Client.Until(() => done == false));
+		Assert.True(Client.Shows("You already sent chips today"));
+		Player.Close("messagePop");
+
+		ServerControl.Instance.SendPostMessage("999999", "h10 to nobody", ok => done = ok);
+		Assert.True(Client.Until(() => Client.Shows("No such user")), "the error is not shown");
+		Assert.False(done);
+		Player.Close("messagePop");
+	}
+
+	[Fact]
+	public void NoteBox_Full_ShowsTheFullNoteWindow()
+	{
+		Client.SignIn();
+		User me = Player.Me;
+		Player ivy = Player.SignIn("h10-ivy");
+		Table table = State.FindTable("T_2002");
+		ivy.Send("\"clientStatus\":\"GJC0000\",\"tableId\":\"T_2002\"");
+		ivy.Send("\"clientStatus\":\"GSC0000\",\"chairNumber\":1");
+		ivy.Send("\"clientStatus\":\"GTC0000\"");
+		Assert.True(Client.Until(() => table.Scores.Count > 0), "no round was played");
+		ServerControl.Instance.SocketGameJoin(table.Id, false, data => GameControl.Instance.EventState("QUICKSTART"));
+		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.GameMain));
+		List<Note> kept;
+		lock (State.Gate)
+		{
+			kept = me.Notes.ToList();
+			while (me.Notes.Count < me.NoteSize)
+				me.Notes.Add(new Note { SetId = -me.Notes.Count - 1 });
+		}
+		GameObjectProvider.Instance.InstancePrefabNGUI("buyScore");
+		Player.Click("ButtonActBuyItem");
+		Assert.True(Client.Until(() => GameObject.Find("noteIsFull") != null), "the full note window is not shown");
+		Assert.Equal("[eeaaff]Table[-] T_2002", GameObject.Find("noteIsFull").GetComponent<NoteIsFullControl>().tableName.text);
+		lock (State.Gate)
+		{
+			me.Notes.Clear();
+			me.Notes.AddRange(kept);
+		}
+		Player.Close("noteIsFull");
+		Player.Close("buyScore");
+		GameControl.Instance.NaviBackState();
+		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.TitleDraw));
+		ivy.Leave();
+	}
+}
