@@ -47,9 +47,9 @@ public class LobbyTests : IDisposable
 	public void RoomList_SortsByGradeUsersAndBetting()
 	{
 		Client.SignIn();
-		using (OtherPlayer other = new OtherPlayer("h9-other"))
+		using (Player other = Player.SignIn("h9-other"))
 		{
-			other.Send("GJC0000", "T_2001");	// one player in the Bronze room
+			other.Send("\"clientStatus\":\"GJC0000\",\"tableId\":\"T_2001\"");	// one player in the Bronze room
 			Assert.True(Client.Until(() => Before("Beginner", "Diamond")));
 			Assert.True(Host.Click("ButtonActGrade"));
 			Assert.True(Client.Until(() => Before("Beginner", "Diamond")), "grade, ascending");
@@ -68,14 +68,14 @@ public class LobbyTests : IDisposable
 	public void TableList_ShowsTheTablesSeats_AndATablesDetail()
 	{
 		Client.SignIn();
-		using (OtherPlayer other = new OtherPlayer("h9-other"))
+		using (Player other = Player.SignIn("h9-other"))
 		{
-			other.Send("GJC0000", "T_1002");
-			other.Send("GSC0000", "T_1002");
+			other.Send("\"clientStatus\":\"GJC0000\",\"tableId\":\"T_1002\"");
+			other.Send("\"clientStatus\":\"GSC0000\",\"tableId\":\"T_1002\",\"chairNumber\":0");
 			EnterRoom("Beginner");
 			Assert.True(Client.Until(() => Client.Shows("[F][E][E][E][E]")), "the seated player is not in the list");
 			Assert.True(Client.Until(() => Host.Click(TableEntry("T_1002"))));
-			Assert.True(Client.Until(() => Client.Shows(other.Name) && Client.Shows("10K")), "the table's detail is not on screen");
+			Assert.True(Client.Until(() => Client.Shows(other.User.Name) && Client.Shows("10K")), "the table's detail is not on screen");
 			Assert.True(Host.Click("closeButton"));
 		}
 		BackToLobby();

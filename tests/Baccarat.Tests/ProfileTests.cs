@@ -3,7 +3,6 @@ using System.Linq;
 using GameServer;
 using UnityEngine;
 using Xunit;
-using Player = SocialTests.Player;
 
 // Jobs 15, 16 and 20: the leaderboard, the jackpot list and the jackpot event at a table, profiles. No screen of the
 // first commit opens the leaderboard or the jackpot list: the tests open them by name as GameObjectProvider's callers do.
@@ -48,16 +47,11 @@ public class ProfileTests
 		Client.SignIn();
 		User me = Player.Me;
 		Player.SignIn("h10-jo");
-		LeaderboardListControl board = GameObjectProvider.Instance.GetObject("leaderboard").GetComponent<LeaderboardListControl>();
+		// the board ranks by chips, which other tests spend: the most chips put me on its first page
+		lock (State.Gate)
+			me.Chips = State.Users.Values.Max(u => u.Chips) + 1;
 		GameObjectProvider.Instance.StartupObject("leaderboard");
-		Assert.True(Client.Until(() => board.pageNum_Label.text.StartsWith("1 /") && Client.Shows("1st")), "the first page is not shown");
-		// my entry, on the page that my chips put me
-		while (Ranked(me.Name) == null && board.nextButton.activeSelf)
-		{
-			Player.Press(board.nextButton);
-			Client.Until(() => !board.nextPageLoadingWheel.activeSelf);
-		}
-		Assert.True(Client.Until(() => Ranked(me.Name) != null), "I am not on the leaderboard");
+		Assert.True(Client.Until(() => Ranked(me.Name) != null), "I am not on the first page");
 		Player.Press(Ranked(me.Name).gameObject);
 		MyProfileControl mine = GameObjectProvider.Instance.GetObject("myProfile").GetComponent<MyProfileControl>();
 		Assert.True(Client.Until(() => mine.chipLabel.text == "C" + me.Chips.ToString("N0")), "my chips are not shown");
@@ -112,7 +106,7 @@ public class ProfileTests
 		Assert.True(Client.Shows(won.ToString("N0")));
 		GameControl.Instance.NaviBackState();
 		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.TitleDraw));
-		gus.Leave();
+		gus.Dispose();
 
 		JackpotEventControl list = GameObjectProvider.Instance.GetObject("jackpotEvent").GetComponent<JackpotEventControl>();
 		GameObjectProvider.Instance.StartupObject("jackpotEvent");

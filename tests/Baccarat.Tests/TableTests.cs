@@ -1,41 +1,6 @@
 using System;
-using System.Net.Http;
-using System.Net.WebSockets;
-using System.Text;
-using System.Text.Json;
-using System.Threading;
 using UnityEngine;
 using Xunit;
-
-// Another player, as a second client would be: signed in over HTTP, at a table through its own game socket.
-public sealed class OtherPlayer : IDisposable
-{
-	readonly ClientWebSocket socket = new ClientWebSocket();
-	readonly string sid;
-	public readonly string Name;
-
-	public OtherPlayer(string socialId)
-	{
-		string url = Environment.GetEnvironmentVariable("BACCARAT_SERVER_URL");
-		string answer = new HttpClient().PostAsync(url + "socialsignin", new StringContent("{\"socialId\":\"" + socialId + "\"}")).Result.Content.ReadAsStringAsync().Result;
-		JsonElement json = JsonDocument.Parse(answer).RootElement;
-		sid = json.GetProperty("securedUserId").GetString();
-		Name = "Player" + json.GetProperty("userId").GetInt64();
-		socket.ConnectAsync(new Uri(url.Replace("http", "ws") + "websocket"), CancellationToken.None).Wait();
-	}
-
-	// a game socket request: GJC0000 join, GSC0000 sit, SDC0000 chat
-	public void Send(string code, string tableId, string chat = "")
-	{
-		string json = JsonSerializer.Serialize(new { clientStatus = code, requestCode = "", securedUserId = sid, tableId, chairNumber = 0, chatMessage = chat });
-		socket.SendAsync(Encoding.UTF8.GetBytes(json), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
-	}
-
-	public void Dispose()
-	{
-		socket.Abort();
-	}
-}
 
 // Jobs 4, 5 and 6: a round at a table, the table chat, emoticons.
 public class TableTests : IDisposable
@@ -170,15 +135,15 @@ public class TableTests : IDisposable
 	public void TableChat_MyLineAndAnotherPlayersLineShow()
 	{
 		JoinTable("Beginner", "T_1005");
-		using (OtherPlayer other = new OtherPlayer("h9-other"))
+		using (Player other = Player.SignIn("h9-other"))
 		{
-			other.Send("GJC0000", "T_1005");
+			other.Send("\"clientStatus\":\"GJC0000\",\"tableId\":\"T_1005\"");
 			// no screen opens the chat window: opened by its name, as ServerControl finds it
 			GameObjectProvider.Instance.StartupObject("chatting");
 			Assert.True(Host.Type("messageInput", "Good luck all"));
 			Assert.True(Client.Until(() => Client.Shows("Good luck all")), "my line is not on screen");
-			other.Send("SDC0000", "T_1005", "Thanks!");
-			Assert.True(Client.Until(() => Client.Shows("Thanks!") && Client.Shows(other.Name)), "the other player's line is not on screen");
+			other.Send("\"clientStatus\":\"SDC0000\",\"tableId\":\"T_1005\",\"chatMessage\":\"Thanks!\"");
+			Assert.True(Client.Until(() => Client.Shows("Thanks!") && Client.Shows(other.User.Name)), "the other player's line is not on screen");
 		}
 		GameObjectProvider.Instance.QuitObject("chatting");
 		Leave();
