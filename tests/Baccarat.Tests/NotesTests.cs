@@ -52,12 +52,13 @@ public class NotesTests
 		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.TitleDraw));
 
 		HistoryNoteControl notes = Open<HistoryNoteControl>("historyNote");
-		Assert.True(Client.Until(() => notes.scoreboardEntity[0].data != null), "the note is not listed");
-		ScoreboardData note = notes.scoreboardEntity[0].data;
-		Assert.Equal(table.Id, note.tableID);
+		// other tests may have saved notes too: this table's is the one saved here
+		Func<ScoreboardEntity> saved = () => notes.scoreboardEntity.FirstOrDefault(e => e.data != null && e.data.tableID == table.Id);
+		Assert.True(Client.Until(() => saved() != null), "the note is not listed");
+		ScoreboardData note = saved().data;
 		Assert.True(Client.Shows("[eeaaff]Room[-] " + table.Room.Id));
 		notes.ButtonActDeleteNote(note);
-		Assert.True(Client.Until(() => notes.scoreboardEntity[0].data == null), "the list was not reloaded");
+		Assert.True(Client.Until(() => saved() == null), "the list was not reloaded");
 		Assert.DoesNotContain(me.Notes, n => n.SetId.ToString() == note.gameSetId);
 		GameObjectProvider.Instance.QuitObject("historyNote");
 	}
