@@ -144,7 +144,7 @@ namespace UnityEngine
 					{
 						Component part = AddComponent(child, ft);
 						f.SetValue(c, part);
-						AutoFill(part);
+						made.AddRange(AutoFill(part));
 					}
 				}
 				finally { fillDepth--; }
