@@ -1,5 +1,5 @@
 // The start: the host's part of a Unity player and no more. It creates the first scene's root objects, runs frames
-// and reads input lines: click <object or GUI button caption>, type <object> <text>, screen, quit.
+// and reads input lines: click <object, shown text or GUI button caption>, type <object> <text>, screen, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -68,6 +68,7 @@ public static class Program
 				case "screen":
 					foreach (string text in Host.ScreenText())
 						Console.WriteLine("| " + text);
+					Console.WriteLine("buttons: " + string.Join(", ", Host.Buttons()));
 					break;
 				case "click":
 					string name = line.Trim().Substring(5).Trim();
@@ -79,7 +80,7 @@ public static class Program
 						Console.WriteLine("no such active input");
 					break;
 				default:
-					Console.WriteLine("commands: click <object>, type <object> <text>, screen, quit");
+					Console.WriteLine("commands: click <object or text>, type <object> <text>, screen, quit");
 					break;
 			}
 		}

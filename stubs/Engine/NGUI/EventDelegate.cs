@@ -1,9 +1,10 @@
-// Stand-in for NGUI's EventDelegate (NGUI UI toolkit), plain: a callback, or a target MonoBehaviour and a method name.
+// Stand-in for NGUI's EventDelegate (NGUI UI toolkit), plain: a callback, or a target MonoBehaviour, a method name and its arguments.
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-// A view (prefab) lists a button's delegates by target and method name, as NGUI's inspector does.
+// A view (prefab) lists a button's delegates by target, method name and literal arguments, as NGUI's inspector does.
 [System.Serializable]
 public class EventDelegate
 {
@@ -11,6 +12,7 @@ public class EventDelegate
 
 	public MonoBehaviour target;
 	public string methodName;
+	public object[] parameters;
 	Callback mCallback;
 
 	public EventDelegate()
@@ -36,12 +38,19 @@ public class EventDelegate
 			return;
 		}
 		if (target == null || string.IsNullOrEmpty(methodName)) return;
+		object[] given = parameters ?? new object[0];
 		for (System.Type t = target.GetType(); t != null; t = t.BaseType)
 		{
-			MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-			if (m != null)
+			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				m.Invoke(target, null);
+				ParameterInfo[] ps = m.GetParameters();
+				if (m.Name != methodName || ps.Length < given.Length || (ps.Length > given.Length && !ps[given.Length].IsOptional)) continue;
+				// the arguments in order, converted to the parameters' types; a parameter left over takes its default
+				object[] args = new object[ps.Length];
+				for (int i = 0; i < ps.Length; i++)
+					args[i] = i >= given.Length ? ps[i].DefaultValue
+						: given[i] is IConvertible && !ps[i].ParameterType.IsInstanceOfType(given[i]) ? Convert.ChangeType(given[i], ps[i].ParameterType) : given[i];
+				m.Invoke(target, args);
 				return;
 			}
 		}

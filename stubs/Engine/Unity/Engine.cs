@@ -159,8 +159,11 @@ namespace UnityEngine
 			else if (was && !now) Deactivate(g);
 		}
 
+		// Each object remembers when it was last shown: the window shown last is the one on top.
+		static int shownCount;
 		static void Activate(GameObject g)
 		{
+			g.shown = ++shownCount;
 			foreach (Component c in g.components.ToArray()) Wake(c);
 			foreach (Transform t in g.transform.children.ToArray()) Activate(t.go);
 		}

@@ -10,6 +10,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool asset;
 		internal bool sleeping;
+		internal int shown;
 		bool active = true;
 		readonly Transform trans;
 

@@ -27,11 +27,20 @@ namespace UnityEngine
 			return true;
 		}
 
-		// The last made active object of that name (the window on top).
+		// The active object of that name in the window on top (shown last, then made last); else, as a player taps what
+		// they see, the nearest object with a UIButton at or above the active label on top that shows exactly that text.
 		static GameObject Named(string name)
 		{
-			GameObject found = null;
-			foreach (GameObject g in Engine.objects) if (g.name == name && g.activeInHierarchy) found = g;
+			GameObject found = null, shown = null;
+			foreach (GameObject g in Engine.objects)
+				if (g.activeInHierarchy)
+				{
+					if (g.name == name && (found == null || g.shown >= found.shown)) found = g;
+					foreach (UILabel l in g.GetComponents<UILabel>())
+						if (l.enabled && l.text == name && (shown == null || g.shown >= shown.shown)) shown = g;
+				}
+			for (Transform t = found == null && shown != null ? shown.transform : null; t != null; t = t.parent)
+				if (t.GetComponent<UIButton>() != null) return t.gameObject;
 			return found;
 		}
 
@@ -74,6 +83,18 @@ namespace UnityEngine
 				if (g.activeInHierarchy)
 					foreach (UILabel l in g.GetComponents<UILabel>())
 						if (l.enabled && !string.IsNullOrEmpty(l.text)) list.Add(l.text);
+			return list;
+		}
+
+		// The names of the active, enabled buttons.
+		public static List<string> Buttons()
+		{
+			List<string> list = new List<string>();
+			foreach (GameObject g in Engine.objects)
+			{
+				UIButton b = g.activeInHierarchy ? g.GetComponent<UIButton>() : null;
+				if (b != null && b.enabled && b.isEnabled) list.Add(g.name);
+			}
 			return list;
 		}
 

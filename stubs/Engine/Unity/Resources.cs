@@ -136,6 +136,10 @@ namespace UnityEngine
 					return a;
 				case JsonValueKind.Object:
 					if (e.TryGetProperty("view", out v)) return Ref(Load(v.GetString(), typeof(GameObject)) as GameObject, t);
+					// a scene object, by the type of its component (as the scene's ServerControl, GameControl, GameObjectProvider)
+					if (e.TryGetProperty("scene", out v)) return Object.FindObjectOfType(FindType(v.GetString()));
+					// a component that is not the object's first: named by its type
+					if (e.TryGetProperty("component", out v)) t = FindType(v.GetString());
 					if (e.TryGetProperty("child", out v))
 						return Ref(v.GetString() == "" ? root : root.transform.Find(v.GetString()) == null ? null : root.transform.Find(v.GetString()).gameObject, t);
 					object o = Activator.CreateInstance(t, true);
