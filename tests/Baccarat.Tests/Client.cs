@@ -25,14 +25,31 @@ public static class Client
 		loaded = true;
 	}
 
-	// Signed in as the Facebook stand-in's user and in the lobby.
+	// Signed in as the Facebook stand-in's user and in the lobby (back from where an earlier test left off).
 	public static void SignIn()
 	{
 		Start();
-		if (GameControl.Instance.GameState == GameState.TitleDraw)
+		if (GameControl.Instance.GameState != GameState.Login)
+		{
+			BackToLobby();
 			return;
+		}
 		Assert.True(Until(() => Host.Click("facebookLoginButton")), "the Facebook login button is not enabled");
 		Assert.True(Until(() => GameControl.Instance.GameState == GameState.TitleDraw), "the lobby was not reached");
+	}
+
+	// Back to the lobby as a player goes: the back button until the lobby shows, then my chips (the profile asked
+	// again on the way) on screen.
+	public static void BackToLobby()
+	{
+		for (int i = 0; i < 5 && GameControl.Instance.GameState != GameState.TitleDraw; i++)
+		{
+			GameState at = GameControl.Instance.GameState;
+			Assert.True(Until(() => Host.Click("backButton")), "no back button");
+			Assert.True(Until(() => GameControl.Instance.GameState != at), "the back button did not lead back from " + at);
+		}
+		Assert.Equal(GameState.TitleDraw, GameControl.Instance.GameState);
+		Assert.True(Until(() => Shows("C" + ServerControl.Instance.playerInfo.userChips.ToString("N0"))), "my chips are not on screen");
 	}
 
 	public static bool Until(Func<bool> done, float seconds = 20f)

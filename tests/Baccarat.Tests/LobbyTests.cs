@@ -19,22 +19,12 @@ public class LobbyTests : IDisposable
 		return screen.Contains(a) && screen.IndexOf(a) < screen.IndexOf(b);
 	}
 
-	// from the lobby into a room's table list: the room's row is selected (its own click), then "enter"
+	// from the lobby into a room's table list: a click on the room's title selects its row, then "enter"
 	public static void EnterRoom(string title)
 	{
-		Assert.True(Client.Until(() => Client.Shows(title)));
-		foreach (Transform row in RoomListControl.Instance.grid.transform)
-			if (row.GetComponent<RoomEntity>().RoomData.titleName == title)
-				row.GetComponent<RoomEntity>().buttonAct_event();
+		Assert.True(Client.Until(() => Host.Click(title)), "the room is not on screen");
 		Assert.True(Host.Click("enterRoomButton"));
 		Assert.True(Client.Until(() => Client.Shows("Level 1 / " + title) && Client.Shows("1 / 1")), "the table list is not on screen");
-	}
-
-	// back in the lobby, once my chips (the profile asked again on the way) are on screen
-	public static void BackToLobby()
-	{
-		GameControl.Instance.EventState("LOBBY");
-		Assert.True(Client.Until(() => Client.Shows("C" + ServerControl.Instance.playerInfo.userChips.ToString("N0"))), "my chips are not on screen");
 	}
 
 	// a table's entry in the table list (the list is in the server's order)
@@ -78,7 +68,7 @@ public class LobbyTests : IDisposable
 			Assert.True(Client.Until(() => Client.Shows(other.User.Name) && Client.Shows("10K")), "the table's detail is not on screen");
 			Assert.True(Host.Click("closeButton"));
 		}
-		BackToLobby();
+		Client.BackToLobby();
 	}
 
 	[Fact]
@@ -96,7 +86,7 @@ public class LobbyTests : IDisposable
 		Assert.True(Host.Click("backButton"));
 		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.TableList));
 		Assert.True(Client.Until(() => ServerControl.Instance.currentTableListData.Exists(t => t.tableID == locked.tableID && !t.isLock)), "the table is still locked");
-		BackToLobby();
+		Client.BackToLobby();
 	}
 
 	[Fact]
@@ -113,6 +103,6 @@ public class LobbyTests : IDisposable
 		Assert.Equal(picked, ServerControl.Instance.selectedTable.tableID);
 		Assert.True(Host.Click("backButton"));
 		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.TitleDraw), "leaving did not go back to the lobby");
-		BackToLobby();
+		Client.BackToLobby();
 	}
 }

@@ -30,15 +30,15 @@ public class TableTests : IDisposable
 		return table == null ? "" : table.tableID;
 	}
 
-	// from the lobby into a table (a fresh one when none is named), through the table's detail window
-	static void JoinTable(string room, string table)
+	// from the lobby into a table (a fresh one when none is named), through the table's detail window, which closes
+	public static void JoinTable(string room, string table)
 	{
 		Client.SignIn();
 		LobbyTests.EnterRoom(room);
 		Assert.True(Client.Until(() => Host.Click(LobbyTests.TableEntry(table ?? FreshTable()))), "no such table");
-		Assert.True(Host.Click("buttonAct_join"));
+		Assert.True(Client.Until(() => Host.Click("buttonAct_join")), "the table's detail is not on screen");
 		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.GameMain), "the table was not joined");
-		Assert.True(Host.Click("closeButton"));
+		Assert.False(Window("tableInfo").activeSelf, "the table's detail stays open");
 	}
 
 	static void SitAndWaitForBetting()
@@ -58,7 +58,7 @@ public class TableTests : IDisposable
 	{
 		Assert.True(Host.Click("backButton"));
 		Assert.True(Client.Until(() => GameControl.Instance.GameState != GameState.GameMain), "the table was not left");
-		LobbyTests.BackToLobby();
+		Client.BackToLobby();
 	}
 
 	[Fact]
