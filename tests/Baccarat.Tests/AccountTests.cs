@@ -17,10 +17,18 @@ public class AccountTests
 		return State.Find(ServerControl.Instance.masterManager.UID);
 	}
 
+	// From the lobby: the settings' log out, confirmed; then the settings, still open, are closed as a player closes
+	// the windows on top.
 	static void SignOut()
 	{
-		ServerControl.Instance.RequestLogout();
+		Client.BackToLobby();
+		OpenSetting();
+		Assert.True(Host.Click("ButtonActLogout"));
+		Assert.True(Host.Click("ButtonActYes"));
 		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.Login), "the login screen was not reached");
+		Assert.False(GameObjectProvider.Instance.GetObject("logout").activeSelf, "the logout window stays open");
+		while (GameObjectProvider.Instance.GetObject("setting").activeSelf)
+			Assert.True(Host.Click("closeButton"));
 	}
 
 	static void InLobby()
@@ -42,12 +50,12 @@ public class AccountTests
 		return Regex.Matches(log.ToString(), pattern).Count;
 	}
 
-	// The settings window, once it has read the settings (closing it sends what it shows).
+	// The settings window from the lobby's top bar, once it has read the settings (closing it sends what it shows).
 	static SettingControl OpenSetting()
 	{
 		SettingControl setting = GameObjectProvider.Instance.GetObject("setting").GetComponent<SettingControl>();
 		setting.languagePopupList.value = "";
-		GameObjectProvider.Instance.StartupObject("setting");
+		Assert.True(Host.Click("settingButton"));
 		Assert.True(Client.Until(() => setting.languagePopupList.value == "English"), "the settings were not read");
 		return setting;
 	}
@@ -67,7 +75,7 @@ public class AccountTests
 		Assert.True(Host.Click("selectAllToggle"));
 		bool all = setting.selectAllToggle.value;
 		setting.languagePopupList.value = "Thai";
-		GameObjectProvider.Instance.QuitObject("setting");
+		Assert.True(Host.Click("closeButton"));
 
 		Assert.True(Client.Until(() => me.Language == "th"), "the settings were not sent");
 		Assert.Equal(sound ? 0 : 1, me.Sound);
@@ -80,17 +88,12 @@ public class AccountTests
 	{
 		Client.SignIn();
 		string sid = ServerControl.Instance.masterManager.SID;
-		OpenSetting();
-		Assert.True(Host.Click("ButtonActLogout"));
-		// The "logout" window has no control of its own: its confirmation is ServerControl.RequestLogout.
 		SignOut();
-		GameObjectProvider.Instance.KillObject("logout");
 		Assert.Null(State.BySid(sid));
 
 		// Facebook is still signed in: the login screen signs in again by itself.
 		InLobby();
 		Assert.True(Client.Until(() => Client.Shows("Beginner")), "the room list is not on screen");
-		GameObjectProvider.Instance.QuitObject("setting");
 	}
 
 	[Fact]
@@ -121,8 +124,9 @@ public class AccountTests
 		Assert.True(Client.Shows("Could not reach the game server"));
 		Assert.Equal(GameState.Login, GameControl.Instance.GameState);
 
-		GameObjectProvider.Instance.QuitObject("loginFailed");
-		ServerControl.Instance.masterManager.ReSign();
+		Assert.True(Host.Click("closeButton"));
+		Assert.False(LoginFailed.activeSelf, "loginFailed stays open");
+		ServerControl.Instance.masterManager.ReSign();	// as the login screen does when it is shown again
 		InLobby();
 	}
 
@@ -149,7 +153,7 @@ public class AccountTests
 			Assert.True(Client.Until(() => Count(log, "\texpired") == 3 && LoginFailed.activeSelf), "loginFailed did not open");
 
 			// Any other request answers the broken session status AAS0011: loginFailed again.
-			GameObjectProvider.Instance.QuitObject("loginFailed");
+			Assert.True(Host.Click("closeButton"));
 			ServerControl.Instance.GetGameInfo(data => { });
 			Assert.True(Client.Until(() => Count(log, "AAS0011") > 0 && LoginFailed.activeSelf), "AAS0011 did not open loginFailed");
 		}
@@ -157,8 +161,9 @@ public class AccountTests
 		{
 			Console.SetOut(old);
 		}
-		GameObjectProvider.Instance.QuitObject("loginFailed");
-		SignOut();
+		Assert.True(Host.Click("closeButton"));
+		ServerControl.Instance.RequestLogout();	// the session is lost: the settings could not be read to log out
+		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.Login), "the login screen was not reached");
 		InLobby();
 	}
 
@@ -170,9 +175,7 @@ public class AccountTests
 		Host.RunFrames(1);
 		panel.OnSocketLoginSuccess();
 		// The socket buttons act at the table joined (the panel's "join" button does nothing).
-		bool joined = false;
-		ServerControl.Instance.SocketGameJoin("T_1004", false, data => joined = true);
-		Assert.True(Client.Until(() => joined));
+		TableTests.JoinTable("Beginner", "T_1004");
 		TextWriter old;
 		StringWriter log = Capture(out old);
 		try
@@ -191,6 +194,6 @@ public class AccountTests
 			Console.SetOut(old);
 			UnityEngine.Object.Destroy(panel.gameObject);
 		}
-		GameControl.Instance.EventState("LOBBY");
+		Client.BackToLobby();
 	}
 }

@@ -80,6 +80,7 @@ public class LobbyTests : IDisposable
 		TableListData locked = ServerControl.Instance.currentTableListData.Find(t => t.tableID == "T_1006");
 		Assert.True(locked.isLock);
 		Assert.True(Client.Until(() => GameObject.Find("unlockRoom") != null), "the unlock window did not open");
+		Assert.True(Host.Click("closeButton"));
 		// No screen joins with the unlock (the unlock window has no class): as TableInfoControl joins, with it asked.
 		ServerControl.Instance.SocketGameJoin(locked.tableID, true, data => GameControl.Instance.EventState("QUICKSTART"));
 		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.GameMain), "the unlocked table was not joined");

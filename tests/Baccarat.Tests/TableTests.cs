@@ -127,7 +127,8 @@ public class TableTests : IDisposable
 		}
 		Press("ButtonActStandup");
 		Assert.True(Client.Until(() => ServerControl.Instance.playerInfo.userChips == held), "standing up did not give the bet back");
-		GameObjectProvider.Instance.KillObject("messagePop");
+		Assert.True(Host.Click("closeButton"));	// the message's window, on top
+		Assert.False(Client.Shows("Not enough chips"), "the message's window stays open");
 		Leave();
 	}
 
@@ -138,14 +139,13 @@ public class TableTests : IDisposable
 		using (Player other = Player.SignIn("h9-other"))
 		{
 			other.Send("\"clientStatus\":\"GJC0000\",\"tableId\":\"T_1005\"");
-			// no screen opens the chat window: opened by its name, as ServerControl finds it
-			GameObjectProvider.Instance.StartupObject("chatting");
+			Assert.True(Host.Click("chattingButton"));
 			Assert.True(Host.Type("messageInput", "Good luck all"));
 			Assert.True(Client.Until(() => Client.Shows("Good luck all")), "my line is not on screen");
 			other.Send("\"clientStatus\":\"SDC0000\",\"tableId\":\"T_1005\",\"chatMessage\":\"Thanks!\"");
 			Assert.True(Client.Until(() => Client.Shows("Thanks!") && Client.Shows(other.User.Name)), "the other player's line is not on screen");
 		}
-		GameObjectProvider.Instance.QuitObject("chatting");
+		Assert.True(Host.Click("closeButton"));
 		Leave();
 	}
 
@@ -155,8 +155,7 @@ public class TableTests : IDisposable
 		JoinTable("Beginner", "T_1005");
 		Assert.True(Host.Click("sitButton"));
 		Assert.True(Client.Until(() => ServerControl.Instance.selectedTable.GetPlayerPlace() == 2));
-		// no screen opens the emoticon window: opened by its name, as its parts find it
-		GameObjectProvider.Instance.StartupObject("emoticon");
+		Assert.True(Host.Click("emoticonButton"));
 		Assert.True(Client.Until(() => Client.Shows("emo_E_01_01") && Client.Shows("emoset_E_03")), "the emoticon list is not on screen");
 		long gold = ServerControl.Instance.playerInfo.userGold;
 		Assert.True(Host.Click("set3"));	// a locked set: its unlock window
@@ -164,14 +163,14 @@ public class TableTests : IDisposable
 		Assert.True(Host.Click("ButtonActBuy"));
 		Assert.True(Client.Until(() => ServerControl.Instance.emoticonSetData.Exists(s => s.emoticonSetID == "E_03" && s.isPurchased)), "the set was not bought");
 		Assert.Equal(gold - 50, ServerControl.Instance.playerInfo.userGold);
-		Assert.True(Host.Click("closeButton"));
-		GameObjectProvider.Instance.KillObject("messagePop");	// the buy's answer, shown after a success too
+		Assert.Null(GameObject.Find("unlockEmoticon"));
+		Assert.True(Host.Click("closeButton"));	// the buy's answer, shown after a success too
 		Assert.True(Host.Click("set3"));
 		Assert.True(Client.Until(() => Client.Shows("emo_E_03_01")));
 		Assert.True(Host.Click("emo1"));	// a tap sends it to myself
 		UILabel shown = Window("gameTable").GetComponent<GameTableControl>().emoticonLabel[2];
 		Assert.True(Client.Until(() => shown.gameObject.activeSelf && shown.text == "emo_E_03_01"), "the emoticon is not shown at my seat");
-		GameObjectProvider.Instance.QuitObject("emoticon");
+		Assert.True(Host.Click("closeButton"));
 		Leave();
 	}
 }
