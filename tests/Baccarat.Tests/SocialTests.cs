@@ -5,11 +5,28 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7, 8 and 9: buddies, inviting Facebook friends, the mailbox. No screen of the first commit opens the friend
-// list or the mailbox (GameControl's "FRIEND_LIST" has no caller): the tests open them as GameControl and
-// GameObjectProvider's callers do.
-public class SocialTests
+// Jobs 7, 8 and 9: buddies, inviting Facebook friends, the mailbox. The lobby's buttons open the friend list and the
+// mailbox; a buddy is picked by the name it shows.
+public class SocialTests : IDisposable
 {
+	// after each test, a failed one too: not left at a table
+	public void Dispose()
+	{
+		if (GameControl.Instance != null && GameControl.Instance.GameState == GameState.GameMain)
+			TableTests.Leave();
+	}
+
+	// signed in and the lobby shown in full: a list opened at once would stop the lobby's requests under way
+	// (HttpManager.StopAllHtml), its chips among them. The first lobby opens the day's lucky box: closed.
+	public static void SignIn()
+	{
+		bool first = GameControl.Instance == null || GameControl.Instance.GameState == GameState.Login;
+		Client.SignIn();
+		Client.BackToLobby();
+		if (first && Client.Until(() => GameObject.Find("luckyBox") != null, 5f))
+			Player.Click("closeButton");
+	}
+
 	static BuddyEntity Buddy(Player p)
 	{
 		return Player.Shown<BuddyEntity>("friendList").FirstOrDefault(b => b.userInfo.userID == p.Id.ToString());
@@ -18,18 +35,6 @@ public class SocialTests
 	static MessageEntity Message(string text)
 	{
 		return Player.Shown<MessageEntity>("messageList").FirstOrDefault(m => m.messageContents.text.Contains(text));
-	}
-
-	static void OpenFriendList()
-	{
-		GameControl.Instance.EventState("LOBBY");
-		GameControl.Instance.EventState("FRIEND_LIST");
-	}
-
-	static void OpenMailbox()
-	{
-		Player.Close("messageList");
-		GameObjectProvider.Instance.StartupObject("messageList");
 	}
 
 	static void Unfriend(User a, User b)
@@ -44,19 +49,18 @@ public class SocialTests
 	[Fact]
 	public void Buddy_AcceptedFromTheMailbox_IsListedGetsChipsOnceADayAndIsDeleted()
 	{
-		Client.SignIn();
+		SignIn();
 		Player ann = Player.SignIn("h10-ann");
 		Assert.Equal("WPS0000", ann.Ask("buddy/modify", "\"targetUser\":" + Player.Me.Id + ",\"actionCode\":1"));
-		OpenMailbox();
+		Player.Click("messageListButton");
 		Assert.True(Client.Until(() => Message(ann.User.Name + " wants to be your buddy") != null), "the request is not in the mailbox");
 		Player.Press(Message(ann.User.Name + " wants to be your buddy").acceptButton.gameObject);
 		Assert.True(Client.Until(() => Host.ScreenText().Contains(ann.User.Name + " wants to be your buddy.")), "the request's sender is not shown");
 		Player.Click("ButtonActYes");
 		Assert.True(Client.Until(() => Player.Me.Buddies.Contains(ann.Id)));
-		Player.Close("confirmBuddyDlg");
-		Player.Close("messageList");
+		Player.Click("closeButton");	// the mailbox (the dialog's yes closed it)
 
-		OpenFriendList();
+		Player.Click("friendListButton");
 		Assert.True(Client.Until(() => Buddy(ann) != null), "the buddy is not listed");
 		Assert.True(Client.Shows(ann.User.Name));
 		long chips = Player.Me.Chips;
@@ -64,55 +68,60 @@ public class SocialTests
 		Assert.True(Client.Until(() => !Buddy(ann).sendButtonObj.isEnabled), "the send button stays");
 		Assert.Equal(chips - 1000, Player.Me.Chips);
 		Assert.Contains(ann.User.Messages, m => m.From == Player.Me.Id && m.GiftType == 1);
-		// the buddy's profile: chips were sent today
-		Player.Press(Buddy(ann).gameObject);
+		// the buddy's profile, picked by the name shown: chips were sent today
+		Player.Click(ann.User.Name);
 		UserProfileControl profile = GameObjectProvider.Instance.GetObject("userProfile").GetComponent<UserProfileControl>();
 		Assert.True(Client.Until(() => Client.Shows("Lv. 1      " + ann.User.Name) && profile.sendMsgBtn.activeSelf), "the buddy's profile is not shown");
 		Assert.False(profile.sendChipBtn.isEnabled);
-		GameObjectProvider.Instance.QuitObject("userProfile");
+		Player.Click("closeButton");
 
 		Player.Press(Buddy(ann).transform.Find("ButtonActDelete").gameObject);
 		Player.Click("ButtonActYes");
 		FriendListControl list = GameObjectProvider.Instance.GetObject("friendList").GetComponent<FriendListControl>();
 		Assert.True(Client.Until(() => list.friendListData != null && Buddy(ann) == null), "the deleted buddy is still listed");
 		Assert.DoesNotContain(ann.Id, Player.Me.Buddies);
-		Player.Close("deletetBuddy");
-		GameControl.Instance.EventState("LOBBY");
+		Player.Click("closeButton");	// the deletion's answer
+		Client.BackToLobby();
 	}
 
 	[Fact]
 	public void Buddy_RequestAndMessageFromAProfile_ReachTheirMailbox()
 	{
-		Client.SignIn();
+		SignIn();
 		Player bob = Player.SignIn("h10-bob");
-		// the profile of another user, opened as the leaderboard's and the buddy list's entries do
-		GameObjectProvider.Instance.StartupObject("userProfile", bob.Id.ToString());
+		// his profile from the leaderboard, which ranks by chips: the most chips put him on its first page
+		lock (State.Gate)
+			bob.User.Chips = State.Users.Values.Max(u => u.Chips) + 1;
+		Player.Click("leaderboardButton");
+		Assert.True(Client.Until(() => Host.Click(bob.User.Name)), "he is not on the leaderboard");
 		Assert.True(Client.Until(() => Client.Shows("Lv. 1      " + bob.User.Name)), "the profile is not shown");
 		Player.Click("requestBuddyBtn");
 		Player.Click("ButtonActYes");
 		Assert.True(Client.Until(() => !GameObjectProvider.Instance.GetObject("userProfile").GetComponent<UserProfileControl>().requestBuddyBtn.activeSelf));
 		Assert.Contains(bob.User.Messages, m => m.RequestType == 1 && m.From == Player.Me.Id);
+		Player.Click("closeButton");	// the request's answer
 
 		Player.Click("sendMsgBtn");
 		Assert.True(Host.Type("messageInput", "h10 says hello"));
 		Player.Click("ButtonActYes");
 		Assert.True(Client.Until(() => bob.User.Messages.Any(m => m.Text == "h10 says hello")), "the message did not arrive");
-		Player.Close("requestBuddy");
-		GameObjectProvider.Instance.QuitObject("userProfile");
+		Assert.True(Client.Until(() => GameObject.Find("sendMessage") == null), "the message window stays");
+		Player.Click("closeButton");	// his profile
+		Player.Click("closeButton");	// the leaderboard
 
 		// bob accepts: I see him in my list
 		long request = bob.User.Messages.First(m => m.RequestType == 1).Id;
 		Assert.Equal("CMS0000", bob.Ask("message/confirm", "\"clientStatus\":\"CMC0000\",\"id\":" + request));
-		OpenFriendList();
+		Player.Click("friendListButton");
 		Assert.True(Client.Until(() => Buddy(bob) != null), "the buddy is not listed");
 		Unfriend(Player.Me, bob.User);
-		GameControl.Instance.EventState("LOBBY");
+		Client.BackToLobby();
 	}
 
 	[Fact]
 	public void Buddy_AtATable_MoveJoinsTheirTable()
 	{
-		Client.SignIn();
+		SignIn();
 		Player cid = Player.SignIn("h10-cid");
 		lock (State.Gate)
 		{
@@ -121,7 +130,7 @@ public class SocialTests
 		}
 		cid.Send("\"clientStatus\":\"GJC0000\",\"tableId\":\"T_1002\"");
 		Assert.True(Client.Until(() => cid.User.Table != null));
-		OpenFriendList();
+		Player.Click("friendListButton");
 		Assert.True(Client.Until(() => Buddy(cid) != null && Buddy(cid).moveBtnObj.activeSelf), "the buddy is not shown online");
 		Player.Press(Buddy(cid).moveBtnObj);
 		Assert.True(Client.Until(() => Client.Shows("Table T_1002(100/10K)")), "the buddy's table is not shown");
@@ -129,10 +138,9 @@ public class SocialTests
 		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.GameMain), "the table was not reached");
 		Assert.Equal("T_1002", Player.Me.Table.Id);
 
-		Player.Close("moveBuddy");
-		GameControl.Instance.NaviBackState();
+		Player.Click("backButton");
 		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.FriendList), "the friend list was not reached back");
-		GameControl.Instance.EventState("LOBBY");
+		Client.BackToLobby();
 		cid.Dispose();
 		Unfriend(Player.Me, cid.User);
 	}
@@ -140,12 +148,12 @@ public class SocialTests
 	[Fact]
 	public void FriendList_EmptyThenPaged_StopsAtTheLastPage()
 	{
-		Client.SignIn();
+		SignIn();
 		User me = Player.Me;
 		foreach (long id in me.Buddies.ToList())
 			Unfriend(me, State.Find(id));
 		FriendListControl list = GameObjectProvider.Instance.GetObject("friendList").GetComponent<FriendListControl>();
-		OpenFriendList();
+		Player.Click("friendListButton");
 		Assert.True(Client.Until(() => list.friendListData != null));
 		Assert.True(list.noDataObj.activeSelf);
 		Assert.Equal("0 / 0", list.pageNum_Label.text);
@@ -159,24 +167,26 @@ public class SocialTests
 				b.Buddies.Add(me.Id);
 			}
 		}
-		OpenFriendList();
+		// out and in again: the list asks the server anew
+		Client.BackToLobby();
+		Player.Click("friendListButton");
 		Assert.True(Client.Until(() => list.pageNum_Label.text == "1 / 3" && list.nextButton.activeSelf));
-		Player.Press(list.nextButton);
+		Player.Click("nextButton");
 		Assert.True(Client.Until(() => list.friendListData.Count == 11), "the third page was not loaded");
 		Assert.Equal("2 / 3", list.pageNum_Label.text);
-		Player.Press(list.nextButton);
+		Player.Click("nextButton");
 		Assert.Equal("3 / 3", list.pageNum_Label.text);
 		Assert.False(list.nextButton.activeSelf);
 		Assert.True(list.prevButton.activeSelf);
 		foreach (User b in buddies)
 			Unfriend(me, b);
-		GameControl.Instance.EventState("LOBBY");
+		Client.BackToLobby();
 	}
 
 	[Fact]
 	public void Invite_AFacebookFriend_PaysThePrizeOnce()
 	{
-		Client.SignIn();
+		SignIn();
 		Player.SignIn("h10-dee");
 		Player.Click("buttonAct_invite");
 		Assert.True(Client.Until(() => GameObject.Find("invite1") != null), "the invite list is not shown");
@@ -187,19 +197,19 @@ public class SocialTests
 		Assert.Equal(chips + 1000, Player.Me.Chips);
 		Assert.Equal(invited + 1, Player.Me.Invited.Count);
 		Assert.True(Client.Shows("C" + Player.Me.Chips.ToString("N0")), "my chips are not updated");
-		Player.Close("invitePrize");
+		Player.Click("closeButton");
 
 		Player.Click("invite1");
 		Assert.True(Client.Until(() => Client.Shows("Already invited")), "the second invitation is not refused");
 		Assert.Equal(chips + 1000, Player.Me.Chips);
-		Player.Close("messagePop");
-		GameControl.Instance.EventState("LOBBY");
+		Player.Click("closeButton");
+		Client.BackToLobby();
 	}
 
 	[Fact]
 	public void Mailbox_GiftsAndMessages_AreAcceptedRefusedReadAndDeleted()
 	{
-		Client.SignIn();
+		SignIn();
 		User me = Player.Me;
 		Player eve = Player.SignIn("h10-eve"), fay = Player.SignIn("h10-fay");
 		lock (State.Gate)
@@ -213,7 +223,7 @@ public class SocialTests
 		Assert.Equal("ERS1000", eve.Ask("check/make", "\"itemCode\":\"I_1000036\""));
 		Assert.Equal("ERS2000", eve.Ask("check/send", "\"itemCode\":\"I_1000036\",\"targetUser\":" + me.Id));
 		Assert.Equal("SIS0000", eve.Ask("message/send", "\"targetUser\":" + me.Id + ",\"messageDesc\":\"h10 hello\""));
-		OpenMailbox();
+		Player.Click("messageListButton");
 		Assert.True(Client.Until(() => Message("h10 hello") != null), "the messages are not listed");
 
 		// chips from a buddy: accepted in the gift's dialog
@@ -222,7 +232,6 @@ public class SocialTests
 		Assert.True(Client.Until(() => Host.ScreenText().Contains(eve.User.Name + " sent you 1000Chips.")), "the gift is not shown");
 		Player.Click("ButtonActYes");
 		Assert.True(Client.Until(() => me.Chips == chips + 1000));
-		Player.Close("confirmItemDlg");
 
 		// an item (a check): accepted at once
 		Player.Press(Message(eve.User.Name + " sent you a check").acceptButton.gameObject);
@@ -234,52 +243,53 @@ public class SocialTests
 		Player.Click("ButtonActRefusal");
 		Assert.True(Client.Until(() => Message(fay.User.Name + " sent you chips") == null && Message("h10 hello") != null), "the refused gift is still listed");
 		Assert.Equal(chips + 1000, me.Chips);
-		Player.Close("refuseItemDlg");
+		Player.Click("closeButton");	// the refusal's answer
 
-		// a message: read, then deleted
+		// a message: read, then deleted. Its text has no button at or above it (messageList view): a click on the text
+		// does nothing, so the row's contents button is pressed.
 		Assert.False(Message("h10 hello").deleteButton.isEnabled);
 		Player.Press(Message("h10 hello").transform.Find("buttonAct_contents").gameObject);
 		Assert.True(Client.Until(() => Host.ScreenText().Contains("h10 hello")), "the message is not shown");
 		Player.Click("ButtonActYes");
 		Assert.True(Client.Until(() => Message("h10 hello") != null && Message("h10 hello").deleteButton.isEnabled), "the message is not read");
-		Player.Close("confirmMessage");
 		Player.Press(Message("h10 hello").deleteButton.gameObject);
 		Player.Click("ButtonActYes");
 		Assert.True(Client.Until(() => Message("h10 hello") == null && Message(eve.User.Name + " sent you a check") != null), "the deleted message is still listed");
 		Assert.DoesNotContain(me.Messages, m => m.Text == "h10 hello");
-		Player.Close("deleteMessage");
-		Player.Close("messagePop");
+		Player.Click("closeButton");	// the deletion's answer
 
 		// the notices' tab: the welcome gift
 		Player.Click("ButtonActNoticeTab");
 		Assert.True(Client.Until(() => Message("Welcome! Here are some chips to start.") != null), "the notices are not listed");
-		Player.Close("messageList");
+		Player.Click("closeButton");
 		Unfriend(me, eve.User);
 	}
 
 	[Fact]
 	public void ErrorStatuses_OfChipsAndMessages_AreShownInAMessagePop()
 	{
-		Client.SignIn();
+		SignIn();
 		Player hal = Player.SignIn("h10-hal");
+		// no screen reaches these errors (a sent gift turns the send buttons off; a user shown exists): asked directly
 		bool? done = null;
 		ServerControl.Instance.SendUserChipMessage(hal.Id.ToString(), false, ok => done = ok);
 		Assert.True(Client.Until(() => done == true));
 		ServerControl.Instance.SendUserChipMessage(hal.Id.ToString(), false, ok => done = ok);
 		Assert.True(Client.Until(() => done == false));
 		Assert.True(Client.Shows("You already sent chips today"));
-		Player.Close("messagePop");
+		Player.Click("closeButton");
+		Assert.True(GameObject.Find("messagePop") == null, "the message pop stays after its close button");
 
 		ServerControl.Instance.SendPostMessage("999999", "h10 to nobody", ok => done = ok);
 		Assert.True(Client.Until(() => Client.Shows("No such user")), "the error is not shown");
 		Assert.False(done);
-		Player.Close("messagePop");
+		Player.Click("closeButton");
 	}
 
 	[Fact]
 	public void NoteBox_Full_ShowsTheFullNoteWindow()
 	{
-		Client.SignIn();
+		SignIn();
 		User me = Player.Me;
 		Player ivy = Player.SignIn("h10-ivy");
 		Table table = State.FindTable("T_2002");
@@ -287,8 +297,7 @@ public class SocialTests
 		ivy.Send("\"clientStatus\":\"GSC0000\",\"chairNumber\":1");
 		ivy.Send("\"clientStatus\":\"GTC0000\"");
 		Assert.True(Client.Until(() => table.Scores.Count > 0), "no round was played");
-		ServerControl.Instance.SocketGameJoin(table.Id, false, data => GameControl.Instance.EventState("QUICKSTART"));
-		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.GameMain));
+		TableTests.JoinTable("Bronze", table.Id);
 		List<Note> kept;
 		lock (State.Gate)
 		{
@@ -296,7 +305,7 @@ public class SocialTests
 			while (me.Notes.Count < me.NoteSize)
 				me.Notes.Add(new Note { SetId = -me.Notes.Count - 1 });
 		}
-		GameObjectProvider.Instance.InstancePrefabNGUI("buyScore");
+		Player.Click("buyScoreButton");
 		Player.Click("ButtonActBuyItem");
 		Assert.True(Client.Until(() => GameObject.Find("noteIsFull") != null), "the full note window is not shown");
 		Assert.Equal("[eeaaff]Table[-] T_2002", GameObject.Find("noteIsFull").GetComponent<NoteIsFullControl>().tableName.text);
@@ -305,10 +314,8 @@ public class SocialTests
 			me.Notes.Clear();
 			me.Notes.AddRange(kept);
 		}
-		Player.Close("noteIsFull");
-		Player.Close("buyScore");
-		GameControl.Instance.NaviBackState();
-		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.TitleDraw));
+		Player.Click("closeButton");
+		TableTests.Leave();
 		ivy.Dispose();
 	}
 }
