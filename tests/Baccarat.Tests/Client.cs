@@ -8,7 +8,7 @@ using Xunit;
 
 public static class Client
 {
-	static bool loaded;
+	static bool loaded, luckyBoxShown;
 
 	// The server stand-in and the client's scene, once per test run.
 	public static void Start()
@@ -25,17 +25,20 @@ public static class Client
 		loaded = true;
 	}
 
-	// Signed in as the Facebook stand-in's user and in the lobby (back from where an earlier test left off).
+	// Signed in as the Facebook stand-in's user and in the lobby shown in full (back from where an earlier test left
+	// off): a list opened at once would stop the lobby's requests under way (HttpManager.StopAllHtml). The run's first
+	// lobby opens the day's lucky box: closed.
 	public static void SignIn()
 	{
 		Start();
-		if (GameControl.Instance.GameState != GameState.Login)
+		if (GameControl.Instance.GameState == GameState.Login)
 		{
-			BackToLobby();
-			return;
+			Assert.True(Until(() => Host.Click("facebookLoginButton")), "the Facebook login button is not enabled");
+			Assert.True(Until(() => GameControl.Instance.GameState == GameState.TitleDraw), "the lobby was not reached");
+			if (!luckyBoxShown && (luckyBoxShown = Until(() => GameObject.Find("luckyBox") != null, 5f)))
+				Assert.True(Host.Click("closeButton"));
 		}
-		Assert.True(Until(() => Host.Click("facebookLoginButton")), "the Facebook login button is not enabled");
-		Assert.True(Until(() => GameControl.Instance.GameState == GameState.TitleDraw), "the lobby was not reached");
+		BackToLobby();
 	}
 
 	// Back to the lobby as a player goes: the back button until the lobby shows, then my chips (the profile asked

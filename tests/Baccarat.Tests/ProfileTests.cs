@@ -23,7 +23,7 @@ public class ProfileTests : IDisposable
 	[Fact]
 	public void Leaderboard_PeriodsAndPages_StopAtTheLastPage()
 	{
-		SocialTests.SignIn();
+		Client.SignIn();
 		for (int i = 1; i <= 11; i++)
 			Player.SignIn("h10-rank" + i);
 		int pages;
@@ -51,7 +51,7 @@ public class ProfileTests : IDisposable
 	[Fact]
 	public void Profiles_MineAndAnothersFromTheLeaderboard_AndMyGameInfo()
 	{
-		SocialTests.SignIn();
+		Client.SignIn();
 		User me = Player.Me;
 		Player.SignIn("h10-jo");
 		// the board ranks by chips, which other tests spend: the most chips put me on its first page
@@ -84,7 +84,7 @@ public class ProfileTests : IDisposable
 	[Fact]
 	public void Profile_OfAnUnknownUser_ShowsTheServersError()
 	{
-		SocialTests.SignIn();
+		Client.SignIn();
 		// a user on the leaderboard's first page (the most chips) who is gone from the server when clicked
 		User gone = Player.SignIn("h10-gone").User;
 		lock (State.Gate)
@@ -105,7 +105,7 @@ public class ProfileTests : IDisposable
 	[Fact]
 	public void Jackpot_TwoPairsInARound_ShowTheEventAtTheTableAndInTheList()
 	{
-		SocialTests.SignIn();
+		Client.SignIn();
 		Player gus = Player.SignIn("h10-gus");
 		Table table = State.FindTable("T_1005");
 		gus.Send("\"clientStatus\":\"GJC0000\",\"tableId\":\"T_1005\"");

@@ -16,17 +16,6 @@ public class SocialTests : IDisposable
 			TableTests.Leave();
 	}
 
-	// signed in and the lobby shown in full: a list opened at once would stop the lobby's requests under way
-	// (HttpManager.StopAllHtml), its chips among them. The first lobby opens the day's lucky box: closed.
-	public static void SignIn()
-	{
-		bool first = GameControl.Instance == null || GameControl.Instance.GameState == GameState.Login;
-		Client.SignIn();
-		Client.BackToLobby();
-		if (first && Client.Until(() => GameObject.Find("luckyBox") != null, 5f))
-			Player.Click("closeButton");
-	}
-
 	static BuddyEntity Buddy(Player p)
 	{
 		return Player.Shown<BuddyEntity>("friendList").FirstOrDefault(b => b.userInfo.userID == p.Id.ToString());
@@ -49,7 +38,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void Buddy_AcceptedFromTheMailbox_IsListedGetsChipsOnceADayAndIsDeleted()
 	{
-		SignIn();
+		Client.SignIn();
 		Player ann = Player.SignIn("h10-ann");
 		Assert.Equal("WPS0000", ann.Ask("buddy/modify", "\"targetUser\":" + Player.Me.Id + ",\"actionCode\":1"));
 		Player.Click("messageListButton");
@@ -87,7 +76,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void Buddy_RequestAndMessageFromAProfile_ReachTheirMailbox()
 	{
-		SignIn();
+		Client.SignIn();
 		Player bob = Player.SignIn("h10-bob");
 		// his profile from the leaderboard, which ranks by chips: the most chips put him on its first page
 		lock (State.Gate)
@@ -121,7 +110,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void Buddy_AtATable_MoveJoinsTheirTable()
 	{
-		SignIn();
+		Client.SignIn();
 		Player cid = Player.SignIn("h10-cid");
 		lock (State.Gate)
 		{
@@ -148,7 +137,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void FriendList_EmptyThenPaged_StopsAtTheLastPage()
 	{
-		SignIn();
+		Client.SignIn();
 		User me = Player.Me;
 		foreach (long id in me.Buddies.ToList())
 			Unfriend(me, State.Find(id));
@@ -186,7 +175,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void Invite_AFacebookFriend_PaysThePrizeOnce()
 	{
-		SignIn();
+		Client.SignIn();
 		Player.SignIn("h10-dee");
 		Player.Click("buttonAct_invite");
 		Assert.True(Client.Until(() => GameObject.Find("invite1") != null), "the invite list is not shown");
@@ -209,7 +198,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void Mailbox_GiftsAndMessages_AreAcceptedRefusedReadAndDeleted()
 	{
-		SignIn();
+		Client.SignIn();
 		User me = Player.Me;
 		Player eve = Player.SignIn("h10-eve"), fay = Player.SignIn("h10-fay");
 		lock (State.Gate)
@@ -245,10 +234,9 @@ public class SocialTests : IDisposable
 		Assert.Equal(chips + 1000, me.Chips);
 		Player.Click("closeButton");	// the refusal's answer
 
-		// a message: read, then deleted. Its text has no button at or above it (messageList view): a click on the text
-		// does nothing, so the row's contents button is pressed.
+		// a message: read by a click on the text it shows (sender, date, message), then deleted
 		Assert.False(Message("h10 hello").deleteButton.isEnabled);
-		Player.Press(Message("h10 hello").transform.Find("buttonAct_contents").gameObject);
+		Player.Click(Message("h10 hello").messageContents.text);
 		Assert.True(Client.Until(() => Host.ScreenText().Contains("h10 hello")), "the message is not shown");
 		Player.Click("ButtonActYes");
 		Assert.True(Client.Until(() => Message("h10 hello") != null && Message("h10 hello").deleteButton.isEnabled), "the message is not read");
@@ -268,7 +256,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void ErrorStatuses_OfChipsAndMessages_AreShownInAMessagePop()
 	{
-		SignIn();
+		Client.SignIn();
 		Player hal = Player.SignIn("h10-hal");
 		// no screen reaches these errors (a sent gift turns the send buttons off; a user shown exists): asked directly
 		bool? done = null;
@@ -289,7 +277,7 @@ public class SocialTests : IDisposable
 	[Fact]
 	public void NoteBox_Full_ShowsTheFullNoteWindow()
 	{
-		SignIn();
+		Client.SignIn();
 		User me = Player.Me;
 		Player ivy = Player.SignIn("h10-ivy");
 		Table table = State.FindTable("T_2002");
