@@ -8,7 +8,7 @@ public class RewardTests
 {
 	static BankPanel OpenBank()
 	{
-		ServerControl.Instance.PressBank();	// no screen calls it in the first commit
+		Assert.True(Host.Click("bankButton"));
 		BankPanel bank = Mine.Window<BankPanel>("bank");
 		Assert.True(Client.Until(() => bank.bankValue_Label.text != ""), "the bank info did not come");
 		return bank;
@@ -24,7 +24,7 @@ public class RewardTests
 	[Fact]
 	public void Bank_DepositWithdrawAndUpgrade_AnAmountOverWhatIsHeldShowsTheError()
 	{
-		Client.SignIn();
+		Mine.SignIn();
 		lock (GameServer.State.Gate)
 			Mine.Server.Gold += 50;	// the upgrade's price
 		long chips = Mine.Server.Chips, gold = Mine.Server.Gold, inBank = Mine.Server.Bank;
@@ -42,19 +42,18 @@ public class RewardTests
 		Assert.Equal(inBank + 3000, Mine.Server.Bank);
 		InfoCame(bank);
 
-		Mine.Close("messagePop");
 		Host.Type("inputLabel", (chips + 1).ToString());
 		Assert.True(Host.Click("put_Button"));
 		Assert.True(Client.Until(() => Client.Shows("This amount can not be deposited")), "the error is not shown");
 		Assert.Equal(chips - 3100, Mine.Server.Chips);
+		Assert.True(Host.Click("closeButton"));	// the error
 
 		Assert.True(Host.Click("upgradeButton"));
 		Assert.True(Host.Click("PressBuyBtn"));
 		Assert.True(Client.Until(() => Client.Shows("MAX 100,000,000")), "the bank was not upgraded");
 		Assert.Equal(gold - 50, Mine.Server.Gold);
 		Assert.Equal(gold - 50, ServerControl.Instance.playerInfo.userGold);
-		Mine.Close("bank");
-		Mine.Close("messagePop");
+		Assert.True(Host.Click("closeButton"));
 	}
 
 	[Theory]
@@ -62,10 +61,9 @@ public class RewardTests
 	[InlineData("get_Button", "900000000", "Not enough chips in the bank")]
 	public void Bank_RefusesAmountsOutOfItsLimits(string button, string amount, string error)
 	{
-		Client.SignIn();
+		Mine.SignIn();
 		long chips = Mine.Server.Chips, inBank = Mine.Server.Bank;
 		OpenBank();
-		Mine.Close("messagePop");
 
 		Host.Type("inputLabel", amount);
 		Assert.True(Host.Click(button));
@@ -73,16 +71,15 @@ public class RewardTests
 		Assert.True(Client.Until(() => Client.Shows(error)), "the error is not shown");
 		Assert.Equal(chips, Mine.Server.Chips);
 		Assert.Equal(inBank, Mine.Server.Bank);
-		Mine.Close("bank");
-		Mine.Close("messagePop");
+		Assert.True(Host.Click("closeButton"));	// the error
+		Assert.True(Host.Click("closeButton"));	// the bank
 	}
 
 	[Fact]
 	public void LuckyBox_DailyInfoThenTheChosenBoxIsReceived()
 	{
-		Client.SignIn();
+		Mine.SignIn();
 		long chipsAndGold = Mine.Server.Chips + Mine.Server.Gold;
-		Mine.Close("luckyBox");
 		Assert.True(Host.Click("luckyBoxButton"));
 		Assert.True(Client.Until(() => GameObject.Find("luckyBox") != null), "the lucky box did not open");
 
@@ -93,30 +90,31 @@ public class RewardTests
 		Assert.True(Mine.Server.Chips + Mine.Server.Gold > chipsAndGold);
 		Assert.Equal(Mine.Server.Chips, ServerControl.Instance.playerInfo.userChips);
 		Assert.Equal(0, Mine.Server.LuckyCount);
-		Mine.Close("luckyBox");
+		Assert.True(Host.Click("closeButton"));
 	}
 
 	[Fact]
 	public void Achievements_ListThenACompletedOnesRewardIsReceived()
 	{
-		Client.SignIn();
+		Mine.SignIn();
 		lock (GameServer.State.Gate)
 			Mine.Server.BestStreak = 3;	// "Hot hand" (3 wins in a row, 10 gold) is done
 		long gold = Mine.Server.Gold;
-		GameObjectProvider.Instance.StartupObject("achievement");	// no screen opens it in the first commit
+		Assert.True(Host.Click("achievementButton"));
 		Assert.True(Client.Until(() => Client.Shows("Win 3 in a row")));
 
-		Mine.Window<AchievementListControl>("achievement").transform.Find("page2/next-achieve1").GetComponent<AchieveEntity>().ButtonActGetItem();
+		AchieveEntity hotHand = Player.Shown<AchieveEntity>("achievement").Find(a => a.achieveNameLabel.text == "Hot hand");
+		Player.Press(hotHand.transform.Find("ButtonActGetItem").gameObject);
 
 		Assert.True(Client.Until(() => ServerControl.Instance.playerInfo.userGold == gold + 10), "the reward was not received");
 		Assert.Equal(gold + 10, Mine.Server.Gold);
-		GameObjectProvider.Instance.QuitObject("achievement");
+		Assert.True(Host.Click("closeButton"));
 	}
 
 	[Fact]
 	public void BonusChips_AreCollected_ThenTheBonusTimeCountsDown()
 	{
-		Client.SignIn();
+		Mine.SignIn();
 		long chips = Mine.Server.Chips;
 		Assert.True(Client.Until(() => Host.Click("getChipsButton")), "the bonus is not ready");
 
@@ -125,13 +123,13 @@ public class RewardTests
 		Assert.Equal(chips + 2000, Mine.Server.Chips);
 		Assert.Equal(chips + 2000, ServerControl.Instance.playerInfo.userChips);
 		Assert.False(Host.Click("getChipsButton"));
-		Mine.Close("getBonusChips");
+		Assert.True(Host.Click("closeButton"));
 	}
 
 	[Fact]
 	public void LevelUp_TheRewardIsCollected()
 	{
-		Client.SignIn();
+		Mine.SignIn();
 		long chips = Mine.Server.Chips;
 		int level = Mine.Server.Level + 1;
 		ServerControl.Instance.RequestNotification("LEVELUP");	// the server test notice: the experience to the next level
@@ -148,35 +146,40 @@ public class RewardTests
 	[Fact]
 	public void Attendance_TodaysRewardOnce_AndTheMiniSlotPlays()
 	{
-		Client.SignIn();
+		Mine.SignIn();
 		long chips = Mine.Server.Chips;
+		Assert.True(Host.Click("attendanceButton"));
+		Assert.True(Client.Until(() => GameObject.Find("attendance-CheckIn") != null), "the attendance window did not open");
 		Res_Attendance info = null;
-		ServerControl.Instance.RequestAttendanceInfo(r => info = r);	// no caller in the first commit, as the mini slot
+		ServerControl.Instance.RequestAttendanceInfo(r => info = r);	// its window has no class: asked directly, as the mini slot
 		Assert.True(Client.Until(() => info != null));
 		Assert.Equal("Day 1 in a row", info.message);
 		Res_AttendanceReward reward = null;
 		ServerControl.Instance.RequestAttendanceReward(1, r => reward = r);
 		Assert.True(Client.Until(() => reward != null));
 		Assert.Equal(chips + 1000, Mine.Server.Chips);
-		Mine.Close("messagePop");
 		ServerControl.Instance.RequestAttendanceReward(1, r => reward = r);
 		Assert.True(Client.Until(() => Client.Shows("Already received")), "a second reward is not refused");
 		Assert.Equal(chips + 1000, Mine.Server.Chips);
+		Assert.True(Host.Click("closeButton"));	// the refusal
+		Assert.True(Host.Click("closeButton"));	// the attendance window
 
+		Assert.True(Host.Click("miniSlotButton"));
+		Assert.True(Client.Until(() => GameObject.Find("miniSlot") != null), "the mini slot did not open");
 		Res_MiniSlotInfo slot = null;
 		ServerControl.Instance.RequestMiniSlotInfo(100, r => slot = r);
 		Assert.True(Client.Until(() => slot != null));
 		Assert.Contains(Mine.Server.Chips - chips - 1000, new long[] { -100, 100, 900 });
-		Mine.Close("messagePop");
+		Assert.True(Host.Click("closeButton"));
 	}
 
 	[Fact]
 	public void GiftBox_ShowsTheRoomsGifts_AndATableBonusBoxOpensForItsPrice()
 	{
-		Client.SignIn();
+		Mine.SignIn();
 		Assert.True(Client.Until(() => Host.Click("giftLabel")), "no room shows a gift box");
 		Assert.True(Client.Until(() => Client.Shows("x15K")), "the gift box is not listed");
-		Mine.Close("presentBoxPopup");
+		Assert.True(Host.Click("closeButton"));
 
 		long chips = Mine.Server.Chips;
 		ServerControl.Instance.RequestNotification("TABLE_EVENT");	// the server test notice: a table bonus box

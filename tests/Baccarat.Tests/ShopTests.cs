@@ -7,9 +7,9 @@ public class ShopTests
 	[Fact]
 	public void ChipShop_ListsEachTab_AndNoPurchaseIsCredited()
 	{
-		Client.SignIn();
+		Mine.SignIn();
 		long chips = Mine.Server.Chips, gold = Mine.Server.Gold;
-		GameControl.Instance.EventState("SHOP");
+		Assert.True(Host.Click("shopButton"));
 		Assert.True(Client.Until(() => Client.Shows("C600,000") && Client.Shows("$4.99")), "the chips tab is not listed");
 		Assert.True(Host.Click("ButtonTabGolds"));
 		Assert.True(Client.Until(() => Client.Shows("G60")), "the gold tab is not listed");
@@ -17,10 +17,9 @@ public class ShopTests
 		Assert.True(Host.Click("ButtonBuyNow"));	// the billing stand-in answers unpaid
 		Assert.True(Host.Click("side4"));	// MOL points
 		Assert.True(Host.Type("pin1Input", "1234") && Host.Type("pin2Input", "5678"));
-		Mine.Close("messagePop");
 		Assert.True(Host.Click("ButtonActBuyTwoLine"));
 		Assert.True(Client.Until(() => Client.Shows("The purchase could not be verified")), "the MOL purchase got no answer");
-		Mine.Close("messagePop");
+		Assert.True(Host.Click("closeButton"));
 		bool? paid = null;
 		ServerControl.Instance.GetIOSPurchaseItem("P_1100", "signature", "receipt", "transaction", ok => paid = ok);	// no caller in the first commit
 		Assert.True(Client.Until(() => paid != null && Client.Shows("The purchase could not be verified")), "the iOS purchase got no answer");
@@ -28,57 +27,59 @@ public class ShopTests
 		Assert.False(paid.Value);
 		Assert.Equal(chips, Mine.Server.Chips);
 		Assert.Equal(gold, Mine.Server.Gold);
-		Mine.Close("messagePop");
-		GameControl.Instance.EventState("LOBBY");
+		Assert.True(Host.Click("closeButton"));
+		Client.BackToLobby();
 	}
 
 	[Fact]
 	public void GameItems_BuyAnItemForGold_ThenUseIt()
 	{
-		Client.SignIn();
+		Mine.SignIn();
 		long gold = Mine.Server.Gold;
-		GameObjectProvider.Instance.StartupObject("gameItemList", null);	// as MyProfileControl.ButtonActGameItemList
+		Assert.True(Host.Click("myProfileButton"));
+		Assert.True(Client.Until(() => Host.Click("ButtonActGameItemList")), "my profile did not open");
 		Assert.True(Client.Until(() => Client.Shows("Old score viewer")));
 		Host.Frame();	// the entities' Start hooks up their buttons
-		Assert.True(Host.Click("item1"));
+		Assert.True(Host.Click("Old score viewer"));
 		Assert.True(Client.Until(() => Client.Shows("Gx5")), "the buy dialog is not open");
 		Assert.True(Host.Click("ButtonActBuyItem"));
 		Assert.True(Client.Until(() => ServerControl.Instance.playerInfo.userGold == gold - 5), "the item was not bought");
 		Assert.Equal(gold - 5, Mine.Server.Gold);
 
-		Assert.True(Host.Click("item1"));
+		Assert.True(Host.Click("Old score viewer"));
 		Assert.True(Client.Until(() => GameObject.Find("useItemDlg") != null), "the use dialog is not open");
 		Assert.True(Host.Click("ButtonActUseItem"));
 		Assert.True(Client.Until(() => Client.Shows("0:59:5")), "the item's time is not counting down");
 		Assert.True(Mine.Server.ItemsInUse.ContainsKey("I_1000000"));
 
-		Mine.Close("buyItemDlg");
-		Mine.Close("useItemDlg");
-		Mine.Close("messagePop");
-		GameObjectProvider.Instance.QuitObject("gameItemList");
+		Assert.True(Host.Click("closeButton"));	// the use's answer
+		Assert.True(Host.Click("closeButton"));	// the item list
+		Assert.True(Host.Click("closeButton"));	// my profile
 	}
 
 	[Fact]
 	public void ItemStore_BuysAnItem_AndACouponGivesChips()
 	{
-		Client.SignIn();
+		Mine.SignIn();
 		long gold = Mine.Server.Gold, chips = Mine.Server.Chips;
-		GameObjectProvider.Instance.StartupObject("itemStore");	// no screen opens it in the first commit
-		Assert.True(Client.Until(() => Host.Click("GND30")), "the store is not listed");
+		Assert.True(Host.Click("itemStoreButton"));
+		Assert.True(Client.Until(() => Host.Click("Pair stop")), "the store is not listed");
 		Assert.True(Client.Until(() => GameObject.Find("buyStoreItemDlg") != null));
 		Assert.True(Host.Click("ButtonActBuyItem"));
 		Assert.True(Client.Until(() => ServerControl.Instance.playerInfo.userGold == gold - 10), "the item was not bought");
 		Assert.Equal(gold - 10, Mine.Server.Gold);
-		GameObjectProvider.Instance.QuitObject("itemStore");
+		Assert.True(Host.Click("closeButton"));	// the purchase's message
+		Assert.True(Host.Click("closeButton"));	// the store
 
 		Assert.True(Host.Click("ButtonActCoupon"));
 		Assert.True(Host.Type("input", "welcome"));
 		Assert.True(Client.Until(() => GameObject.Find("couponPop-success") != null), "the coupon was not taken");
 		Assert.Equal(chips + 10000, Mine.Server.Chips);
 
-		Mine.Close("couponPop-success");
-		Mine.Close("messagePop");
-		GameControl.Instance.EventState("LOBBY");
+		GameObject success = GameObject.Find("couponPop-success");
+		Assert.True(Host.Click("closeButton"));
+		Assert.False(success.activeInHierarchy, "the coupon's window is still open");
+		Assert.True(Client.Until(() => Host.Buttons().Contains("ButtonActCoupon")), "the menu is not back");
 	}
 
 	[Theory]
@@ -102,9 +103,22 @@ public class ShopTests
 	}
 }
 
-// For the tests of jobs 10-14 and 21-24: the signed-in user as the server stand-in holds it, and the windows.
+// For the tests of jobs 10-14, 17, 18 and 21-24: signing in, the signed-in user as the server stand-in holds it, and
+// the windows.
 static class Mine
 {
+	static bool dailyBoxClosed;
+
+	// Client.SignIn; the first sign-in of a run also opens the day's lucky box by itself, a moment later: a player
+	// closes it first, so that the windows a test opens are the ones on top.
+	public static void SignIn()
+	{
+		Client.SignIn();
+		if (!dailyBoxClosed && Client.Until(() => GameObject.Find("luckyBox") != null, 5f))
+			Assert.True(Host.Click("closeButton"));
+		dailyBoxClosed = true;
+	}
+
 	public static GameServer.User Server
 	{
 		get { return GameServer.State.Find(long.Parse(ServerControl.Instance.playerInfo.userID)); }
@@ -113,13 +127,5 @@ static class Mine
 	public static T Window<T>(string name)
 	{
 		return GameObjectProvider.Instance.GetObject(name).GetComponent<T>();
-	}
-
-	// Hides every open window of that name.
-	public static void Close(string name)
-	{
-		GameObject window;
-		while ((window = GameObject.Find(name)) != null)
-			window.SetActive(false);
 	}
 }
