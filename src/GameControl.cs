@@ -14,8 +14,9 @@ public class GameControl : MonoBehaviour
 	GameState gameState = GameState.Login;
 	List<GameState> stateHistory = new List<GameState>();
 
-	// 게임 테이블을 떠날 때 닫는 화면
-	static readonly string[] gameSubWindows = { "cardDraw", "scoreHistory", "timeGauge", "bettingPlace", "waitMsg", "waitDrawMsg" };
+	// 게임 테이블을 떠날 때 닫는 화면 (게임 상단에서 연 창 포함)
+	static readonly string[] gameSubWindows = { "cardDraw", "scoreHistory", "timeGauge", "bettingPlace", "waitMsg", "waitDrawMsg",
+		"checkShuffleMsg", "chatting", "emoticon", "historyNote", "buyScore", "gameItemList" };
 
 	public GameState GameState
 	{

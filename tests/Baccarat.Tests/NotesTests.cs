@@ -23,7 +23,7 @@ public class NotesTests
 	[Fact]
 	public void ScoreNote_SavedAtATable_IsListedAndDeleted()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		User me = Me();
 		Table table = State.FindTable("T_1003");
 		TableTests.JoinTable("Beginner", table.Id);
@@ -59,7 +59,7 @@ public class NotesTests
 	[Fact]
 	public void HistoryNote_BuyingMoreSpace_UnlocksTheSecondTab()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		User me = Me();
 		TableTests.JoinTable("Beginner", "T_1003");
 		HistoryNoteControl notes = Mine.Window<HistoryNoteControl>("historyNote");
@@ -78,7 +78,7 @@ public class NotesTests
 	[Fact]
 	public void Checks_MadeFromChips_AreSentToABuddyAndExchanged()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		User me = Me();
 		User buddy;
 		lock (State.Gate)
@@ -103,26 +103,23 @@ public class NotesTests
 			Assert.True(Host.Click("closeButton"));	// "The check is made"
 		}
 
-		// The send and exchange dialogs stay open after their OK (their views' Quit does not target their DCObject):
-		// closed by their close button after the answer.
 		Assert.True(Host.Click("ButtonActSendCheck"));
 		Assert.True(Client.Until(() => Host.Click(buddy.Name)), "the buddy is not listed");
 		Click("ButtonActOK", shows((checks + 1) + "/[ffee00]0[-]"));
 		Assert.Contains(buddy.Messages, m => m.From == me.Id && m.GiftValue == "I_1000036");
-		Assert.True(Host.Click("closeButton") && Host.Click("closeButton"));	// the answer, the dialog
+		Assert.True(Host.Click("closeButton"));	// the answer (the dialog closed with its OK)
 
 		Assert.True(Host.Click("ButtonActExchangeCheck"));
 		Click("ButtonActOK", shows(checks + "/[ffee00]0[-]"));
 		Assert.Equal(chips - 2 * 500 - 2 * 10000 + 9500, me.Chips);
 		Assert.True(Client.Shows("C" + me.Chips.ToString("N0")));
-		Assert.True(Host.Click("closeButton") && Host.Click("closeButton"));	// the answer, the dialog
-		Assert.True(Host.Click("closeButton"));
+		Assert.True(Host.Click("closeButton") && Host.Click("closeButton"));	// the answer, the check window
 	}
 
 	[Fact]
 	public void Notice_FromTheServer_IsShownOnTheNoticeLine()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		ServerControl.Instance.RequestNotification("ADMIN");
 		Assert.True(Client.Until(() => Client.Shows(State.Notice)), "the notice is not on screen");
 		Assert.False(Client.Shows("\"value\""));
@@ -131,7 +128,7 @@ public class NotesTests
 	[Fact]
 	public void SmartSheet_ListsTheBettingRangesOfTheRoomsOpenToMe()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		List<string> min = null, max = null;
 		ServerControl.Instance.GetSmartSheat(0, 1, 100, (a, b) => { min = a; max = b; });
 		Assert.True(Client.Until(() => min != null));

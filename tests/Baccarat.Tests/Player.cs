@@ -88,11 +88,4 @@ public class Player : IDisposable
 	{
 		Assert.True(Host.Click(name), name + " cannot be clicked");
 	}
-
-	// closes every open window of that name, as its close button does
-	public static void Close(string name)
-	{
-		for (GameObject g; (g = GameObject.Find(name)) != null; )
-			g.SetActive(false);
-	}
 }

@@ -24,7 +24,7 @@ public class RewardTests
 	[Fact]
 	public void Bank_DepositWithdrawAndUpgrade_AnAmountOverWhatIsHeldShowsTheError()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		lock (GameServer.State.Gate)
 			Mine.Server.Gold += 50;	// the upgrade's price
 		long chips = Mine.Server.Chips, gold = Mine.Server.Gold, inBank = Mine.Server.Bank;
@@ -61,7 +61,7 @@ public class RewardTests
 	[InlineData("get_Button", "900000000", "Not enough chips in the bank")]
 	public void Bank_RefusesAmountsOutOfItsLimits(string button, string amount, string error)
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		long chips = Mine.Server.Chips, inBank = Mine.Server.Bank;
 		OpenBank();
 
@@ -78,7 +78,7 @@ public class RewardTests
 	[Fact]
 	public void LuckyBox_DailyInfoThenTheChosenBoxIsReceived()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		long chipsAndGold = Mine.Server.Chips + Mine.Server.Gold;
 		Assert.True(Host.Click("luckyBoxButton"));
 		Assert.True(Client.Until(() => GameObject.Find("luckyBox") != null), "the lucky box did not open");
@@ -96,7 +96,7 @@ public class RewardTests
 	[Fact]
 	public void Achievements_ListThenACompletedOnesRewardIsReceived()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		lock (GameServer.State.Gate)
 			Mine.Server.BestStreak = 3;	// "Hot hand" (3 wins in a row, 10 gold) is done
 		long gold = Mine.Server.Gold;
@@ -114,7 +114,7 @@ public class RewardTests
 	[Fact]
 	public void BonusChips_AreCollected_ThenTheBonusTimeCountsDown()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		long chips = Mine.Server.Chips;
 		Assert.True(Client.Until(() => Host.Click("getChipsButton")), "the bonus is not ready");
 
@@ -129,7 +129,7 @@ public class RewardTests
 	[Fact]
 	public void LevelUp_TheRewardIsCollected()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		long chips = Mine.Server.Chips;
 		int level = Mine.Server.Level + 1;
 		ServerControl.Instance.RequestNotification("LEVELUP");	// the server test notice: the experience to the next level
@@ -146,7 +146,7 @@ public class RewardTests
 	[Fact]
 	public void Attendance_TodaysRewardOnce_AndTheMiniSlotPlays()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		long chips = Mine.Server.Chips;
 		Assert.True(Host.Click("attendanceButton"));
 		Assert.True(Client.Until(() => GameObject.Find("attendance-CheckIn") != null), "the attendance window did not open");
@@ -176,7 +176,7 @@ public class RewardTests
 	[Fact]
 	public void GiftBox_ShowsTheRoomsGifts_AndATableBonusBoxOpensForItsPrice()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		Assert.True(Client.Until(() => Host.Click("giftLabel")), "no room shows a gift box");
 		Assert.True(Client.Until(() => Client.Shows("x15K")), "the gift box is not listed");
 		Assert.True(Host.Click("closeButton"));

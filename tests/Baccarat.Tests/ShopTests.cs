@@ -7,7 +7,7 @@ public class ShopTests
 	[Fact]
 	public void ChipShop_ListsEachTab_AndNoPurchaseIsCredited()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		long chips = Mine.Server.Chips, gold = Mine.Server.Gold;
 		Assert.True(Host.Click("shopButton"));
 		Assert.True(Client.Until(() => Client.Shows("C600,000") && Client.Shows("$4.99")), "the chips tab is not listed");
@@ -34,7 +34,7 @@ public class ShopTests
 	[Fact]
 	public void GameItems_BuyAnItemForGold_ThenUseIt()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		long gold = Mine.Server.Gold;
 		Assert.True(Host.Click("myProfileButton"));
 		Assert.True(Client.Until(() => Host.Click("ButtonActGameItemList")), "my profile did not open");
@@ -60,7 +60,7 @@ public class ShopTests
 	[Fact]
 	public void ItemStore_BuysAnItem_AndACouponGivesChips()
 	{
-		Mine.SignIn();
+		Client.SignIn();
 		long gold = Mine.Server.Gold, chips = Mine.Server.Chips;
 		Assert.True(Host.Click("itemStoreButton"));
 		Assert.True(Client.Until(() => Host.Click("Pair stop")), "the store is not listed");
@@ -103,22 +103,10 @@ public class ShopTests
 	}
 }
 
-// For the tests of jobs 10-14, 17, 18 and 21-24: signing in, the signed-in user as the server stand-in holds it, and
-// the windows.
+// For the tests of jobs 10-14, 17, 18 and 21-24: the signed-in user as the server stand-in holds it, and the
+// windows.
 static class Mine
 {
-	static bool dailyBoxClosed;
-
-	// Client.SignIn; the first sign-in of a run also opens the day's lucky box by itself, a moment later: a player
-	// closes it first, so that the windows a test opens are the ones on top.
-	public static void SignIn()
-	{
-		Client.SignIn();
-		if (!dailyBoxClosed && Client.Until(() => GameObject.Find("luckyBox") != null, 5f))
-			Assert.True(Host.Click("closeButton"));
-		dailyBoxClosed = true;
-	}
-
 	public static GameServer.User Server
 	{
 		get { return GameServer.State.Find(long.Parse(ServerControl.Instance.playerInfo.userID)); }
