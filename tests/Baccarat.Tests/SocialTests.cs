@@ -266,7 +266,7 @@ public class SocialTests : IDisposable
 		Assert.True(Client.Until(() => done == false));
 		Assert.True(Client.Shows("You already sent chips today"));
 		Player.Click("closeButton");
-		Assert.True(GameObject.Find("messagePop") == null, "the message pop stays after its close button");
+		Assert.False(Client.Shows("You already sent chips today"), "the message pop stays after its close button");
 
 		ServerControl.Instance.SendPostMessage("999999", "h10 to nobody", ok => done = ok);
 		Assert.True(Client.Until(() => Client.Shows("No such user")), "the error is not shown");
