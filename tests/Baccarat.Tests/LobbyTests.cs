@@ -4,14 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 2 and 3: the lobby's room list, a room's table list, a table's detail, table unlock and quick start.
-public class LobbyTests : IDisposable
+public class LobbyTests
 {
-	public void Dispose()
-	{
-		if (GameControl.Instance != null && GameControl.Instance.GameState == GameState.GameMain)
-			TableTests.Leave();
-	}
-
 	// label a is on the screen before label b: the list's order
 	static bool Before(string a, string b)
 	{

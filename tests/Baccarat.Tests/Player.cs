@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net.Http;
 using System.Net.WebSockets;
 using System.Text;
@@ -26,6 +27,13 @@ public class Player : IDisposable
 	public User User { get { return State.Find(Id); } }
 
 	public static User Me { get { return State.Find(ServerControl.Instance.masterManager.UID); } }
+
+	// the most chips: the leaderboard, which ranks by chips, shows that user on its first page
+	public static void Richest(User user)
+	{
+		lock (State.Gate)
+			user.Chips = State.Users.Values.Max(u => u.Chips) + 1;
+	}
 
 	static JsonElement Post(string path, string json)
 	{

@@ -6,15 +6,8 @@ using Xunit;
 
 // Jobs 15, 16 and 20: the leaderboard, the jackpot list and the jackpot event at a table, profiles. The lobby's buttons
 // open the leaderboard and the jackpot list; a user is picked by the name shown.
-public class ProfileTests : IDisposable
+public class ProfileTests
 {
-	// after each test, a failed one too: not left at a table
-	public void Dispose()
-	{
-		if (GameControl.Instance != null && GameControl.Instance.GameState == GameState.GameMain)
-			TableTests.Leave();
-	}
-
 	static LeaderboardEntity Ranked(string name)
 	{
 		return Player.Shown<LeaderboardEntity>("leaderboard").FirstOrDefault(e => e.userName.text == name);
@@ -55,8 +48,7 @@ public class ProfileTests : IDisposable
 		User me = Player.Me;
 		Player.SignIn("h10-jo");
 		// the board ranks by chips, which other tests spend: the most chips put me on its first page
-		lock (State.Gate)
-			me.Chips = State.Users.Values.Max(u => u.Chips) + 1;
+		Player.Richest(me);
 		Player.Click("leaderboardButton");
 		Assert.True(Client.Until(() => Ranked(me.Name) != null), "I am not on the first page");
 		Player.Click(me.Name);
@@ -87,8 +79,7 @@ public class ProfileTests : IDisposable
 		Client.SignIn();
 		// a user on the leaderboard's first page (the most chips) who is gone from the server when clicked
 		User gone = Player.SignIn("h10-gone").User;
-		lock (State.Gate)
-			gone.Chips = State.Users.Values.Max(u => u.Chips) + 1;
+		Player.Richest(gone);
 		Player.Click("leaderboardButton");
 		Assert.True(Client.Until(() => Ranked(gone.Name) != null), "the user is not on the first page");
 		lock (State.Gate)

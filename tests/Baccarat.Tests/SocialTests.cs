@@ -7,15 +7,8 @@ using Xunit;
 
 // Jobs 7, 8 and 9: buddies, inviting Facebook friends, the mailbox. The lobby's buttons open the friend list and the
 // mailbox; a buddy is picked by the name it shows.
-public class SocialTests : IDisposable
+public class SocialTests
 {
-	// after each test, a failed one too: not left at a table
-	public void Dispose()
-	{
-		if (GameControl.Instance != null && GameControl.Instance.GameState == GameState.GameMain)
-			TableTests.Leave();
-	}
-
 	static BuddyEntity Buddy(Player p)
 	{
 		return Player.Shown<BuddyEntity>("friendList").FirstOrDefault(b => b.userInfo.userID == p.Id.ToString());
@@ -79,8 +72,7 @@ public class SocialTests : IDisposable
 		Client.SignIn();
 		Player bob = Player.SignIn("h10-bob");
 		// his profile from the leaderboard, which ranks by chips: the most chips put him on its first page
-		lock (State.Gate)
-			bob.User.Chips = State.Users.Values.Max(u => u.Chips) + 1;
+		Player.Richest(bob.User);
 		Player.Click("leaderboardButton");
 		Assert.True(Client.Until(() => Host.Click(bob.User.Name)), "he is not on the leaderboard");
 		Assert.True(Client.Until(() => Client.Shows("Lv. 1      " + bob.User.Name)), "the profile is not shown");

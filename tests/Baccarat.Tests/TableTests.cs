@@ -3,15 +3,8 @@ using UnityEngine;
 using Xunit;
 
 // Jobs 4, 5 and 6: a round at a table, the table chat, emoticons.
-public class TableTests : IDisposable
+public class TableTests
 {
-	// after each test, a failed one too: not left at a table
-	public void Dispose()
-	{
-		if (GameControl.Instance != null && GameControl.Instance.GameState == GameState.GameMain)
-			Leave();
-	}
-
 	static GameObject Window(string name)
 	{
 		return GameObjectProvider.Instance.GetObject(name);
