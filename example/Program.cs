@@ -24,6 +24,7 @@ public static class Scene
 		server.SetActive(false);
 		ServerControl control = server.AddComponent<ServerControl>();
 		control.gameBonusControl = GameObjectProvider.Instance.GetObject("bonusChips").GetComponent<BonusChipsControl>();
+		control.bettingControl = GameObjectProvider.Instance.GetObject("bettingBar").GetComponent<BettingControl>();
 		control.gradeColor = new Color[] { new Color(1f, 1f, 1f), new Color(0.8f, 0.5f, 0.2f), new Color(0.75f, 0.75f, 0.75f), new Color(1f, 0.84f, 0f), new Color(0.7f, 0.9f, 1f) };
 		control.positionColor = new Color[] { new Color(1f, 1f, 1f), new Color(1f, 0.3f, 0.3f), new Color(0.3f, 1f, 0.3f), new Color(0.3f, 0.3f, 1f), new Color(1f, 1f, 0.3f) };
 		control.chattingMaxLine = 30;
@@ -41,7 +42,7 @@ public static class Scene
 
 public static class Program
 {
-	public static void Main()
+	public static void Main(string[] args)
 	{
 		BlockingCollection<string> lines = new BlockingCollection<string>();
 		new Thread(() => {
@@ -52,8 +53,9 @@ public static class Program
 		}) { IsBackground = true }.Start();
 
 		Scene.Load();
-		// The server test panel (a test scene's object): its GUI.Button captions answer `click <caption>` too.
-		new GameObject("TestServerMainPanel").AddComponent<TestServerMainPanel>();
+		// The server test panel (a test scene's object), only on request (`-- test`): its GUI.Button captions answer `click <caption>` too.
+		if (args.Length > 0 && args[0] == "test")
+			new GameObject("TestServerMainPanel").AddComponent<TestServerMainPanel>();
 		while (true)
 		{
 			Host.Frame();

@@ -111,7 +111,7 @@ public partial class ServerControl : MonoBehaviour
 	#region Login & LoginParse
 	public void SendLoginLogToServer(int loginSeq, int isSuccess)
 	{
-		string targetUrl = "http://baccarat.example/";
+		string targetUrl = Environment.GetEnvironmentVariable("BACCARAT_SERVER_URL") ?? "http://baccarat.example/";
 
 		targetUrl = targetUrl.Replace("http://", "https://");
 		targetUrl = targetUrl.Replace(":9000", ":8443");

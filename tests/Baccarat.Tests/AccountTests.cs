@@ -17,8 +17,7 @@ public class AccountTests
 		return State.Find(ServerControl.Instance.masterManager.UID);
 	}
 
-	// From the lobby: the settings' log out, confirmed; then the settings, still open, are closed as a player closes
-	// the windows on top.
+	// From the lobby: the settings' log out, confirmed, closes the settings with it.
 	static void SignOut()
 	{
 		Client.BackToLobby();
@@ -27,8 +26,7 @@ public class AccountTests
 		Assert.True(Host.Click("ButtonActYes"));
 		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.Login), "the login screen was not reached");
 		Assert.False(GameObjectProvider.Instance.GetObject("logout").activeSelf, "the logout window stays open");
-		while (GameObjectProvider.Instance.GetObject("setting").activeSelf)
-			Assert.True(Host.Click("closeButton"));
+		Assert.False(GameObjectProvider.Instance.GetObject("setting").activeSelf, "the settings window stays open");
 	}
 
 	static void InLobby()
