@@ -111,6 +111,23 @@ public class AccountTests
 	}
 
 	[Fact]
+	public void SignIn_WithATokenOfFormCharacters_ReachesTheLobby()
+	{
+		Client.SignIn();
+		ServerControl.Instance.masterManager.FBLogout();
+		SignOut();
+		// a social sign-in's answer as HttpManager hands it on, with a base64 token that the sign-in form must escape
+		Player other = Player.SignIn("h10-form");
+		lock (State.Gate)
+			other.User.Token = "RC+a/b==";
+		ServerControl.Instance.masterManager.OnSocialSignInSuccess("RC+a/b==", other.Sid, State.WsUrl, "");
+		InLobby();
+		Assert.Equal(other.Id, ServerControl.Instance.masterManager.UID);
+		SignOut();
+		Client.SignIn();
+	}
+
+	[Fact]
 	public void ServerDown_SignInEndsInTheLoginFailedWindow()
 	{
 		Client.SignIn();

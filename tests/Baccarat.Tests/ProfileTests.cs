@@ -58,8 +58,13 @@ public class ProfileTests
 		Player.Click("closeButton");
 
 		string name = Player.Shown<LeaderboardEntity>("leaderboard").First(e => e.userName.text != me.Name).userName.text;
+		User them = State.Users.Values.First(u => u.Name == name);
+		lock (State.Gate)
+			them.Exp = 3000000000L;	// past the 32-bit range, as the experience fields allow
 		Player.Click(name);
 		Assert.True(Client.Until(() => Client.Shows("Lv. 1      " + name)), "their profile is not shown");
+		lock (State.Gate)
+			them.Exp = 0;
 		Player.Click("closeButton");	// their profile
 		Player.Click("closeButton");	// the leaderboard
 

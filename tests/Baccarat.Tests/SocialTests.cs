@@ -197,6 +197,7 @@ public class SocialTests
 		{
 			me.Buddies.Add(eve.Id);
 			eve.User.Buddies.Add(me.Id);
+			me.ChipSent[eve.Id] = DateTime.Now;
 		}
 		Assert.Equal("EYS0000", eve.Ask("sendchip/senduserchip", "\"targetUser\":" + me.Id));
 		Assert.Equal("EYS0000", fay.Ask("sendchip/senduserchip", "\"targetUser\":" + me.Id));
@@ -206,6 +207,8 @@ public class SocialTests
 		Assert.Equal("SIS0000", eve.Ask("message/send", "\"targetUser\":" + me.Id + ",\"messageDesc\":\"h10 hello\""));
 		Player.Click("messageListButton");
 		Assert.True(Client.Until(() => Message("h10 hello") != null), "the messages are not listed");
+		// whether I sent chips to the sender today, as the server lists it
+		Assert.All(ServerControl.Instance.postListData.FindAll(p => p.targetUser == eve.Id || p.targetUser == fay.Id), p => Assert.Equal(p.targetUser == eve.Id, p.isSendChip));
 
 		// chips from a buddy: accepted in the gift's dialog
 		long chips = me.Chips;

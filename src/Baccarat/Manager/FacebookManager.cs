@@ -177,9 +177,9 @@ namespace Baccarat.Manager
                     DCUtility.Log("result.Text : " + result.Text);
 
                     var responseData = Json.Deserialize(result.Text) as Dictionary<string,object>;
-                    List<object> tempList = responseData["to"] as List<object>;
+                    List<object> tempList = responseData.ContainsKey("to") ? responseData["to"] as List<object> : null;
 
-                    if (tempList.Count > 0)
+                    if (tempList != null && tempList.Count > 0)
                     {
                         string sendUserID = this.masterManager.SID + System.Convert.ToString(tempList[0]);
 

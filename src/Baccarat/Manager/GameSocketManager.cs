@@ -842,8 +842,11 @@ namespace Baccarat.Manager
                 ServerControl.Instance.bettingControl.UpdateBettingButton();
 
                 int sPlace = ServerControl.Instance.selectedTable.GetUserPlace(receive.userId.ToString());
-                ServerControl.Instance.selectedTable.userList[sPlace].userChips = receive.userChip;                   
-                ServerControl.Instance.GameUserChipsUpdate(sPlace);
+                if (sPlace >= 0)
+                {
+                    ServerControl.Instance.selectedTable.userList[sPlace].userChips = receive.userChip;                   
+                    ServerControl.Instance.GameUserChipsUpdate(sPlace);
+                }
             }
         }
         private void GameReadyCallback(string json)

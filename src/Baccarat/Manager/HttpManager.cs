@@ -46,7 +46,7 @@ namespace Baccarat.Manager
 			}
 			else
 			{
-				heads.Add("Content-Length", postData.Length.ToString());
+				heads.Add("Content-Length", enc.GetByteCount(postData).ToString());
 				www = new WWW(targetUrl, enc.GetBytes(postData), heads);
 			}
 			yield return www;
@@ -138,7 +138,7 @@ namespace Baccarat.Manager
 			}
 			else
 			{
-				heads.Add("Content-Length", postData.Length.ToString());
+				heads.Add("Content-Length", enc.GetByteCount(postData).ToString());
 				www = new WWW(targetUrl, enc.GetBytes(postData), heads);
 			}
 			yield return www;

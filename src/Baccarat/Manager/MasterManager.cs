@@ -295,6 +295,8 @@ namespace Baccarat.Manager
 			
 			if (!IsCanvasLoginTried) {
 				IsCanvasLoginTried = true;
+				if (httpManager != null)
+					timeline.Remove(httpManager);
 				httpManager = new HttpManager(this, "https://game-server.example");
 				timeline.Add(httpManager);
 				httpManager.RequestSocialLogin(FID, accessToken);
@@ -385,6 +387,7 @@ namespace Baccarat.Manager
 		{
 			DCUtility.Log("SocketConnected _ by MasterMG");
 			
+			SocketDisconnected();
 			gameSocketManager = new GameSocketManager(this, false);
 			timeline.Add(gameSocketManager);
 			gameSocketManager.Connect(WebSocketAddress, RequestCode, SID, Cookie, OnGameSocketLoginSuccess);

@@ -116,13 +116,15 @@ namespace Baccarat.Manager
 		public virtual void Update(float dt)
 		{
 			//recv
-			if(lastEventData.Count > 0)
+			DateString lastJson = null;
+			lock(lastEventData)
 			{
-				var lastJson = lastEventData.Dequeue();
-				if(lastJson != null && !string.IsNullOrEmpty(lastJson.stringData))
-				{
-					OnWebSocketMessageReceived_Mainthread(lastJson);
-				}
+				if(lastEventData.Count > 0)
+					lastJson = lastEventData.Dequeue();
+			}
+			if(lastJson != null && !string.IsNullOrEmpty(lastJson.stringData))
+			{
+				OnWebSocketMessageReceived_Mainthread(lastJson);
 			}
 			
 			//retry check
@@ -205,7 +207,8 @@ namespace Baccarat.Manager
 		//
 		public void RemoveAllLastEventData()
 		{
-			lastEventData.Clear();
+			lock(lastEventData)
+				lastEventData.Clear();
 		}
 
 		/////
@@ -222,7 +225,8 @@ namespace Baccarat.Manager
 		//
 		void OnWebSocketMessageReceived(object sender, MessageEventArgs e)
 		{
-			lastEventData.Enqueue(new DateString(DateTime.Now, e.Data));
+			lock(lastEventData)
+				lastEventData.Enqueue(new DateString(DateTime.Now, e.Data));
 		}
 		
 		//

@@ -117,6 +117,7 @@ namespace Baccarat.MessageSet
 								giftValue = System.Convert.ToString(items["giftValue"]);
 								isAccept =  System.Convert.ToInt32(items["isAccept"]);
 								isRead =  System.Convert.ToInt32(items["isRead"]);
+								isSendChip =  System.Convert.ToInt32(items["isSendChip"]);
 						}
 				}
 		}

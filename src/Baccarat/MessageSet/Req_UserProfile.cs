@@ -84,8 +84,8 @@ namespace Baccarat.MessageSet
 			userImage = Convert.ToString(resDic["userImage"]);
 			userName = Convert.ToString(resDic["userName"]);
 			userLevel = Convert.ToInt32(resDic["userLevel"]);
-			userExperience = Convert.ToInt32(resDic["userExperience"]);
-			totalExperience = Convert.ToInt32(resDic["totalExperience"]);
+			userExperience = Convert.ToInt64(resDic["userExperience"]);
+			totalExperience = Convert.ToInt64(resDic["totalExperience"]);
 			gameCount = Convert.ToInt32(resDic["gameCount"]);
 			winCount = Convert.ToInt32(resDic["winCount"]);
 			isOnline = Convert.ToInt32(resDic["isOnline"]);

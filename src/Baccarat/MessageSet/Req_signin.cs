@@ -9,7 +9,7 @@ namespace Baccarat.MessageSet
 
         public string WriteToForm()
         {
-            var data = "password=" + password + "&" + "userName=" + userName;
+            var data = "password=" + System.Uri.EscapeDataString(password) + "&" + "userName=" + System.Uri.EscapeDataString(userName);
             
             return data;
         }

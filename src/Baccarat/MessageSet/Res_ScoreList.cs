@@ -69,7 +69,7 @@ namespace Baccarat.MessageSet
             statusDesc = serializedObject["statusDesc"] + string.Empty;
             responseDate = serializedObject["responseDate"] + string.Empty;
             message = serializedObject["message"] + string.Empty;
-            historyNoteSize = System.Convert.ToInt16(serializedObject["historyNoteSize"]);
+            historyNoteSize = System.Convert.ToInt32(serializedObject["historyNoteSize"]);
 
             var scoreList = new List<ScoreDetailInfo>();
             List<object> scores = serializedObject["scoreList"] as List<object>;

@@ -65,7 +65,7 @@ namespace Baccarat.MessageSet
 		public long userId;									//유저아이디
 		public long roomNumber;								//방번호
 		public int chairNumber;								//배팅자리
-		public int investChip;								//투자칩
+		public long investChip;								//투자칩
 		public long totalChip;								//잔액
 		public int autoBuyin;                               //자동추가 여부 0: 미사용 1: 사용 
 		
@@ -77,7 +77,7 @@ namespace Baccarat.MessageSet
 			userId = Convert.ToInt64(resDic["userId"]);
 			roomNumber = Convert.ToInt64(resDic["roomNumber"]);
 			chairNumber = Convert.ToInt32(resDic["chairNumber"]);
-			investChip = Convert.ToInt32(resDic["investChip"]);
+			investChip = Convert.ToInt64(resDic["investChip"]);
 			totalChip = Convert.ToInt64(resDic["totalChip"]);
 			autoBuyin = Convert.ToInt32(resDic["autoBuyin"]);
 		}
