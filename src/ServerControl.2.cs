@@ -655,7 +655,7 @@ public partial class ServerControl : MonoBehaviour {
 	
 	public void GetTableListData(Action<List<TableListData>, int> dataReceive, string searchQuery, int totalPage) // 서버의 데이터 받아오기
 	{
-		if(selectedRoom != null &&  string.IsNullOrEmpty(selectedRoom.roomID) ){ dataReceive(null, 0); return; }
+		if(selectedRoom == null ||  string.IsNullOrEmpty(selectedRoom.roomID) ){ dataReceive(null, 0); return; }
 		if(GameControl.Instance.isConnectServer)
 		{
 			Baccarat.MessageSet.Req_TableList requestMessage = new Baccarat.MessageSet.Req_TableList();
@@ -741,7 +741,7 @@ public partial class ServerControl : MonoBehaviour {
 	
 	public void GetTableListReloadData(Action<List<TableListData>, int> dataReceive, string searchQuery, int totalPage) // 서버의 데이터 받아오기
 	{
-		if(selectedRoom != null &&  string.IsNullOrEmpty(selectedRoom.roomID) ){ dataReceive(null, 0); return; }
+		if(selectedRoom == null ||  string.IsNullOrEmpty(selectedRoom.roomID) ){ dataReceive(null, 0); return; }
 		if(GameControl.Instance.isConnectServer)
 		{
 			Baccarat.MessageSet.Req_TableList requestMessage = new Baccarat.MessageSet.Req_TableList();
@@ -830,7 +830,7 @@ public partial class ServerControl : MonoBehaviour {
 	public void GetNextTableListData(Action<List<TableListData>> dataReceive, string searchQuery, int pageNum, int totalPage)
 	{
 		Debug.Log("searchQuery:" + searchQuery);
-		if(selectedRoom != null && string.IsNullOrEmpty(selectedRoom.roomID) ){ dataReceive(null); return; }
+		if(selectedRoom == null || string.IsNullOrEmpty(selectedRoom.roomID) ){ dataReceive(null); return; }
 		if(GameControl.Instance.isConnectServer)
 		{
 			Baccarat.MessageSet.Req_TableList requestMessage = new Baccarat.MessageSet.Req_TableList();
@@ -866,6 +866,8 @@ public partial class ServerControl : MonoBehaviour {
 							tableData.maxBetting 		= detailInfo.maxBettingChip;
 							tableData.isLock 			= detailInfo.isLock;
 							tableData.userGrade 		= detailInfo.userGrade;
+							tableData.lev 				= detailInfo.minUserLevel;
+							tableData.lockType			= detailInfo.lockType;
 							for(int i = 0 ; i < tableData.userList.Length ; i++){
 								tableData.userList[i]	= new UserInfo();
 							}

@@ -113,7 +113,7 @@ public partial class ServerControl : MonoBehaviour
         {
             if (selectedTable.userList[i] != null && selectedTable.userList[i].userID == playerInfo.userID)
             {
-                Debug.Log("서버에서 데이터를 수정합니다. _______" + selectedTable.userList[i].userID == playerInfo.userID);
+                Debug.Log("서버에서 데이터를 수정합니다. _______" + (selectedTable.userList[i].userID == playerInfo.userID));
 
                 selectedTable.userList[i].userID = string.Empty;
                 break;
@@ -701,6 +701,10 @@ public partial class ServerControl : MonoBehaviour
                     dataReceive(null);
                 }
             }, true);
+        }
+        else
+        {
+            dataReceive(null);
         }
     }
 

@@ -225,17 +225,18 @@ public partial class ServerControl : MonoBehaviour {
                 Debug.Log("playerPosition -> " + playerPosition);
             }
         }
-        if (entrantList[2].userID != playerInfo.userID)
+        if (playerPosition >= 0 && entrantList[2].userID != playerInfo.userID)
         {
-            entrantList[playerPosition].userID = entrantList[2].userID;
-            entrantList[playerPosition].chairNumber = entrantList[2].chairNumber;
-            entrantList[playerPosition].userChips = entrantList[2].userChips;
-            entrantList[playerPosition].userLevel = entrantList[2].userLevel;
-            entrantList[playerPosition].userGrade = entrantList[2].userGrade;
-            entrantList[playerPosition].userName = entrantList[2].userName;
-            entrantList[playerPosition].userPicUrl = entrantList[2].userPicUrl;
-            entrantList[playerPosition].isOnline = entrantList[2].isOnline;
-            entrantList[playerPosition].isReady = entrantList[2].isReady;
+            int place = userDetails[playerPosition].chairNumber - 1;
+            entrantList[place].userID = entrantList[2].userID;
+            entrantList[place].chairNumber = entrantList[2].chairNumber;
+            entrantList[place].userChips = entrantList[2].userChips;
+            entrantList[place].userLevel = entrantList[2].userLevel;
+            entrantList[place].userGrade = entrantList[2].userGrade;
+            entrantList[place].userName = entrantList[2].userName;
+            entrantList[place].userPicUrl = entrantList[2].userPicUrl;
+            entrantList[place].isOnline = entrantList[2].isOnline;
+            entrantList[place].isReady = entrantList[2].isReady;
 
             entrantList[2].userID = Convert.ToString(userDetails[playerPosition].userId);
             entrantList[2].chairNumber = userDetails[playerPosition].chairNumber;

@@ -459,7 +459,7 @@ public partial class ServerControl : MonoBehaviour
 	{
 		DCUtility.SoundPop("Notice");
 
-		noticeData.Add("{\"type\":\"" + type + "\", \"value\":\"" + msg + "\"}");
+		noticeData.Add(MiniJSON.Json.Serialize(new Dictionary<string, object> { { "type", type }, { "value", msg } }));
 		while (noticeData.Count > 15)
 		{
 			noticeData.RemoveAt(0);

@@ -66,6 +66,18 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void TableList_WithNoRoomSelected_AnswersNoTables()
+	{
+		Client.SignIn();
+		Assert.Null(ServerControl.Instance.selectedRoom);	// the lobby's room list clears it as it loads
+		int answers = 0;
+		ServerControl.Instance.GetTableListData((list, pages) => { Assert.Null(list); answers++; }, null, 5);
+		ServerControl.Instance.GetTableListReloadData((list, pages) => { Assert.Null(list); answers++; }, null, 5);
+		ServerControl.Instance.GetNextTableListData(list => { Assert.Null(list); answers++; }, null, 2, 5);
+		Assert.Equal(3, answers);
+	}
+
+	[Fact]
 	public void LockedTable_ShowsItsUnlockInfo_AndJoiningWithTheUnlockOpensIt()
 	{
 		Client.SignIn();

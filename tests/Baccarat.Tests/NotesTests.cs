@@ -120,8 +120,11 @@ public class NotesTests
 	public void Notice_FromTheServer_IsShownOnTheNoticeLine()
 	{
 		Client.SignIn();
+		string notice = State.Notice;
+		State.Notice = "The \"Lucky Hour\" starts at 9";
 		ServerControl.Instance.RequestNotification("ADMIN");
 		Assert.True(Client.Until(() => Client.Shows(State.Notice)), "the notice is not on screen");
+		State.Notice = notice;
 		Assert.False(Client.Shows("\"value\""));
 	}
 
