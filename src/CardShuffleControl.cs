@@ -120,6 +120,8 @@ public class CardShuffleControl : MonoBehaviour {
 			randomShuffleControl.shuffleItem[i]	=	cardList[i].gameObject;
 		}
 		
+		randomShuffleControl.onShuffleEnd	=	new DCAction();	// 지난 판의 핸들러를 지운다
+		randomShuffleControl.onShuffle		=	new DCAction<int>();
 		randomShuffleControl.onShuffleEnd.OnAction	+=	ShuffleEnd;
 		randomShuffleControl.onShuffle.JustAction	+=	() =>
 		{

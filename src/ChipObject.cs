@@ -34,6 +34,8 @@ public class ChipObject : MonoBehaviour {
 		} else if ( animType == ChipAnimType.StackUp ) {
 			StopAllCoroutines();
 			StartCoroutine( ProcessStackUpAnim() );
+		} else {
+			chipLabel.text = objectString;
 		}
 	}
 	

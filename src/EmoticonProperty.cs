@@ -13,6 +13,7 @@ public class EmoticonProperty : MonoBehaviour {
 		if (data == null)
 		{
 			gameObject.SetActive(false);
+			return;
 		}
 		currentEmoticonData = data;
 		emoticonLabel.text = data.emoticonImg;

@@ -12,7 +12,7 @@ public class EmoticonSetDropZone : MonoBehaviour {
 		
 		if (esp != null)
 		{
-		    if (esp.dontMove) { return; }
+		    if (esp.dontMove || esp.currentEmoticonData == null) { return; }
 			Debug.Log("--");
 			
 			if (emoticonControl.IsExistInCommon(esp))

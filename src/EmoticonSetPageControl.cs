@@ -51,8 +51,7 @@ public class EmoticonSetPageControl : MonoBehaviour {
 			emoticonSetEntity[i].currentEmoticonData.emoticonSetID == prop.currentEmoticonData.emoticonSetID) {
 				yourIndex = i;
 			}
-			if (emoticonSetEntity[i].currentEmoticonData != null &&
-			emoticonSetEntity[i].currentEmoticonData.emoticonSetID == myProp.currentEmoticonData.emoticonSetID) {
+			if (emoticonSetEntity[i] == myProp) {
 				myIndex  = i;
 			}
 		}

@@ -17,6 +17,11 @@ public class EmoticonWindowControl : MonoBehaviour
 		Refresh();
 	}
 
+	void OnDisable()
+	{
+		isDelayCount = false;	// 닫히면 대기 코루틴이 멈춘다
+	}
+
 	public void Refresh()
 	{
 		GameObjectProvider.Instance.StartupObject("waitMessage");

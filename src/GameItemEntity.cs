@@ -69,7 +69,7 @@ public class GameItemEntity : MonoBehaviour {
 				itemTimeLabel.text  = string.Format("{0}:{1:00}:{2:00}", hours, minute, second);
 				
 				activeOverTime = itemData.activeOverTime;
-				if(coroutineTime == null)
+				if(coroutineTime == null && activeOverTime > 0)
 				{
 					coroutineTime = StartCoroutine("TimerLabelCountDown");
 				}

@@ -11,6 +11,7 @@ public class GameTableControl : MonoBehaviour
 	public GameObject sitButton;
 	public UILabel playerChipsLabel;	// 플레이어 보유 칩
 	public float emoticonTime = 3f;
+	Coroutine[] hideEmoticon = new Coroutine[5];	// 자리별 이모티콘 숨기기
 
 	void OnEnable()
 	{
@@ -98,7 +99,9 @@ public class GameTableControl : MonoBehaviour
 		EmoticonData data = ServerControl.Instance.emoticonData.Find(e => e.emoticonID == emoticonID);
 		emoticonLabel[place].text = (data != null) ? data.emoticonImg : emoticonID;
 		emoticonLabel[place].gameObject.SetActive(true);
-		StartCoroutine(HideEmoticon(emoticonLabel[place]));
+		if (hideEmoticon[place] != null)
+			StopCoroutine(hideEmoticon[place]);
+		hideEmoticon[place] = StartCoroutine(HideEmoticon(emoticonLabel[place]));
 	}
 
 	IEnumerator HideEmoticon(UILabel label)

@@ -11,6 +11,7 @@ public class GiftBoxControl : DCAnimateClose {
 	public void InitEntity(string img, string name )
 	{
 		giftBoxIconLabel.text = img;
+		giftBoxNameLabel.text = name;
 
 		GameObjectProvider.Instance.StartupObject("waitMessage");
 		ServerControl.Instance.GetGiftBoxInfo( ReceiveData );

@@ -94,7 +94,7 @@ public class ScoreHistoryControl : MonoBehaviour {
         GameObjectProvider.Instance.QuitObject( "waitMessage" );
 
         if( data == null ) {
-            InitSetting();
+            InitDisplay();
             isCurrentScore = true;
             return;
         }

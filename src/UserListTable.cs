@@ -14,6 +14,13 @@ public class UserListTable : MonoBehaviour {
         Baccarat.Manager.GameSocketManager.OnOutSuccessEvent.OnAction += OtherGameOutEvent;
     }
 
+    void OnDestroy() {
+        Baccarat.Manager.GameSocketManager.OnStartSuccessEvent.OnAction -= BettingSuccess;
+        Baccarat.Manager.GameSocketManager.OnSitSuccessEvent.OnAction -= SitSuccess;
+        Baccarat.Manager.GameSocketManager.OnStandSuccessEvent.OnAction -= BettingSuccess;
+        Baccarat.Manager.GameSocketManager.OnOutSuccessEvent.OnAction -= OtherGameOutEvent;
+    }
+
     public void InitSetting() {
         tableData = ServerControl.Instance.selectedTable;
     }

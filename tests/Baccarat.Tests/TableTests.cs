@@ -69,6 +69,9 @@ public class TableTests
 		long start = MyChips;
 		Press("chip2", "bankerBetButton", "tieButton");	// 1K on each
 		Assert.True(Client.Until(() => MyChips == start - 2000), "the bets were not taken");
+		var chips = Player.Shown<ChipObject>("chipDraw");	// my bets' chips on the table, with their marks
+		Assert.NotEmpty(chips);
+		Assert.All(chips, c => Assert.Equal(c.objectString, c.chipLabel.text));
 		Assert.True(Host.Click("betButton"));	// bet complete: the cards are dealt
 
 		Assert.True(Client.Until(() => Client.Shows("Win") || Client.Shows("Tie"), 40f), "no result");
@@ -163,6 +166,11 @@ public class TableTests
 		Assert.True(Host.Click("emo1"));	// a tap sends it to myself
 		UILabel shown = Window("gameTable").GetComponent<GameTableControl>().emoticonLabel[2];
 		Assert.True(Client.Until(() => shown.gameObject.activeSelf && shown.text == "emo_E_03_01"), "the emoticon is not shown at my seat");
+		Assert.True(Host.Click("closeButton"));	// closed in the wait after sending: open again, the next one goes
+		Assert.True(Client.Until(() => !shown.gameObject.activeSelf));
+		Assert.True(Host.Click("emoticonButton"));
+		Assert.True(Client.Until(() => Client.Shows("emo_E_01_01")));
+		Assert.True(Client.Until(() => Host.Click("emo1") && shown.gameObject.activeSelf && shown.text == "emo_E_01_01"), "no emoticon after the window opened again");
 		Assert.True(Host.Click("closeButton"));
 		Leave();
 	}
