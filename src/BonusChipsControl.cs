@@ -98,8 +98,8 @@ public class BonusChipsControl : MonoBehaviour
 				
 				NGUITools.soundVolume = res_info.isSoundOn;
 				GameControl.Instance.musicVolChange(NGUITools.soundVolume);
-				GameControl.Instance.userData.language = "en";
-                Localization.language = "English";
+				GameControl.Instance.userData.language = res_info.language;
+                Localization.language = iLanguage;
 			}
         }
 

@@ -11,12 +11,12 @@ public class CheckSlotEntity : MonoBehaviour {
 	{
 		if(onlyMakedCheck)
 		{
-			checkLabel.text	=	makedCheck > 100 ? "99+" : makedCheck.ToString();
+			checkLabel.text	=	makedCheck > 99 ? "99+" : makedCheck.ToString();
 		}
 		else
 			checkLabel.text	=	string.Format("{0}/[ffee00]{1}[-]",
-				makedCheck > 100 ? "99+" : makedCheck.ToString(),
-				emptyCheck > 100 ? "99+" : emptyCheck.ToString());
+				makedCheck > 99 ? "99+" : makedCheck.ToString(),
+				emptyCheck > 99 ? "99+" : emptyCheck.ToString());
 	}
 	
 	public	void	ButtonActTap()

@@ -26,9 +26,11 @@ public class FriendSelectEntity : MonoBehaviour
         Texture tex = UserInfoCache.GetUserPicture(userInfo.userID);
         if (tex == null)
         {
+            string id = userInfo.userID;
             ServerControl.Instance.LoadImageCoroutine(userInfo.userPicUrl, userInfo.userID, (Texture t) =>
             {
-                userPicture.mainTexture = t;
+                if (userInfo != null && userInfo.userID == id)
+                    userPicture.mainTexture = t;
             });
         }
         else

@@ -280,7 +280,7 @@ public class ItemData
 		{
 			strAdd += addPointItem[i].GetAddPointString();
 
-			if(i != 2 && !string.IsNullOrEmpty(addPointItem[i].GetAddPointString()))
+			if(i != addPointItem.Count - 1 && !string.IsNullOrEmpty(addPointItem[i].GetAddPointString()))
 			{
 				strAdd += "\n";
 			}

@@ -39,6 +39,10 @@ public class InviteListControl : MonoBehaviour{
 		Baccarat.Manager.FacebookManager.OnInviteSuccessEvent.OnAction += InviteSuccess;
 	}
 
+	void OnDestroy(){
+		Baccarat.Manager.FacebookManager.OnInviteSuccessEvent.OnAction -= InviteSuccess;
+	}
+
 	void DataUpdate(){
 		ServerControl.Instance.masterManager.httpManager.StopAllHtml();
 

@@ -34,7 +34,7 @@ public class ItemStoreControl : MonoBehaviour
 			ItemStore storeItem = item;
 			GameObject slot = Instantiate(itemPrefab) as GameObject;
 			slot.name = item.itemCode;
-			slot.transform.parent = grid.transform;
+			slot.transform.SetParent(grid.transform, false);
 			slot.SetActive(true);
 			slot.GetComponentInChildren<UILabel>().text = item.itemName;
 			slot.GetComponent<UIButton>().onClick.Add(new EventDelegate(delegate() { SelectItem(storeItem); }));

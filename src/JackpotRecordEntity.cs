@@ -34,12 +34,7 @@ public class JackpotRecordEntity : MonoBehaviour {
 			
 			string[] cards = jackpotRecordData.jackpotCards.Split(' ');
 			
-			if(cards.Length < 4)
-			{
-				return ;
-			}
-			
-			for (int iii = 0; iii < 4 ; iii++){
+			for (int iii = 0; iii < 4 && cards.Length >= 4; iii++){
 				CardData cardData = new CardData(cards[iii]);
 				jackpotCardData += cardData.ToLableString();
 			}

@@ -191,11 +191,11 @@ public class MessageEntity : MonoBehaviour
 			{
 				if (language == "English")
 				{
-					if (timeSpan.Hours > 1)
+					if (timeSpan.Hours >= 1)
 					{
 						remainTime = timeSpan.Hours.ToString() + Localization.Get("3000002") + " " + timeSpan.Minutes.ToString() + Localization.Get("3000003") + " left";
 					}
-					else if (timeSpan.Minutes > 1)
+					else if (timeSpan.Minutes >= 1)
 					{
 						remainTime = timeSpan.Minutes.ToString() + Localization.Get("3000003") + " left";
 					}
@@ -203,11 +203,11 @@ public class MessageEntity : MonoBehaviour
 				else if (language == "Thai")
 				{
 					remainTime = Localization.Get("3000004") + " ";
-					if (timeSpan.Hours > 1)
+					if (timeSpan.Hours >= 1)
 					{
 						remainTime = remainTime + timeSpan.Hours.ToString() + " " + Localization.Get("3000002") + " " + timeSpan.Minutes.ToString() + Localization.Get("3000003");
 					}
-					else if (timeSpan.Minutes > 1)
+					else if (timeSpan.Minutes >= 1)
 					{
 						remainTime = remainTime + timeSpan.Minutes.ToString() + " " + Localization.Get("3000003");
 					}

@@ -66,7 +66,7 @@ public class RoomEntity : MonoBehaviour {
 	{
 		base.gameObject.SetActive(true);
 		roomData = arg;
-		UpdateRoomData(false);
+		UpdateRoomData(isSelected);
 	}
 	
 	public void HideRoomData( )

@@ -78,7 +78,8 @@ public class SendCheckDlg : MonoBehaviour {
 
         FriendSelectEntity entity = currentPageAnchor.transform.Find("friend-entiy1").GetComponent<FriendSelectEntity>();
 
-        FriendSlotSelected(entity);
+        if (friendListData != null && friendListData.Count > 0)
+            FriendSlotSelected(entity);
     }
 
     void UpdatePage() // 자료가 특정 페이지보다 줄었을 때의 대처

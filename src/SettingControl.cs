@@ -26,7 +26,7 @@ public class SettingControl : DCObject {
 
         soundToggle.value = data.isSoundOn == 0 ? false : true;
 
-        languagePopupList.value = "English";
+        languagePopupList.value = DCUtility.GetLanguageServerToClient(data.language);
 
         noticeToggle.value = data.pushNotice == 0 ? true : false;
         requestFriendToggle.value = data.pushBuddy == 0 ? true : false;

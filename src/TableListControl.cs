@@ -129,6 +129,9 @@ public class TableListControl : MonoBehaviour
 	
 	private void UpdateEntityList()
 	{
+        if (tableListData == null)
+            return;
+
         int nnStartNum = (startPage + 1) * entityPerPage;
         pageNum_Label.text = string.Format("{0} / {1}", startPage + 1, fullPage);
         noDataObj.SetActive(!UpdateEntityList(currentPageAnchor, startPage * entityPerPage));

@@ -51,7 +51,7 @@ public class TestServerMainPanel : MonoBehaviour {
 		MasterManager.OnOutRoomSuccessEvent.OnAction += OnOutRoomSuccess;
 	}
 	
-	void OnDisable()
+	void OnDestroy()
 	{
 		FacebookManager.OnAutoLoginEvent.OnAction -= OnAutoLogin;
 		FacebookManager.OnFBInitOKEvent.OnAction -= OnFBInitOK;

@@ -10,7 +10,7 @@ public class TextScrollAnim : MonoBehaviour
 	public float interval = 5f;
 	public List<string> textLine;
 
-	int index;
+	int index = -1;
 	float elapsed;
 
 	void Update()

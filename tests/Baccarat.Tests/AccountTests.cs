@@ -54,7 +54,7 @@ public class AccountTests
 		SettingControl setting = GameObjectProvider.Instance.GetObject("setting").GetComponent<SettingControl>();
 		setting.languagePopupList.value = "";
 		Assert.True(Host.Click("settingButton"));
-		Assert.True(Client.Until(() => setting.languagePopupList.value == "English"), "the settings were not read");
+		Assert.True(Client.Until(() => setting.languagePopupList.value != ""), "the settings were not read");
 		return setting;
 	}
 
@@ -79,6 +79,30 @@ public class AccountTests
 		Assert.Equal(sound ? 0 : 1, me.Sound);
 		Assert.Equal(all ? 0 : 1, me.PushNotice);
 		Assert.Equal(all ? 0 : 1, me.PushSendChip);
+
+		// The saved language: shown when the settings open again, and taken by a lobby's first game info (a lobby
+		// loaded anew: the day's lucky box taken).
+		setting = OpenSetting();
+		Assert.Equal("Thai", setting.languagePopupList.value);
+		int lucky = me.LuckyCount;
+		lock (State.Gate)
+			me.LuckyCount = 0;
+		GameObject lobby = GameObjectProvider.Instance.InstancePrefabNGUI("bonusChips");
+		try
+		{
+			Assert.True(Client.Until(() => lobby.GetComponent<BonusChipsControl>().bonusChipsLabel.text != ""), "no game info came");
+			Assert.Equal("Thai", Localization.language);
+		}
+		finally
+		{
+			GameObjectProvider.Instance.KillObject(lobby);
+			lock (State.Gate)
+				me.LuckyCount = lucky;
+			Localization.language = "English";
+			setting.languagePopupList.value = "English";
+			Assert.True(Host.Click("closeButton"));
+		}
+		Assert.True(Client.Until(() => me.Language == "en"), "the settings were not sent");
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Test helper: the game server stand-in in this process, and the client's first scene (example/'s Scene) on top of it.
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -58,6 +59,17 @@ public static class Client
 	public static bool Until(Func<bool> done, float seconds = 20f)
 	{
 		return Host.RunUntil(done, seconds);
+	}
+
+	// What the client logs (Debug.Log writes to the console) while act runs.
+	public static string Logged(Action act)
+	{
+		TextWriter old = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(TextWriter.Synchronized(log));
+		try { act(); }
+		finally { Console.SetOut(old); }
+		return log.ToString();
 	}
 
 	public static bool Shows(string text)

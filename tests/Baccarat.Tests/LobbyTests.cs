@@ -66,6 +66,35 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void TableList_APageTurnedWhileTheListReloads_WaitsForTheList()
+	{
+		Client.SignIn();
+		GameServer.Room room = GameServer.State.Rooms.Find(r => r.Title == "Bronze");
+		lock (GameServer.State.Gate)
+			for (int t = 7; t <= 12; t++)
+				room.Tables.Add(new GameServer.Table { Id = "T_2" + t.ToString("000"), Room = room });
+		try
+		{
+			Assert.True(Client.Until(() => Host.Click("Bronze")));
+			Assert.True(Host.Click("enterRoomButton"));
+			Assert.True(Client.Until(() => Client.Shows("1 / 2") && Host.Click("nextButton")), "the table list's second page is not there");
+			Assert.True(Client.Until(() => Client.Shows("2 / 2")));
+			string log = Client.Logged(() => {
+				Assert.True(Host.Click("ButtonActReload"));
+				Assert.True(Host.Click("prevButton"));
+				Assert.True(Client.Until(() => !GameObjectProvider.Instance.GetObject("waitMessage").activeSelf), "the list did not come");
+			});
+			Assert.DoesNotContain("Exception", log);
+		}
+		finally
+		{
+			lock (GameServer.State.Gate)
+				room.Tables.RemoveRange(6, 6);
+		}
+		Client.BackToLobby();
+	}
+
+	[Fact]
 	public void LockedTable_ShowsItsUnlockInfo_AndJoiningWithTheUnlockOpensIt()
 	{
 		Client.SignIn();

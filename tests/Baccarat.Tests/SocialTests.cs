@@ -185,6 +185,18 @@ public class SocialTests
 		Assert.Equal(chips + 1000, Player.Me.Chips);
 		Player.Click("closeButton");
 		Client.BackToLobby();
+
+		// The invite list loaded anew: one invitation is sent once.
+		GameObjectProvider.Instance.KillObject("invite");
+		Host.RunFrames(1);
+		Player.SignIn("h10-eve");
+		Player.Click("buttonAct_invite");
+		Assert.True(Client.Until(() => GameObject.Find("invite1") != null), "the invite list is not shown");
+		Player.Click("invite1");
+		Assert.True(Client.Until(() => GameObject.Find("invitePrize") != null), "the invite prize is not shown");
+		Assert.False(Client.Until(() => Client.Shows("Already invited"), 2f), "the invitation was sent twice");
+		Player.Click("closeButton");
+		Client.BackToLobby();
 	}
 
 	[Fact]
