@@ -34,15 +34,6 @@ public class AccountTests
 		Assert.True(Client.Until(() => GameControl.Instance.GameState == GameState.TitleDraw), "the lobby was not reached");
 	}
 
-	// What the client logs while the test runs (Debug.Log writes to the console).
-	static StringWriter Capture(out TextWriter old)
-	{
-		old = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(TextWriter.Synchronized(log));
-		return log;
-	}
-
 	static int Count(StringWriter log, string pattern)
 	{
 		return Regex.Matches(log.ToString(), pattern).Count;
@@ -175,7 +166,7 @@ public class AccountTests
 		Client.SignIn();
 		Baccarat.Manager.MiscellaneousManager misc = ServerControl.Instance.masterManager.miscellaneousManager;
 		TextWriter old;
-		StringWriter log = Capture(out old);
+		StringWriter log = Client.Capture(out old);
 		try
 		{
 			misc.StartHeartBeat();
@@ -216,7 +207,7 @@ public class AccountTests
 		// The socket buttons act at the table joined (the panel's "join" button does nothing).
 		TableTests.JoinTable("Beginner", "T_1004");
 		TextWriter old;
-		StringWriter log = Capture(out old);
+		StringWriter log = Client.Capture(out old);
 		try
 		{
 			foreach (string caption in new[] { "Get UserProfile", "Get Roomlist", "Get RankingList", "Get buddylist", "Get invitefriendlist",

@@ -61,15 +61,13 @@ public static class Client
 		return Host.RunUntil(done, seconds);
 	}
 
-	// What the client logs (Debug.Log writes to the console) while act runs.
-	public static string Logged(Action act)
+	// What the client logs while the test runs (Debug.Log writes to the console); the caller puts old back.
+	public static StringWriter Capture(out TextWriter old)
 	{
-		TextWriter old = Console.Out;
+		old = Console.Out;
 		StringWriter log = new StringWriter();
 		Console.SetOut(TextWriter.Synchronized(log));
-		try { act(); }
-		finally { Console.SetOut(old); }
-		return log.ToString();
+		return log;
 	}
 
 	public static bool Shows(string text)

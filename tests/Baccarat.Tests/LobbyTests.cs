@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -85,21 +86,22 @@ public class LobbyTests
 		lock (GameServer.State.Gate)
 			for (int t = 7; t <= 12; t++)
 				room.Tables.Add(new GameServer.Table { Id = "T_2" + t.ToString("000"), Room = room });
+		TextWriter old = Console.Out;
 		try
 		{
 			Assert.True(Client.Until(() => Host.Click("Bronze")));
 			Assert.True(Host.Click("enterRoomButton"));
 			Assert.True(Client.Until(() => Client.Shows("1 / 2") && Host.Click("nextButton")), "the table list's second page is not there");
 			Assert.True(Client.Until(() => Client.Shows("2 / 2")));
-			string log = Client.Logged(() => {
-				Assert.True(Host.Click("ButtonActReload"));
-				Assert.True(Host.Click("prevButton"));
-				Assert.True(Client.Until(() => !GameObjectProvider.Instance.GetObject("waitMessage").activeSelf), "the list did not come");
-			});
-			Assert.DoesNotContain("Exception", log);
+			StringWriter log = Client.Capture(out old);
+			Assert.True(Host.Click("ButtonActReload"));
+			Assert.True(Host.Click("prevButton"));
+			Assert.True(Client.Until(() => !GameObjectProvider.Instance.GetObject("waitMessage").activeSelf), "the list did not come");
+			Assert.DoesNotContain("Exception", log.ToString());
 		}
 		finally
 		{
+			Console.SetOut(old);
 			lock (GameServer.State.Gate)
 				room.Tables.RemoveRange(6, 6);
 		}
