@@ -1,26 +1,29 @@
+using System;
 using System.Collections.Generic;
 using MiniJSON;
 
 namespace Baccarat.MessageSet
 {
 		//Notice API
-		public class Req_NoticeInfo
+		public class Req_Notification
 		{
-				public static readonly string TargetUrl = "game/noticeinfo";
+				public static readonly string TargetUrl = "test/notice";
 				public static readonly string ReqCode = "NIC0000";
 
 				public string clientStatus;		// 서버 상태
 				public string requestCode;		// 요구전문코드
-				public string userId;			// 사용자아이디
+				public string securedUserId;			// 사용자아이디
 				public string requestDate;		// 요구시간
+				public string noticeType;		// 공지 형태 
 
 				public string WriteToJson()
 				{
 						Dictionary<string, object> packetDic = new Dictionary<string,object>() {
 								{"clientStatus", this.clientStatus},
 								{"requestCode", this.requestCode},
-								{"securedUserId", this.userId},
+								{"securedUserId", this.securedUserId},
 								{"requestDate", this.requestDate},
+								{"noticeType", this.noticeType},
 						};
 
 						string json = Json.Serialize(packetDic);
@@ -28,7 +31,7 @@ namespace Baccarat.MessageSet
 						return json;
 				}
 		}
-		public class Res_NoticeInfo
+		public class Res_Notification
 		{
 				public static readonly string ResCodeSuccess = "NIS0000";
 
@@ -38,7 +41,13 @@ namespace Baccarat.MessageSet
 				public string responseDate;			// 서버에서 받은 시간
 				public string message;				// 오류값이 발생한 경우 출력할 메시지
 
-				public string description;			
+				public long userId;
+				public string description;
+				public string noticeType;			// normal / event
+				public string colorType;			// rgb 16진수 6자리
+				public int displayTime;
+				public string clientPlatform;
+				public bool isAll;
 
 				public void ReadFromJson(string json)
 				{
@@ -49,7 +58,14 @@ namespace Baccarat.MessageSet
 						statusDesc = dic["statusDesc"] + "";
 						responseDate =  dic["responseDate"] + "";
 						message =  dic["message"] + "";
-						description = dic["description"] + "";
+
+						userId = System.Convert.ToInt64(dic["userId"]);
+						description = System.Convert.ToString(dic["description"]);
+						noticeType = System.Convert.ToString(dic["noticeType"]);
+						colorType = System.Convert.ToString(dic["colorType"]);
+						displayTime = System.Convert.ToInt32(dic["displayTime"]) ;
+						clientPlatform = System.Convert.ToString(dic["clientPlatform"]) ;
+						isAll = System.Convert.ToBoolean(dic["isAll"]);
 				}
 		}
 }
