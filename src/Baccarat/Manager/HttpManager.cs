@@ -225,13 +225,13 @@ namespace Baccarat.Manager
 		   	Req_SocialSignin request = new Req_SocialSignin
 			{ 
 				deviceId = masterManager.miscellaneousManager.RegistrationKey,
-				clientPlatform = "ANDROID",
+				clientPlatform = BuildConfig.ClientPlatform,
 				deviceName = SystemInfo.deviceModel,
 				socialId = userFacebookId,
 				socialToken = accessToken,
-				clientVersion = "AD1.2.6".Substring(2),
-				socialPlatform = "FACEBOOK",
-                appCode = "GLOBAL"
+				clientVersion = BuildConfig.ClientVersion.Substring(2),
+				socialPlatform = BuildConfig.SocialPlatform,
+                appCode = BuildConfig.AppCode
 			};
 			
 			RequestHtml(Req_SocialSignin.TargetUrl, request.WriteToJson(), (json) => {

@@ -221,8 +221,7 @@ namespace Baccarat.Manager
 		/// <returns>精査したログ文字列。</returns>
 		public string Log(string str)
 		{
-			Baccarat.Support.BuildConfig.LoggingSetting loggingSetting = Baccarat.Support.BuildConfig.LoggingSetting.Logging;
-			if (loggingSetting == Baccarat.Support.BuildConfig.LoggingSetting.NonLogging) {
+			if (Baccarat.Support.BuildConfig.LoggingMode == Baccarat.Support.BuildConfig.LoggingSetting.NonLogging) {
 				str = string.Empty;
 			}
 			return str;
