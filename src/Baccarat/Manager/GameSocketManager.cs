@@ -362,7 +362,7 @@ namespace Baccarat.Manager
         /// </summary>
         public void RequestGameBetClear(bool isOut, System.Action<string> dataReceive)
         {
-            Req_BetClear start = new Req_BetClear
+            Req_BetClear betClear = new Req_BetClear
             {
                 clientStatus = isOut ? Req_BetClear.ReqCodeOut : Req_BetClear.ReqCode,
                 serverStatus = string.Empty,
@@ -373,7 +373,7 @@ namespace Baccarat.Manager
                 chairNumber = ServerControl.Instance.selectedTable.userList[(int)PlayerSeat.SELF].chairNumber
             };
 
-            this.Send(start.WriteToJson(), start.requestCode, (json) =>
+            this.Send(betClear.WriteToJson(), betClear.requestCode, (json) =>
             {              
                 dataReceive(json);
             });
@@ -384,7 +384,7 @@ namespace Baccarat.Manager
         /// </summary>
         public void RequestGameReady()
         {
-            Req_Ready start = new Req_Ready
+            Req_Ready ready = new Req_Ready
             {
                 clientStatus = Req_Ready.ReqCode,
                 requestCode = this.WsRequestCode,
@@ -393,7 +393,7 @@ namespace Baccarat.Manager
 				tableId = ServerControl.Instance.selectedTable.tableID,
 				chairNumber = ServerControl.Instance.selectedTable.userList[(int)PlayerSeat.SELF].chairNumber
             };
-            this.Send(start.WriteToJson(), start.requestCode, GameReadyCallback);
+            this.Send(ready.WriteToJson(), ready.requestCode, GameReadyCallback);
         }
 
         /// <summary>

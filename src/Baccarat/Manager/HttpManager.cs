@@ -302,31 +302,31 @@ namespace Baccarat.Manager
 			};
 			
 			RequestForm(Req_signin.TargetUrl, request.WriteToForm(), (response) => {
-				Res_signin test = new Res_signin();
-				test.ReadFromJson(response);
+				Res_signin result = new Res_signin();
+				result.ReadFromJson(response);
 
-				if (test.serverStatus == Res_signin.ResCodeSuccess)
+				if (result.serverStatus == Res_signin.ResCodeSuccess)
 				{
 					Debug.Log(masterManager.Log("Login Success"));
 					masterManager.OnLoginSuccess(cookie);
 				}
 				else
 				{
-					if (test.serverStatus == Res_signin.ResCodeFailed)
+					if (result.serverStatus == Res_signin.ResCodeFailed)
 					{
 						Debug.Log(masterManager.Log("Login Failed"));
 					}
-					else if (test.serverStatus == Res_signin.ResCodeDestroyedSession)
+					else if (result.serverStatus == Res_signin.ResCodeDestroyedSession)
 					{
 						Debug.Log(masterManager.Log("Destroyed Session"));
 					}
-					else if (test.serverStatus == Res_signin.ResCodeHTTPDestroyedSession)
+					else if (result.serverStatus == Res_signin.ResCodeHTTPDestroyedSession)
 					{
 						Debug.Log(masterManager.Log("HTTP Destroyed Session"));
 					}
 					else
 					{
-						Debug.Log(masterManager.Log("Login out - " + test.serverStatus));
+						Debug.Log(masterManager.Log("Login out - " + result.serverStatus));
 					}
 
 					masterManager.OnLoginFailed();
@@ -345,49 +345,49 @@ namespace Baccarat.Manager
 			};
 			
 			RequestHtml(Req_UserProfile.TargetUrl, request.WriteToJson(), (response) => {
-				Res_UserProfile test = new Res_UserProfile();
-				test.ReadFromJson(response);
+				Res_UserProfile result = new Res_UserProfile();
+				result.ReadFromJson(response);
 				
-				if (test.serverStatus == Res_UserProfile.ResCodeSuccess)
+				if (result.serverStatus == Res_UserProfile.ResCodeSuccess)
 				{
 					Debug.Log(masterManager.Log("Profile Success"));
 
 					UserInfo player = new UserInfo();
-					player.userPicUrl = test.userImage;
-					player.rank_all = test.allRanking;
-					player.rank_week = test.weeklyRanking;
-					player.rank_today = test.todayRanking;
-					player.userLevel = test.userLevel;
-					player.userChips = test.userChip;
-					player.userGold = test.userGold;
-					player.userExperience = test.userExperience;
-					player.totalExperience = test.totalExperience;
-					player.totalGameCount = test.gameCount;
-					player.winCount = test.winCount;
-					player.userID = test.userId.ToString();
-					player.userName = test.userName;
-					player.isFriend = test.isFriend;
-					player.isFBFriend = (test.isFacebookFriend == 1) ? true:false;
-					player.userGrade = test.userGrade;
-					player.userBuddyCount = test.userBuddyCount;
-					player.tieCount = test.tieCount;
-					player.pairCount = test.pairCount;
-					player.winningStreak = test.winningStreak;
-					player.facebookUrl = test.facebookUrl;
-					player.isSendChip = test.isSendChip == 1 ? true : false;
-					player.isOnline = test.isOnline;
-					player.itemList = test.itemDetails;
+					player.userPicUrl = result.userImage;
+					player.rank_all = result.allRanking;
+					player.rank_week = result.weeklyRanking;
+					player.rank_today = result.todayRanking;
+					player.userLevel = result.userLevel;
+					player.userChips = result.userChip;
+					player.userGold = result.userGold;
+					player.userExperience = result.userExperience;
+					player.totalExperience = result.totalExperience;
+					player.totalGameCount = result.gameCount;
+					player.winCount = result.winCount;
+					player.userID = result.userId.ToString();
+					player.userName = result.userName;
+					player.isFriend = result.isFriend;
+					player.isFBFriend = (result.isFacebookFriend == 1) ? true:false;
+					player.userGrade = result.userGrade;
+					player.userBuddyCount = result.userBuddyCount;
+					player.tieCount = result.tieCount;
+					player.pairCount = result.pairCount;
+					player.winningStreak = result.winningStreak;
+					player.facebookUrl = result.facebookUrl;
+					player.isSendChip = result.isSendChip == 1 ? true : false;
+					player.isOnline = result.isOnline;
+					player.itemList = result.itemDetails;
 					
 					if (ServerControl.Instance != null)
 					{
 						ServerControl.Instance.playerInfo = player;
 					}
 					
-					masterManager.OnUserProfileSuccess(test.userId);
+					masterManager.OnUserProfileSuccess(result.userId);
 				}
 				else
 				{
-					Debug.Log(masterManager.Log("Profile Failed - " + test.serverStatus));
+					Debug.Log(masterManager.Log("Profile Failed - " + result.serverStatus));
 					masterManager.OnUserProfileFailed();
 				}
 			}, true);
