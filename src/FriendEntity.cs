@@ -153,11 +153,11 @@ public class FriendEntity : MonoBehaviour
             if (ServerControl.Instance.resultData.winCount.Length > positionColor &&
                 ServerControl.Instance.resultData.totalGameCount.Length > positionColor)
             {
-                int omwins = ServerControl.Instance.resultData.winCount[positionColor];
-                int omGame = ServerControl.Instance.resultData.totalGameCount[positionColor];
+                int wins = ServerControl.Instance.resultData.winCount[positionColor];
+                int games = ServerControl.Instance.resultData.totalGameCount[positionColor];
                 if (userlevelImg != null)
                 {
-                    userlevelImg.color = GameObjectProvider.Instance.gameObject.GetComponent<LevelImgColor>().GetLevelImageColor(omGame, omwins);
+                    userlevelImg.color = GameObjectProvider.Instance.gameObject.GetComponent<LevelImgColor>().GetLevelImageColor(games, wins);
                 }
             }
         }

@@ -39,8 +39,8 @@ public class MessageEntity : MonoBehaviour
 		{
 			this.levelLabel.text = this.postData.level.ToString();
 			int contentsWidth = 620;
-			Texture userPicture = UserInfoCache.GetUserPicture(this.postData.targetUser);
-			if (userPicture == null)
+			Texture image = UserInfoCache.GetUserPicture(this.postData.targetUser);
+			if (image == null)
 			{
 				ServerControl.Instance.LoadImageCoroutine(this.postData.postPicture, this.postData.targetUser, delegate(Texture tex)
 				{
@@ -49,7 +49,7 @@ public class MessageEntity : MonoBehaviour
 			}
 			else
 			{
-				this.userPicture.mainTexture = userPicture;
+				this.userPicture.mainTexture = image;
 			}
 			Debug.Log("postData.fromName : " + this.postData.fromName);
 			this.postMessage = this.postData.message;

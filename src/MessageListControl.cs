@@ -179,10 +179,10 @@ public class MessageListControl : MonoBehaviour
 		}
 		else if (pageAnchor == this.nextPageAnchor)
 		{
-			GameObject oldCurrentAnchor2 = this.currentPageAnchor;
+			GameObject oldCurrentAnchor = this.currentPageAnchor;
 			this.currentPageAnchor = this.nextPageAnchor;
 			this.nextPageAnchor = this.prevPageAnchor;
-			this.prevPageAnchor = oldCurrentAnchor2;
+			this.prevPageAnchor = oldCurrentAnchor;
 			this.nextPageAnchor.transform.localPosition = this.currentPageAnchor.transform.localPosition + this.pageDist;
 			this.startPage++;
 		}

@@ -55,8 +55,8 @@ public class MyProfileControl : MonoBehaviour
 		{
 			return;
 		}
-		Texture userPicture = UserInfoCache.GetUserPicture(playerInfo.userID);
-		if (userPicture == null)
+		Texture image = UserInfoCache.GetUserPicture(playerInfo.userID);
+		if (image == null)
 		{
 			ServerControl.Instance.LoadImageCoroutine(playerInfo.userPicUrl, playerInfo.userID, delegate(Texture tex)
 			{
@@ -65,7 +65,7 @@ public class MyProfileControl : MonoBehaviour
 		}
 		else
 		{
-			this.userPicture.mainTexture = userPicture;
+			this.userPicture.mainTexture = image;
 		}
 		this.iconSlotSprite.color = ServerControl.Instance.GetGradeColor(playerInfo.userGrade);
 		this.xpGauge.transform.localScale = new Vector3(((playerInfo.totalExperience != 0L) ? ((float)playerInfo.userExperience / (float)playerInfo.totalExperience) : 0f), 1f, 1f);

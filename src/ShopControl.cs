@@ -148,10 +148,10 @@ public class ShopControl : MonoBehaviour {
 				select data;
 		
 		ItemData[] tabItemArray = tabArray.ToArray();
-		int xInst = Mathf.Max(itemSlot.Count,tabItemArray.Length) ;;
+		int slotCount = Mathf.Max(itemSlot.Count,tabItemArray.Length) ;
 		int itemslotCount = itemSlot.Count;
 
-		for(int i = 0 ; i < xInst ; i++){
+		for(int i = 0 ; i < slotCount ; i++){
 			if( i >= itemslotCount){
 				GameObject gitem = GameObjectProvider.Instance.InstancePrefabNGUI("itemSlot",new Vector3(0,-(i)*slotDistance,0),Quaternion.identity,null,null,scrollPanelAnchor);
 				itemSlot.Add(gitem.GetComponent<ItemEntity>());

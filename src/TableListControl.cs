@@ -132,11 +132,11 @@ public class TableListControl : MonoBehaviour
         if (tableListData == null)
             return;
 
-        int nnStartNum = (startPage + 1) * entityPerPage;
+        int nextOffset = (startPage + 1) * entityPerPage;
         pageNum_Label.text = string.Format("{0} / {1}", startPage + 1, fullPage);
         noDataObj.SetActive(!UpdateEntityList(currentPageAnchor, startPage * entityPerPage));
         prevButton.SetActive(UpdateEntityList(prevPageAnchor, (startPage - 1) * entityPerPage));
-        if (startPage + 2 > fullPage || tableListData.Count > nnStartNum)
+        if (startPage + 2 > fullPage || tableListData.Count > nextOffset)
         {
             nextPageLoadingWheel.SetActive(false);
             nextButton.SetActive(UpdateEntityList(nextPageAnchor, (startPage + 1) * entityPerPage));
