@@ -144,7 +144,7 @@ public class BonusChipsControl : MonoBehaviour
 			{
 
                 if(chips > 0)
-				    GameObjectProvider.Instance.InstancePrefabNGUI("getBonusChips",chips,(System.Action)null);
+				    GameObjectProvider.Instance.InstancePrefabNGUI("getBonusChips",chips,null);
 				
 				SetTimer(sec);
 			}

@@ -41,7 +41,7 @@ public class MessageListControl : MonoBehaviour
 	{
 		MessageListControl.Instance = this;
 		this.pageDist = this.nextPageAnchor.transform.localPosition - this.currentPageAnchor.transform.localPosition;
-		this.centerOnChild.onCenter += new UICenterOnChild.OnCenterCallback(this.RecenterPage);
+		this.centerOnChild.onCenter += this.RecenterPage;
 	}
 	
 	public void DataUpdate()
@@ -52,7 +52,7 @@ public class MessageListControl : MonoBehaviour
 		this.centerOnChild.CenterOn(this.currentPageAnchor.transform);
 		GameObjectProvider.Instance.StartupObject("waitMessage", null);
 		this.startPage = 0;
-		ServerControl.Instance.GetPostListData(new Action<List<PostListData>, int>(this.DataReceive), this.currentTab, this.entityPerPage);
+		ServerControl.Instance.GetPostListData(this.DataReceive, this.currentTab, this.entityPerPage);
 	}
 	
 	private void InitPage()
@@ -122,7 +122,7 @@ public class MessageListControl : MonoBehaviour
 			this.nextButton.SetActive(false);
 			this.nextPageAnchor.SetActive(false);
 			this.nextPageLoadingWheel.SetActive(true);
-			ServerControl.Instance.GetNextPostListData(new Action<List<PostListData>>(this.NextDataReceive), this.currentTab, this.startPage + 2, this.entityPerPage);
+			ServerControl.Instance.GetNextPostListData(this.NextDataReceive, this.currentTab, this.startPage + 2, this.entityPerPage);
 		}
 	}
 	

@@ -34,7 +34,7 @@ public class MyProfileControl : MonoBehaviour
 	{
 		this.InitEntity();
 		GameObjectProvider.Instance.StartupObject("waitMessage", null);
-		ServerControl.Instance.GetUserInfo(new System.Action<UserInfo>(this.DataReceive), ServerControl.Instance.playerInfo.userID);
+		ServerControl.Instance.GetUserInfo(this.DataReceive, ServerControl.Instance.playerInfo.userID);
 	}
 	
 	private void DataReceive(UserInfo data)

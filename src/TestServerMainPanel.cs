@@ -396,7 +396,7 @@ public class TestServerMainPanel : MonoBehaviour {
 			}
 			if(GUI.Button(new Rect(230, 100, 100, 30), "sit"))
 			{
-				masterManager.RequestGameSit(new Action<bool>(delegate(bool success) {}));
+				masterManager.RequestGameSit(delegate(bool success) {});
 			}
 			if(GUI.Button(new Rect(230, 130, 100, 30), "start"))
 			{
@@ -408,11 +408,11 @@ public class TestServerMainPanel : MonoBehaviour {
 			}
 			if(GUI.Button(new Rect(230, 190, 100, 30), "bet"))
 			{
-				masterManager.RequestGameBet(BettingType.Banker, 0, 1000, new Action<Res_Bet>(delegate(Res_Bet data) {}));
+				masterManager.RequestGameBet(BettingType.Banker, 0, 1000, delegate(Res_Bet data) {});
 			}
 			if(GUI.Button(new Rect(230, 220, 100, 30), "betClear"))
 			{
-				masterManager.RequestGameBetClear(false, new Action<string>(delegate(string str) {}));
+				masterManager.RequestGameBetClear(false, delegate(string str) {});
 			}
 			if(GUI.Button(new Rect(230, 250, 100, 30), "ready"))
 			{
