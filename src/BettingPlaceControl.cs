@@ -142,7 +142,7 @@ public class BettingPlaceControl : DCAnimateClose {
 		int posNum = tableData.GetChairNumToPosNum(chairNum == 0 ? ServerControl.Instance.selectedTable.userList[2].chairNumber : chairNum);
 
 		if(bType == BettingType.BankerPair) {
-			if( (long)ServerControl.Instance.socketToGameData.bettingChips[posNum].bankerPairChips + amount > 
+			if( ServerControl.Instance.socketToGameData.bettingChips[posNum].bankerPairChips + amount > 
 				ServerControl.Instance.selectedTable.maxPairBetting) {
 				maxBettingLabel.GetComponent<TweenPosition>().enabled = true;
 				maxBettingLabel.GetComponent<TweenAlpha>().enabled = true;
@@ -153,7 +153,7 @@ public class BettingPlaceControl : DCAnimateClose {
 			}
 		}
 		else if(bType == BettingType.PlayerPair) {
-			if((long)ServerControl.Instance.socketToGameData.bettingChips[posNum].playerPairChips + amount > 
+			if(ServerControl.Instance.socketToGameData.bettingChips[posNum].playerPairChips + amount > 
 				ServerControl.Instance.selectedTable.maxPairBetting) {
 				maxBettingLabel.GetComponent<TweenPosition>().enabled = true;
 				maxBettingLabel.GetComponent<TweenAlpha>().enabled = true;

@@ -19,8 +19,8 @@ public class UnlockEmoticonControl : DCAnimateClose {
 		if (emoticonSetData.buyType == (int)Res_BuyEmoticon.CostType.COST_TYPE_CHIP0) {
 			costTab.tabSelect(0);
 			str = ServerControl.Instance.playerInfo.userChips > 99000 ? "99K+" : DCUtility.IntToSimple(ServerControl.Instance.playerInfo.userChips);
-			costNumLabel.text = string.Format("{0}/{1}", str, DCUtility.IntToSimple((long)emoticonSetData.buyCost, true));
-			costNumLabelInButton.text = string.Format("Cx{0}", DCUtility.IntToSimple((long)emoticonSetData.buyCost, true));
+			costNumLabel.text = string.Format("{0}/{1}", str, DCUtility.IntToSimple(emoticonSetData.buyCost, true));
+			costNumLabelInButton.text = string.Format("Cx{0}", DCUtility.IntToSimple(emoticonSetData.buyCost, true));
 		}
 		else {
 			costTab.tabSelect(1);
