@@ -139,7 +139,7 @@ public class BettingPlaceControl : DCAnimateClose {
 			return;
 		}
 
-		int posNum = tableData.GetChairNumToPosNum(chairNum == 0 ? ServerControl.Instance.selectedTable.userList[2].chairNumber : chairNum);
+		int posNum = tableData.GetChairNumToPosNum(chairNum == 0 ? ServerControl.Instance.selectedTable.userList[(int)PlayerSeat.SELF].chairNumber : chairNum);
 
 		if(bType == BettingType.BankerPair) {
 			if( ServerControl.Instance.socketToGameData.bettingChips[posNum].bankerPairChips + amount > 

@@ -256,7 +256,7 @@ public class DealerControl : MonoBehaviour {
             }
 		}
 		
-		backupBettingData = DCUtility.DeepCopy (socketData.bettingChips [2]);
+		backupBettingData = DCUtility.DeepCopy (socketData.bettingChips [(int)PlayerSeat.SELF]);
 	}
 
 	public void InitBackupSocketData (int sitNumber)
@@ -499,8 +499,8 @@ public class DealerControl : MonoBehaviour {
         }
         if (arg.gameUserDetails.Count < 5 && arg.gameUserDetails.Count > 2)
 		{
-			tableData.userList[4] = DCUtility.DeepCopy<UserInfo>(tableData.userList[2]);
-			tableData.userList[2] = new UserInfo();
+			tableData.userList[4] = DCUtility.DeepCopy<UserInfo>(tableData.userList[(int)PlayerSeat.SELF]);
+			tableData.userList[(int)PlayerSeat.SELF] = new UserInfo();
 		}
         
         ServerControl.Instance.selectedTable = tableData;
