@@ -157,16 +157,16 @@ public class BettingArea : MonoBehaviour
     void RemoveAnim(string owner, ChipBundle chip)
     {
         GameTableControl table = GameObjectProvider.Instance.GetObject("gameTable").GetComponent<GameTableControl>();
-        Vector3 start = table.GetOwnerPosition(owner);
+        Vector3 end = table.GetOwnerPosition(owner);
         ChipAnimObject chipAnim = GameObjectProvider.Instance.InstancePrefabNGUI("chipAnimObject", null, null, gameObject).GetComponent<ChipAnimObject>();
-        chipAnim.InitEntity(chip.GetChipStringSerial(), chip.transform.position, start);
+        chipAnim.InitEntity(chip.GetChipStringSerial(), chip.transform.position, end);
     }
 
     void RemoveAnim(ChipBundle chip)
     {
-        Vector3 start = dealerPoint.transform.position;
+        Vector3 end = dealerPoint.transform.position;
         ChipAnimObject chipAnim = GameObjectProvider.Instance.InstancePrefabNGUI("chipAnimObject", null, null, gameObject).GetComponent<ChipAnimObject>();
-        chipAnim.InitEntity(chip.GetChipStringSerial(), chip.transform.position, start);
+        chipAnim.InitEntity(chip.GetChipStringSerial(), chip.transform.position, end);
     }
 
     void AddAnim(string owner, ChipBundle chip, long chipAmount, bool fromDealer=false)

@@ -25,9 +25,9 @@ public class TableBonusGetControl : MonoBehaviour {
 	#endregion
 	
 	long boxID;
-	string boxName;
+	string boxIcon;
 	
-	public void InitEntity(long tableID, Dictionary<string, object> items) {
+	public void InitEntity(long boxID, Dictionary<string, object> items) {
 		if (items == null) {
 			return;
 		}
@@ -35,9 +35,9 @@ public class TableBonusGetControl : MonoBehaviour {
 		boxSelect.tabSelect(0);
 		buttonSelect.tabSelect(0);
 		
-		this.boxID = tableID;
+		this.boxID = boxID;
 		
-		this.boxName = Convert.ToString(items["boxIcon"]);
+		this.boxIcon = Convert.ToString(items["boxIcon"]);
 		itemIconSprite.spriteName = Convert.ToString(items["boxIcon"]);
 		itemIconSprite.MakePixelPerfect();
 		
@@ -52,7 +52,7 @@ public class TableBonusGetControl : MonoBehaviour {
 	void OpenBox(int type, string value, string desc) {
 		boxSelect.tabSelect(1);
 		
-		itmeOpenBoxSprite.spriteName = this.boxName + "_open";
+		itmeOpenBoxSprite.spriteName = this.boxIcon + "_open";
 		itmeOpenBoxSprite.MakePixelPerfect();
 		Debug.Log("Gift Type : " + type);
 		switch (type) {
