@@ -112,7 +112,13 @@ namespace UnityEngine
 	public class AudioSource : Behaviour { }
 
 	// Legacy animation: clips are not played here; Play sends the clip's animation events (a view lists them as
-	// "clip/function"). QueueMode is the client's own enum.
+	// "clip/function").
+	// Animation.PlayQueued 의 대기 방식
+	public enum QueueMode
+	{
+		PlayNow,
+	}
+
 	public class Animation : Behaviour
 	{
 		public string[] events = new string[0];
