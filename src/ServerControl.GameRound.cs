@@ -315,11 +315,11 @@ public partial class ServerControl : MonoBehaviour {
         }
     }
 
-    private void PlayGameLevel(Res_Start arg1, int arg2)
+    private void PlayGameLevel(Res_Start data, int level)
     {
         if (isEnterGame)
         {
-            StartCoroutine("EnterGameAnmation", arg2);
+            StartCoroutine("EnterGameAnmation", level);
             isEnterGame = false;
         }
     }

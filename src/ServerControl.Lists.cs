@@ -506,7 +506,7 @@ public partial class ServerControl : MonoBehaviour {
 	
 	
 	
-	public void GetRoomListData(Action<List<RoomListData>, int> dataReceive, string searchQuery, int totalPage) // 서버의 데이터 받아오기
+	public void GetRoomListData(Action<List<RoomListData>, int> dataReceive, string searchQuery, int entityPerPage) // 서버의 데이터 받아오기
 	{
 		if(GameControl.Instance.isConnectServer)
 		{
@@ -517,7 +517,7 @@ public partial class ServerControl : MonoBehaviour {
 			requestMessage.requestDate		= Baccarat.Support.Helper.NowDate();
 			requestMessage.gameSortType		= ChangeSortType(searchQuery);
 			requestMessage.pageNumber		= 1;
-			requestMessage.rowCount			= totalPage;
+			requestMessage.rowCount			= entityPerPage;
 			string requestString = requestMessage.WriteToJson();
 			
 			masterManager.httpManager.RequestHtml
@@ -580,7 +580,7 @@ public partial class ServerControl : MonoBehaviour {
 	
 	
 	
-	public void GetNextRoomListData(Action<List<RoomListData>> dataReceive, string searchQuery, int pageNum, int totalPage)
+	public void GetNextRoomListData(Action<List<RoomListData>> dataReceive, string searchQuery, int pageNum, int entityPerPage)
 	{
 		if(GameControl.Instance.isConnectServer)
 		{
@@ -591,7 +591,7 @@ public partial class ServerControl : MonoBehaviour {
 			requestMessage.requestDate		= Baccarat.Support.Helper.NowDate();
 			requestMessage.gameSortType		= ChangeSortType(searchQuery);
 			requestMessage.pageNumber		= pageNum;
-			requestMessage.rowCount			= totalPage;
+			requestMessage.rowCount			= entityPerPage;
 			string requestString = requestMessage.WriteToJson();
 			
 			masterManager.httpManager.RequestHtml
@@ -653,7 +653,7 @@ public partial class ServerControl : MonoBehaviour {
 	
 	
 	
-	public void GetTableListData(Action<List<TableListData>, int> dataReceive, string searchQuery, int totalPage) // 서버의 데이터 받아오기
+	public void GetTableListData(Action<List<TableListData>, int> dataReceive, string searchQuery, int entityPerPage) // 서버의 데이터 받아오기
 	{
 		if(selectedRoom == null ||  string.IsNullOrEmpty(selectedRoom.roomID) ){ dataReceive(null, 0); return; }
 		if(GameControl.Instance.isConnectServer)
@@ -666,7 +666,7 @@ public partial class ServerControl : MonoBehaviour {
 			requestMessage.roomId			= selectedRoom.roomID;
 			requestMessage.gameSortType		= GetReverseSortTypeToString(searchQuery);
 			requestMessage.pageNumber		= 1;
-			requestMessage.rowCount			= totalPage;
+			requestMessage.rowCount			= entityPerPage;
 			string requestString = requestMessage.WriteToJson();
 			
 			masterManager.httpManager.RequestHtml
@@ -739,7 +739,7 @@ public partial class ServerControl : MonoBehaviour {
 	}
 	
 	
-	public void GetTableListReloadData(Action<List<TableListData>, int> dataReceive, string searchQuery, int totalPage) // 서버의 데이터 받아오기
+	public void GetTableListReloadData(Action<List<TableListData>, int> dataReceive, string searchQuery, int entityPerPage) // 서버의 데이터 받아오기
 	{
 		if(selectedRoom == null ||  string.IsNullOrEmpty(selectedRoom.roomID) ){ dataReceive(null, 0); return; }
 		if(GameControl.Instance.isConnectServer)
@@ -752,7 +752,7 @@ public partial class ServerControl : MonoBehaviour {
 			requestMessage.roomId			= selectedRoom.roomID;
 			requestMessage.gameSortType		= GetSortTypeToString(searchQuery);
 			requestMessage.pageNumber		= 1;
-			requestMessage.rowCount			= totalPage;
+			requestMessage.rowCount			= entityPerPage;
 			string requestString = requestMessage.WriteToJson();
 			
 			masterManager.httpManager.RequestHtml
@@ -827,7 +827,7 @@ public partial class ServerControl : MonoBehaviour {
 	
 	
 	
-	public void GetNextTableListData(Action<List<TableListData>> dataReceive, string searchQuery, int pageNum, int totalPage)
+	public void GetNextTableListData(Action<List<TableListData>> dataReceive, string searchQuery, int pageNum, int entityPerPage)
 	{
 		Debug.Log("searchQuery:" + searchQuery);
 		if(selectedRoom == null || string.IsNullOrEmpty(selectedRoom.roomID) ){ dataReceive(null); return; }
@@ -841,7 +841,7 @@ public partial class ServerControl : MonoBehaviour {
 			requestMessage.roomId			= selectedRoom.roomID;
 			requestMessage.gameSortType		= GetSortTypeToString(searchQuery);
 			requestMessage.pageNumber		= pageNum;
-			requestMessage.rowCount			= totalPage;
+			requestMessage.rowCount			= entityPerPage;
 			string requestString = requestMessage.WriteToJson();
 			
 			masterManager.httpManager.RequestHtml

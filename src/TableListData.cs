@@ -286,7 +286,7 @@ public class TableListData
 
 	
 	// given some chair number, get dealing position index.
-    public int GetChairNumToPosNum(int posNum)
+    public int GetChairNumToPosNum(int chairNum)
     {
         if (userList == null)
         { 
@@ -295,7 +295,7 @@ public class TableListData
 
         for (int i = 0; i < userList.Length; i++)
         {
-            if (userList[i] != null && userList[i].chairNumber == posNum)
+            if (userList[i] != null && userList[i].chairNumber == chairNum)
             {
                 return i;
             }
