@@ -544,11 +544,11 @@ public class SocketToGameData
 [System.Serializable]
 public class BettingChip
 {
-	public long playerChips		= (long)0L;
-	public long bankerChips		= (long)0L;
-	public long tieChips			= (long)0L;
-	public long playerPairChips	= (long)0L;
-	public long bankerPairChips	= (long)0L;
+	public long playerChips		= 0L;
+	public long bankerChips		= 0L;
+	public long tieChips			= 0L;
+	public long playerPairChips	= 0L;
+	public long bankerPairChips	= 0L;
 	public bool isDeal			= false;
 	public string userID;
 

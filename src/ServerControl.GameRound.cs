@@ -538,7 +538,7 @@ public partial class ServerControl : MonoBehaviour {
     public void ForgroundInit()
     {
         GameObjectProvider.Instance.StartupObject("waitMsg", null);
-        roundsInBack = (int)selectedTable.roundCount;
+        roundsInBack = selectedTable.roundCount;
         StopAllCoroutines();
         InitSocketBettingData();
         chipControl.RemoveAllChips();

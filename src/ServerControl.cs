@@ -97,11 +97,6 @@ public partial class ServerControl : MonoBehaviour
 	
 	void Start () 
 	{
-        string params11 = "Error\tInvalid response to this WebSocket connection request.";
-        int st = params11.IndexOf("Code = ") + 7;
-
-        int len = params11.IndexOf(",") - st;
-
 		uniqueCode = "GLOBAL_" + SystemInfo.deviceUniqueIdentifier.ToString().Substring(0, 25);
 
 		myProfileControl = GameObjectProvider.Instance.GetObject("myProfile").GetComponent<MyProfileControl>();
