@@ -118,12 +118,12 @@ public partial class ServerControl : MonoBehaviour {
 
         if (selectedTable.GetUserPlace(playerInfo.userID) == -1)
         {
-            if (userDetails.Count < 5 && !string.IsNullOrEmpty(selectedTable.userList[2].userID) && selectedTable.userList[2].userID != "0")
+            if (userDetails.Count < 5 && !string.IsNullOrEmpty(selectedTable.userList[(int)PlayerSeat.SELF].userID) && selectedTable.userList[(int)PlayerSeat.SELF].userID != "0")
             {
                 int emptyPos = -1;
                 for (int j = 0; j < 5; j++)
                 {
-                    if (j == 2)
+                    if (j == (int)PlayerSeat.SELF)
                     {
                         continue;
                     }
@@ -141,16 +141,16 @@ public partial class ServerControl : MonoBehaviour {
 
                 UserInfo emptyUser = new UserInfo();
                 emptyUser.chairNumber = chairNum;
-                selectedTable.userList[emptyPos] = DCUtility.DeepCopy<UserInfo>(selectedTable.userList[2]);
-                selectedTable.userList[2] = emptyUser;
+                selectedTable.userList[emptyPos] = DCUtility.DeepCopy<UserInfo>(selectedTable.userList[(int)PlayerSeat.SELF]);
+                selectedTable.userList[(int)PlayerSeat.SELF] = emptyUser;
             }
         }
-        else if (selectedTable.userList[2].userID != playerInfo.userID)
+        else if (selectedTable.userList[(int)PlayerSeat.SELF].userID != playerInfo.userID)
         {
             int playerPos = -1;
             for (int j = 0; j < 5; j++)
             {
-                if (j == 2)
+                if (j == (int)PlayerSeat.SELF)
                 {
                     continue;
                 }
@@ -165,8 +165,8 @@ public partial class ServerControl : MonoBehaviour {
                 return;
             }
             UserInfo info = new UserInfo();
-            info = DCUtility.DeepCopy<UserInfo>(selectedTable.userList[2]);
-            selectedTable.userList[2] = DCUtility.DeepCopy<UserInfo>(selectedTable.userList[playerPos]);
+            info = DCUtility.DeepCopy<UserInfo>(selectedTable.userList[(int)PlayerSeat.SELF]);
+            selectedTable.userList[(int)PlayerSeat.SELF] = DCUtility.DeepCopy<UserInfo>(selectedTable.userList[playerPos]);
             selectedTable.userList[playerPos] = info;
         }
     }
@@ -225,28 +225,28 @@ public partial class ServerControl : MonoBehaviour {
                 Debug.Log("playerPosition -> " + playerPosition);
             }
         }
-        if (playerPosition >= 0 && entrantList[2].userID != playerInfo.userID)
+        if (playerPosition >= 0 && entrantList[(int)PlayerSeat.SELF].userID != playerInfo.userID)
         {
             int place = userDetails[playerPosition].chairNumber - 1;
-            entrantList[place].userID = entrantList[2].userID;
-            entrantList[place].chairNumber = entrantList[2].chairNumber;
-            entrantList[place].userChips = entrantList[2].userChips;
-            entrantList[place].userLevel = entrantList[2].userLevel;
-            entrantList[place].userGrade = entrantList[2].userGrade;
-            entrantList[place].userName = entrantList[2].userName;
-            entrantList[place].userPicUrl = entrantList[2].userPicUrl;
-            entrantList[place].isOnline = entrantList[2].isOnline;
-            entrantList[place].isReady = entrantList[2].isReady;
+            entrantList[place].userID = entrantList[(int)PlayerSeat.SELF].userID;
+            entrantList[place].chairNumber = entrantList[(int)PlayerSeat.SELF].chairNumber;
+            entrantList[place].userChips = entrantList[(int)PlayerSeat.SELF].userChips;
+            entrantList[place].userLevel = entrantList[(int)PlayerSeat.SELF].userLevel;
+            entrantList[place].userGrade = entrantList[(int)PlayerSeat.SELF].userGrade;
+            entrantList[place].userName = entrantList[(int)PlayerSeat.SELF].userName;
+            entrantList[place].userPicUrl = entrantList[(int)PlayerSeat.SELF].userPicUrl;
+            entrantList[place].isOnline = entrantList[(int)PlayerSeat.SELF].isOnline;
+            entrantList[place].isReady = entrantList[(int)PlayerSeat.SELF].isReady;
 
-            entrantList[2].userID = Convert.ToString(userDetails[playerPosition].userId);
-            entrantList[2].chairNumber = userDetails[playerPosition].chairNumber;
-            entrantList[2].userChips = userDetails[playerPosition].userChip;
-            entrantList[2].userLevel = userDetails[playerPosition].userLevel;
-            entrantList[2].userGrade = userDetails[playerPosition].userGrade;
-            entrantList[2].userName = userDetails[playerPosition].name;
-            entrantList[2].userPicUrl = userDetails[playerPosition].imageUrl;
-            entrantList[2].isOnline = userDetails[playerPosition].isPlaying ? 2 : 1;
-            entrantList[2].isReady = userDetails[playerPosition].isReady;
+            entrantList[(int)PlayerSeat.SELF].userID = Convert.ToString(userDetails[playerPosition].userId);
+            entrantList[(int)PlayerSeat.SELF].chairNumber = userDetails[playerPosition].chairNumber;
+            entrantList[(int)PlayerSeat.SELF].userChips = userDetails[playerPosition].userChip;
+            entrantList[(int)PlayerSeat.SELF].userLevel = userDetails[playerPosition].userLevel;
+            entrantList[(int)PlayerSeat.SELF].userGrade = userDetails[playerPosition].userGrade;
+            entrantList[(int)PlayerSeat.SELF].userName = userDetails[playerPosition].name;
+            entrantList[(int)PlayerSeat.SELF].userPicUrl = userDetails[playerPosition].imageUrl;
+            entrantList[(int)PlayerSeat.SELF].isOnline = userDetails[playerPosition].isPlaying ? 2 : 1;
+            entrantList[(int)PlayerSeat.SELF].isReady = userDetails[playerPosition].isReady;
         }
         
         return entrantList;
@@ -293,7 +293,7 @@ public partial class ServerControl : MonoBehaviour {
             else
             {
                 StopCoroutine("WaitForFiveSecAndStart");
-                selectedTable.userList[2].userChips = data.giftChip;
+                selectedTable.userList[(int)PlayerSeat.SELF].userChips = data.giftChip;
                 playerInfo.userChips = data.userChip;
                 AllGameUserChipsUpdate();
                 PlayerChipsUpdate();
@@ -774,7 +774,7 @@ public partial class ServerControl : MonoBehaviour {
         RebetChips();
         
         GameObjectProvider.Instance.QuitObject("waitMsg");
-        if (string.IsNullOrEmpty(selectedTable.userList[2].userID) || selectedTable.userList[2].userID == "0")
+        if (string.IsNullOrEmpty(selectedTable.userList[(int)PlayerSeat.SELF].userID) || selectedTable.userList[(int)PlayerSeat.SELF].userID == "0")
             gameTableControl.ShowSitButton();
 
         OnEnterGameEvent.DoAction(lev);
@@ -821,7 +821,7 @@ public partial class ServerControl : MonoBehaviour {
             Destroy(clone, 5.5f);
 
             yield return new WaitForSeconds(4f);
-            playerInfo.userChips += resultData.jackpotChips[2];
+            playerInfo.userChips += resultData.jackpotChips[(int)PlayerSeat.SELF];
             PlayerChipsUpdate();
             yield return new WaitForSeconds(1.5f);
         }

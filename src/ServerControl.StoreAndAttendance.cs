@@ -71,30 +71,30 @@ public partial class ServerControl : MonoBehaviour
 
 		if(rebet.bankerChips > 0L && rebetLevel > 0)
 		{
-			userBettingControl.RequestBetting(rebet.bankerChips, BettingType.Banker, selectedTable.userList[2].chairNumber);
+			userBettingControl.RequestBetting(rebet.bankerChips, BettingType.Banker, selectedTable.userList[(int)PlayerSeat.SELF].chairNumber);
 			yield return new WaitForSeconds(0.3f);
 		}
 		else if(rebet.playerChips > 0L && rebetLevel > 0)
 		{
-			userBettingControl.RequestBetting(rebet.playerChips, BettingType.Player, selectedTable.userList[2].chairNumber);
+			userBettingControl.RequestBetting(rebet.playerChips, BettingType.Player, selectedTable.userList[(int)PlayerSeat.SELF].chairNumber);
 			yield return new WaitForSeconds(0.3f);
 		}
 
 		if(rebet.tieChips > 0L && rebetLevel > 0)
 		{
-			userBettingControl.RequestBetting(rebet.tieChips, BettingType.Tie, selectedTable.userList[2].chairNumber);
+			userBettingControl.RequestBetting(rebet.tieChips, BettingType.Tie, selectedTable.userList[(int)PlayerSeat.SELF].chairNumber);
 			yield return new WaitForSeconds(0.3f);
 		}
 
 		if(rebet.bankerPairChips > 0L && rebetLevel > 0)
 		{
-			userBettingControl.RequestBetting(rebet.bankerPairChips, BettingType.BankerPair, selectedTable.userList[2].chairNumber);
+			userBettingControl.RequestBetting(rebet.bankerPairChips, BettingType.BankerPair, selectedTable.userList[(int)PlayerSeat.SELF].chairNumber);
 			yield return new WaitForSeconds(0.3f);
 		}
 
 		if(rebet.playerPairChips > 0L && rebetLevel > 0)
 		{
-			userBettingControl.RequestBetting(rebet.playerPairChips, BettingType.PlayerPair, selectedTable.userList[2].chairNumber);
+			userBettingControl.RequestBetting(rebet.playerPairChips, BettingType.PlayerPair, selectedTable.userList[(int)PlayerSeat.SELF].chairNumber);
 			yield return new WaitForSeconds(0.3f);
 		}
 

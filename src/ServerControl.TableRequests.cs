@@ -149,9 +149,9 @@ public partial class ServerControl : MonoBehaviour
 
             if (result.serverStatus == Res_BetClear.ResCodeSuccess)
             {
-                selectedTable.userList[2].userChips = result.userChip;
+                selectedTable.userList[(int)PlayerSeat.SELF].userChips = result.userChip;
                 // 딜러 정산
-                gameTableControl.userEntity[2].SetProfileUpdate(selectedTable.userList[2].userChips, -1);
+                gameTableControl.userEntity[(int)PlayerSeat.SELF].SetProfileUpdate(selectedTable.userList[(int)PlayerSeat.SELF].userChips, -1);
 
                 dataReceive(1);
             }

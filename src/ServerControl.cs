@@ -156,7 +156,7 @@ public partial class ServerControl : MonoBehaviour
 	public bool CheckRebetUse(BettingChip rebet)
 	{
 	    if (rebet.GetTotalBettingChips() > 0
-	        && selectedTable.userList[2].userChips >= rebet.GetTotalBettingChips())
+	        && selectedTable.userList[(int)PlayerSeat.SELF].userChips >= rebet.GetTotalBettingChips())
 	    {
 	        return true;
 	    }
@@ -240,14 +240,14 @@ public partial class ServerControl : MonoBehaviour
 
 	public void PlayerLevelUpdate()
 	{
-		if (selectedTable.userList[2] == null)
+		if (selectedTable.userList[(int)PlayerSeat.SELF] == null)
 			return;
 
-		if (!String.IsNullOrEmpty(selectedTable.userList[2].userID)
-		    && selectedTable.userList[2].userID == playerInfo.userID)
+		if (!String.IsNullOrEmpty(selectedTable.userList[(int)PlayerSeat.SELF].userID)
+		    && selectedTable.userList[(int)PlayerSeat.SELF].userID == playerInfo.userID)
 		{
-			selectedTable.userList[2].userLevel = playerInfo.userLevel;
-			gameTableControl.userEntity[2].SetLevelUpdate(playerInfo.userLevel);
+			selectedTable.userList[(int)PlayerSeat.SELF].userLevel = playerInfo.userLevel;
+			gameTableControl.userEntity[(int)PlayerSeat.SELF].SetLevelUpdate(playerInfo.userLevel);
 		}
 	}
 

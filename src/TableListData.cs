@@ -206,9 +206,9 @@ public class TableListData
     }
     public bool IsEmptySit()
     {
-        return (userList[2] == null 
-                    || string.IsNullOrEmpty(userList[2].userID) 
-                    || userList[2].userID == "0");
+        return (userList[(int)PlayerSeat.SELF] == null 
+                    || string.IsNullOrEmpty(userList[(int)PlayerSeat.SELF].userID) 
+                    || userList[(int)PlayerSeat.SELF].userID == "0");
     }
     public string GetUserID(int num)
     {
